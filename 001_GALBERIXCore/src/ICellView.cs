@@ -1,0 +1,7 @@
+namespace GALBERIX.Core
+{
+	public interface ICellView
+	{
+		void Update(TableCell tableCell);
+	}
+}

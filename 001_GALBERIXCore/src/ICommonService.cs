@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+namespace GALBERIX.Core
+{
+	public interface ICommonService
+	{
+		Task<CountriesResponse> GetCountries();
+		Task<string> GetSeasonInfo();
+		Task<string> GetVersion();
+	}
+}

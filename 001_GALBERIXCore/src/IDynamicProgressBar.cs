@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+	public interface IDynamicProgressBar
+	{
+		void Update(int percentage);
+		bool HiddenView { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+	public interface IEntryWatcher
+	{
+		void EntryGotFocus(object view);
+		void EntryDone();
+	}
+}

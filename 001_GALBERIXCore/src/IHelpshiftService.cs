@@ -1,0 +1,8 @@
+using System.Threading.Tasks;
+namespace GALBERIX.Core
+{
+	public interface IHelpshiftService
+	{
+		Task ShowHelp(HelpSection helpSection);
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Threading.Tasks;
+namespace GALBERIX.Core
+{
+	public interface ILiveService
+	{
+		Task<MatchDetailsResponse> GetMatchDetails(Guid matchId = new Guid());
+	}
+}

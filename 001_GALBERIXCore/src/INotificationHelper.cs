@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+
+namespace GALBERIX.Core
+{
+	public interface INotificationHelper
+	{
+		Task<bool> CheckForAvailablePushNotifications();
+
+		bool CheckForCustomPopupAccepted();
+
+		Task HandleStartupNotificationCheck();
+
+		Task ShowPushNotificationAlert();
+	}
+}

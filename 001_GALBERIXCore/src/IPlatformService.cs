@@ -1,0 +1,7 @@
+namespace GALBERIX.Core
+{
+	public interface IPlatformService
+	{
+		string GetStrengthStarsBase64(decimal strength);
+	}
+}

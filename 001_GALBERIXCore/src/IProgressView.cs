@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+	public interface IProgressView
+	{
+		void Start();
+		void Stop();
+	}
+}

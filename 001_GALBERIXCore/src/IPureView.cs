@@ -1,0 +1,9 @@
+namespace GALBERIX.Core
+{
+	public interface IPureView
+	{
+		void OnAppearing();
+
+		void OnDisappearing();
+	}
+}

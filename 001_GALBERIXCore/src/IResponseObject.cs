@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+    public interface IResponseObject
+    {
+        string ErrorMessage { get; set; }
+        ResponseStatus Status { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace GALBERIX.Core
+{
+	public interface ISoundManager
+	{
+		void PlayMusic();
+
+		void PauseMusic();
+
+		void PlaySound(Sounds sound);
+
+		void SetSoundEnabled(bool isEnabled);
+	}
+}

@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+	public interface ITeamService
+	{
+		void GetTeam(bool runFinishedHandler);
+		void GetTeam(bool runFinishedHandler, bool forceUpdate);
+	}
+}

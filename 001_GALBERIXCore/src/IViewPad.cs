@@ -1,0 +1,9 @@
+namespace GALBERIX.Core
+{
+	public interface IViewPad
+	{
+		void Show();
+		void Start();
+        void Hide();
+    }
+}

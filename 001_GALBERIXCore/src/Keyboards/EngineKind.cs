@@ -1,0 +1,7 @@
+namespace GALBERIX.Core.Keyboards {
+    public enum EngineKind {
+        Native,
+        Map,
+        Buffer,
+    }
+}

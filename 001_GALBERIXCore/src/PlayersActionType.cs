@@ -1,0 +1,11 @@
+namespace GALBERIX.Core
+{
+    public enum PlayersActionType
+    {
+        None,
+        RedCard,
+        YellowCard,
+        Ball,
+        Medikit
+    }
+}

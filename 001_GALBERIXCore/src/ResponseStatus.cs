@@ -1,0 +1,11 @@
+namespace GALBERIX.Core
+{
+    public enum ResponseStatus
+    {
+        OK = 1,
+        InvalidRequest = 2,
+        AuthenticationError = 3,
+        OperationForbidden = 4,
+        NeedToRefresh = 5
+    }
+}

@@ -1,0 +1,5 @@
+using GALBERIX.Core.Models;
+
+namespace GALBERIX.Core.Scoring {
+    public delegate FormulaResult RescoreFn(RawAttempt raw);
+}

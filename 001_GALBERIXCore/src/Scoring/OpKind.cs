@@ -1,0 +1,9 @@
+namespace GALBERIX.Core.Scoring {
+    public enum OpKind {
+        Correct,
+        Full,
+        Half,
+        Omitted,
+        Extra,
+    }
+}

@@ -1,0 +1,9 @@
+namespace GALBERIX.Core
+{
+	public enum Severity
+	{
+		Normal,
+		Medium,
+		High
+	}
+}

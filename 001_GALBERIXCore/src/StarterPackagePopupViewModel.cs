@@ -1,0 +1,10 @@
+namespace GALBERIX.Core
+{
+    public class StarterPackagePopupViewModel : MessagePopupViewModel
+    {
+        public StarterPackagePopupViewModel()
+        {
+            Background = PopupBackground.Orange;
+        }
+    }
+}

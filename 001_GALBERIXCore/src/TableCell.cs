@@ -1,0 +1,7 @@
+namespace GALBERIX.Core
+{
+    public class TableCell
+    {
+        public TableCellAlignment Alignment { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GALBERIX.Core
+{
+	public enum TableCellFontSize
+	{
+		Default = 0,
+		Large = 1
+	}
+}

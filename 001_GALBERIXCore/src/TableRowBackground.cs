@@ -1,0 +1,10 @@
+namespace GALBERIX.Core
+{
+	public enum TableRowBackground
+	{
+		Default = 0,
+		New = 1,
+		Inactive = 2,
+		Warning = 3
+	}
+}

@@ -1,0 +1,7 @@
+namespace GALBERIX.Droid.Controls
+{
+    internal interface IDropPlaceView
+    {
+        int Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALBERIX.Droid
+{
+    public interface ITabView
+    {
+        void OnTabDisappearing();
+    }
+}

@@ -1,0 +1,7 @@
+namespace GALBERIX.Droid
+{
+    public interface ITabbedView
+    {
+        void SelectTab(int tabIndex);
+    }
+}

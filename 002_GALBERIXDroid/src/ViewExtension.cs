@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using Android.Content;
+using Android.Graphics;
+using Android.Text.Method;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Core.Content;
+using GALBERIX.Core;
+using Java.Lang;
+using Object = Java.Lang.Object;
+
+namespace GALBERIX.Droid
+{
+    public static class ViewExtension
+    {
+        const int AnimationLength = 300;
+
+        static Dictionary<TableCellColor, int> _colors = new Dictionary<TableCellColor, int>()
+        {
+            { TableCellColor.DEFAULT, Resource.Color.black },
+            { TableCellColor.NEUTRAL, Resource.Color.light_gray },
+            { TableCellColor.NEGATIVE, Resource.Color.red },
+            { TableCellColor.POSITIVE, Resource.Color.green },
+            { TableCellColor.WARNING, Resource.Color.orange }
+        };
+
+        public static void FadeIn(this View view)
+        {
+            if (view.Alpha >= 1)
+            {
+                return;
+            }
+            view.Animate().SetDuration(AnimationLength).Alpha(1);
+        }
+
+        public static void FadeOut(this View view, System.Action callback, int length = AnimationLength)
+        {
+            if (view.Alpha <= 0)
+            {
+                return;
+            }
+            view.Animate().SetDuration(length).Alpha(0).WithEndAction(new Runnable(callback));
+        }
+
+        public static void FadeIn(this View view, System.Action callback, int length = AnimationLength)
+        {
+            if (view.Alpha >= 1)
+            {
+                return;
+            }
+            view.Animate().SetDuration(length).Alpha(1).WithEndAction(new Runnable(callback));
+        }
+
+        public static GravityFlags ToGravity(this TableCellAlignment alignment)
+        {
+            switch (alignment)
+            {
+                case TableCellAlignment.RIGHT: return GravityFlags.End | GravityFlags.CenterVertical;
+                case TableCellAlignment.CENTER: return GravityFlags.Center;
+                default: return GravityFlags.Start | GravityFlags.CenterVertical;
+            }
+        }
+
+        public static Color ToColor(this TableCellColor color, Context context) => new Color(ContextCompat.GetColor(context, _colors[color]));
+
+        public static int ToFontSize(this TableCellFontSize fontsize)
+        {
+            return fontsize == TableCellFontSize.SMALL ? Resource.Style.TextViewSlim : Resource.Style.TextViewStyle;
+        }
+
+        public static void SetSize(this View view, int width, int height)
+        {
+            var layoutParams = view.LayoutParameters;
+            layoutParams.Width = width;
+            layoutParams.Height = height;
+            view.LayoutParameters = layoutParams;
+        }
+
+        public static void SetSoundEffect(this View view, Sounds sound=Sounds.NONE)
+        {
+            var listener = new SoundTouchListener(sound);
+            view.SetOnTouchListener(listener);
+        }
+    }
+}
