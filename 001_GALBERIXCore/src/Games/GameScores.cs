@@ -201,7 +201,7 @@ public static class GameScores
             case "atoz":
             {
                 var m = AtoZ.Modes.FirstOrDefault(x => x.Id == mode);
-                return m.Id == null ? (mode, mode) : (m.Label, m.Tag);
+                return m.Id == null ? (mode, mode) : (m.Nav, m.Nhi);
             }
             case "bubbles":
             {
@@ -211,7 +211,7 @@ public static class GameScores
             case "wordtris":
             {
                 var m = Arcade.WordTrisModes.FirstOrDefault(x => x.Id == mode);
-                return m.Id == null ? (mode, mode) : (m.Label, m.Tag);
+                return m.Id == null ? (mode, mode) : (m.En, m.Hi);
             }
             case "vocab":
                 var seconds = double.TryParse(mode, NumberStyles.Float, CultureInfo.InvariantCulture, out var s) ? s : double.NaN;

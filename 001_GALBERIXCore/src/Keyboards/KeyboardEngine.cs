@@ -8,6 +8,7 @@ namespace GALBERIX.Core.Keyboards {
     public static readonly KeyboardEngine InscriptEngine = new KeyboardEngine(EngineKind.Map);
     public static readonly KeyboardEngine Remington = new KeyboardEngine(EngineKind.Buffer);
     public string Render(string raw) => KrutiDev.ToUnicode(raw);
+    public string Map(string code, bool shift, bool altGr) => (altGr ? Layouts.InscriptAltGr : Layouts.Inscript).TryGetValue(code ?? "", out var k) ? k[shift ? 1 : 0] : null;
     public static KeyboardEngine For(string keyboardId, bool osInscript = false) {
       if (keyboardId == "mangal-inscript" && !osInscript) return InscriptEngine;
       if (keyboardId == "krutidev" || keyboardId == "mangal-remington") return Remington;
@@ -35,7 +36,7 @@ namespace GALBERIX.Core.Keyboards {
     private static readonly int MaxKey;
     static KrutiDev() { for (int i = 0; i < Table.GetLength(0); i++) { Lookup[Table[i, 0]] = Table[i, 1]; MaxKey = System.Math.Max(MaxKey, Table[i, 0].Length); } }
     private const string Halant = "्";
-    private static readonly HashSet<string> Matras = new HashSet<string>("ािीुूृेैोौंःँॅॉ".Select(c => c.ToString()));
+    private static readonly HashSet<string> Matras = new HashSet<string>("ािीुूृेैोौंःँॅॉ़".Select(c => c.ToString()));
     public static string ToUnicode(string raw) {
       var sb = new StringBuilder(); int i = 0;
       while (i < raw.Length) {

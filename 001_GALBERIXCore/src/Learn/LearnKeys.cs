@@ -32,7 +32,7 @@ namespace GALBERIX.Core.Learn
 
         public static string KeyId(string code, bool shift) => shift ? code + "+" : code;
 
-        public static KeyStep Step(string code, bool shift) => new()
+        public static KeyStep Step(string code, bool shift = false) => new()
         {
             Id = KeyId(code, shift), Code = code, Shift = shift,
             ShiftCode = shift ? (IsLeftHand(code) ? "ShiftRight" : "ShiftLeft") : null,
@@ -86,13 +86,13 @@ namespace GALBERIX.Core.Learn
             foreach (var part in parts)
             {
                 var steps = new List<KeyStep>();
-                foreach (string ch in Js.CodePoints(part.keys))
+                foreach (string ch in Js.CodePoints(part.K))
                 {
                     var k = CharKey(ch, "english");
                     if (k == null) return null;
                     steps.Add(k);
                 }
-                units.Add(new TextUnit { Text = part.text, Keys = steps });
+                units.Add(new TextUnit { Text = part.C, Keys = steps });
             }
             return units;
         }

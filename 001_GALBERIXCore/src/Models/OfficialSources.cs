@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALBERIX.Core.Text;
 
 namespace GALBERIX.Core.Models
 {

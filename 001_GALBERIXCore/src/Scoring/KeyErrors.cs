@@ -83,7 +83,7 @@ namespace GALBERIX.Core.Scoring
             var attempt = new KeyErrors();
             foreach (var op in ops)
             {
-                if (op.Kind == OpKind.Match || op.Kind == OpKind.Omitted ||
+                if (op.Kind == OpKind.Correct || op.Kind == OpKind.Omitted ||
                     op.Kind == OpKind.Extra || op.Original == null || op.Typed == null)
                 {
                     continue;

@@ -77,7 +77,7 @@ namespace GALBERIX.Core.Typing
 					lines.Add("Each full mistake removes " + N(gp("penaltyKeysPerWrong", 0)) + " keystrokes, a half mistake removes " + N(gp("penaltyKeysPerWrong", 0) / 2) + ".");
 					lines.Add("Net speed = (keystrokes − penalty) ÷ 5 ÷ minutes.");
 					if (p.Truthy("doubleSpaceRule")) lines.Add("Each extra space is a half mistake.");
-					if (p.Truthy("cutAtLimit") && ch) lines.Add("Typing stops at " + Labels.IndianNumber(v.Passage.Size) + " keystrokes. The passage is cut there and ends with a full stop, so the last word you type there counts as a half mistake.");
+					if (p.Truthy("cutAtLimit") && ch) lines.Add("Typing stops at " + Ind(v.Passage.Size) + " keystrokes. The passage is cut there and ends with a full stop, so the last word you type there counts as a half mistake.");
 					break;
 				case "error-percent-penalty":
 					lines.Add("Each wrong word counts " + N(gp("penaltyMultiplier", 0)) + " times.");
@@ -90,7 +90,7 @@ namespace GALBERIX.Core.Typing
 				case "simple-net":
 					lines.Add("Words = keystrokes ÷ 5. Net speed = (words − wrong words) ÷ time.");
 					lines.Add(HalfIsOne(p) ? "Every mistake (wrong, missing or extra word, capital, punctuation, extra space) is one wrong word." : "A wrong, missing or extra word is a full mistake; a capital or punctuation mistake" + (p.Truthy("doubleSpaceRule") ? " or an extra space" : "") + " is half.");
-					if (p.Truthy("cutAtLimit") && ch) lines.Add("Typing stops after the word that crosses " + Labels.IndianNumber(v.Passage.Size) + " keystrokes; that word counts as wrong.");
+					if (p.Truthy("cutAtLimit") && ch) lines.Add("Typing stops after the word that crosses " + Ind(v.Passage.Size) + " keystrokes; that word counts as wrong.");
 					if (p.Truthy("marksOutOf")) lines.Add("Marks out of " + N(gp("marksOutOf", 0)) + " = accuracy % × " + N(gp("marksOutOf", 0)) + " ÷ 100.");
 					break;
 				case "court-marks":
@@ -98,7 +98,7 @@ namespace GALBERIX.Core.Typing
 					if (p.Truthy("maxErrorPct")) lines.Add("Mistakes must stay at or below " + N(gp("maxErrorPct", 0)) + "% of the words you type.");
 					lines.Add(HalfIsOne(p) ? "Every mistake, including a wrong capital letter or punctuation mark, counts as one wrong word." : "A wrong, missing or extra word is a full mistake. A wrong capital letter or punctuation mark is a half mistake.");
 					if (p.Truthy("doubleSpaceRule") && !HalfIsOne(p)) lines.Add("Each extra space is a half mistake.");
-					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Labels.IndianNumber(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
+					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Ind(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
 					if (p.Truthy("marksAllOrNothing")) { lines.Add("Within " + N(gp("maxErrorPct", 0)) + "% mistakes you get full marks (" + N(gp("totalMarks", 0)) + "); above it, 0."); break; }
 					if (p.Truthy("estimated")) lines.Add("The official marking rule is not published, so marks are an estimate.");
 					break;
@@ -106,7 +106,7 @@ namespace GALBERIX.Core.Typing
 					lines.Add("You qualify on gross speed (everything you type counts): words = keystrokes ÷ 5" + (p.Truthy("halfUp") ? ", rounded up to the next half word" : "") + ".");
 					lines.Add(N(gp("mistakesAllowedPct", 0)) + "% mistakes are allowed" + (p.Truthy("halfUp") ? " (a % of those words, rounded up to the next half)" : "") + ".");
 					if (HalfIsOne(p)) lines.Add("Every mistake, including a capital letter or punctuation mistake, counts as one wrong word.");
-					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Labels.IndianNumber(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
+					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Ind(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
 					break;
 			}
 			double minO = minKeys;
@@ -124,7 +124,7 @@ namespace GALBERIX.Core.Typing
 			bool krutiKeys = keyboard == "krutidev" || keyboard == "mangal-remington";
 			string submitName = ui.Look == "tcs" ? "END TYPING TEST" : "Submit";
 			bool onPaper = ui.PaperMode && !paperOnScreen;
-			string sizeLabel = Labels.IndianNumber(v.Passage.Size);
+			string sizeLabel = Ind(v.Passage.Size);
 
 			var lines = new List<string>();
 			if (ui.PaperMode) lines.Add("**The passage is given on paper.** Type it on the computer from the printed passage" + (onPaper ? "; it is not shown on the screen" : "") + ".");
