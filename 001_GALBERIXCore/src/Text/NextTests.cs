@@ -98,7 +98,7 @@ namespace GALBERIX.Core.Text
             string mm = hi ? mo[a[1] - 1] : mo[a[1] - 1].ToUpperInvariant();
             if (string.IsNullOrEmpty(t.To) || t.To == t.From) return (mm, a[2].ToString(), Wd(t.From));
             int[] b = Parts(t.To);
-            string day = a[1] == b[1] ? $"{a[2]}–{b[2]}" : $"{a[2]} – {b[2]} {mo[b[1] - 1]}";
+            string day = a[0] == b[0] && a[1] == b[1] ? $"{a[2]}–{b[2]}" : $"{a[2]} – {b[2]} {mo[b[1] - 1]}";
             return (mm, day, Wd(t.From) + " – " + Wd(t.To));
         }
 

@@ -23,9 +23,9 @@ namespace GALBERIX.Core.Typing
 			{
 				case "upsssc-keystroke":
 					lines.Add("Speed is counted in keystrokes: every 5 keystrokes make one word.");
-					lines.Add("The first " + N(gp("freeWrongWords", 0)) + " wrong words are free. Every wrong word after that costs " + N(gp("extraPenaltyMultiplier", 0) + (p.IsFalse("dropExtraWrongWords") ? 0 : 1)) + " words.");
+					lines.Add("The first " + N(gp("freeWrongWords", 5)) + " wrong words are free. Every wrong word after that costs " + N(gp("extraPenaltyMultiplier", 5) + (p.IsFalse("dropExtraWrongWords") ? 0 : 1)) + " words.");
 					lines.Add("A full mistake counts as 1 wrong word and a half mistake as 0.5.");
-					if (p.IsTrue("roundPenaltyUp")) lines.Add("The words cut are rounded up, so an extra half mistake costs " + N(Math.Ceiling(gp("extraPenaltyMultiplier", 0) / 2)) + " words.");
+					if (p.IsTrue("roundPenaltyUp")) lines.Add("The words cut are rounded up, so an extra half mistake costs " + N(Math.Ceiling(gp("extraPenaltyMultiplier", 5) / 2)) + " words.");
 					break;
 				case "word-accuracy":
 					if (p.Truthy("positional"))
@@ -48,7 +48,7 @@ namespace GALBERIX.Core.Typing
 					else
 					{
 						lines.Add("Speed is counted in words, using the time you actually took.");
-						lines.Add(p.Has("minWords") ? "You must type at least " + N(gp("minWords", 0)) + " words." : "You must type at least " + N(gp("minWordsPct", 0)) + "% of the passage.");
+						lines.Add(p.Has("minWords") ? "You must type at least " + N(gp("minWords", 0)) + " words." : "You must type at least " + N(gp("minWordsPct", 90)) + "% of the passage.");
 						if (p.Truthy("arCount"))
 						{
 							lines.Add("A wrong or extra word is a full mistake, and so is every word typed after the first " + N(v.Passage.Size) + " words of the passage. " + (HalfIsOne(p) ? "A capital or punctuation mistake and an extra space are also one wrong word each." : "A capital or punctuation mistake and an extra space are half mistakes.") + " A missed word is not counted as a mistake.");
@@ -60,32 +60,32 @@ namespace GALBERIX.Core.Typing
 					break;
 
 				case "marks-deduction":
-					lines.Add("The test is out of " + N(gp("totalMarks", 0)) + " marks.");
-					lines.Add(p.Has("perWord") ? "Each wrong, missed or untyped word costs " + N(gp("perWord", 0)) + " marks." : "Each wrong or missed word costs " + N(gp("totalMarks", 0)) + " ÷ " + N(v.Passage.Size) + " = " + Js.ToFixed(gp("totalMarks", 0) / v.Passage.Size, 3) + " marks.");
+					lines.Add("The test is out of " + N(gp("totalMarks", 25)) + " marks.");
+					lines.Add(p.Has("perWord") ? "Each wrong, missed or untyped word costs " + N(gp("perWord", 0)) + " marks." : "Each wrong or missed word costs " + N(gp("totalMarks", 25)) + " ÷ " + N(v.Passage.Size) + " = " + Js.ToFixed(gp("totalMarks", 25) / v.Passage.Size, 3) + " marks.");
 					if (HalfIsOne(p)) lines.Add("A capital letter or punctuation mistake is a whole wrong word.");
 					if (p.Truthy("pastLimit")) lines.Add("Only the first " + N(v.Passage.Size) + " words are checked; every word typed after them is a wrong word.");
-					lines.Add(p.Truthy("minMarksOfficial") ? "You need at least " + N(gp("minMarks", 0)) + " marks." : "You need at least " + N(gp("minMarks", 0)) + " marks and the target net speed.");
+					lines.Add(p.Truthy("minMarksOfficial") ? "You need at least " + N(gp("minMarks", gp("totalMarks", 25) * 0.4)) + " marks." : "You need at least " + N(gp("minMarks", gp("totalMarks", 25) * 0.4)) + " marks and the target net speed.");
 					break;
 				case "permissible-penalty":
-					lines.Add(N(gp("relaxPct", 0)) + "% of the words you type are allowed as mistakes.");
+					lines.Add(N(gp("relaxPct", 5)) + "% of the words you type are allowed as mistakes.");
 					if (p.Is("subtractFrom", "speed")) lines.Add("Net speed = gross speed − the mistakes above that allowance.");
-					else { lines.Add("Each wrong word above that is penalised by " + N(gp("penaltyPerWord", 0)) + " word" + (gp("penaltyPerWord", 0) == 1 ? "" : "s") + "."); lines.Add("Net speed = (words typed − penalty words) ÷ time."); }
+					else { lines.Add("Each wrong word above that is penalised by " + N(gp("penaltyPerWord", 10)) + " word" + (gp("penaltyPerWord", 10) == 1 ? "" : "s") + "."); lines.Add("Net speed = (words typed − penalty words) ÷ time."); }
 					if (p.Truthy("minAccuracyPct")) lines.Add("Strict rule: you are disqualified if accuracy is below " + N(gp("minAccuracyPct", 0)) + "%.");
 					if (p.Truthy("doubleSpaceRule")) lines.Add("Double spaces are counted as mistakes.");
 					break;
 				case "keystroke-penalty":
-					lines.Add("Each full mistake removes " + N(gp("penaltyKeysPerWrong", 0)) + " keystrokes, a half mistake removes " + N(gp("penaltyKeysPerWrong", 0) / 2) + ".");
+					lines.Add("Each full mistake removes " + N(gp("penaltyKeysPerWrong", 50)) + " keystrokes, a half mistake removes " + N(gp("penaltyKeysPerWrong", 50) / 2) + ".");
 					lines.Add("Net speed = (keystrokes − penalty) ÷ 5 ÷ minutes.");
 					if (p.Truthy("doubleSpaceRule")) lines.Add("Each extra space is a half mistake.");
 					if (p.Truthy("cutAtLimit") && ch) lines.Add("Typing stops at " + Ind(v.Passage.Size) + " keystrokes. The passage is cut there and ends with a full stop, so the last word you type there counts as a half mistake.");
 					break;
 				case "error-percent-penalty":
-					lines.Add("Each wrong word counts " + N(gp("penaltyMultiplier", 0)) + " times.");
-					lines.Add("Your error must stay at or below " + N(gp("maxErrorPct", 0)) + "%.");
+					lines.Add("Each wrong word counts " + N(gp("penaltyMultiplier", 2)) + " times.");
+					lines.Add("Your error must stay at or below " + N(gp("maxErrorPct", 5)) + "%.");
 					break;
 				case "ssc-keystroke-error":
 					lines.Add("Mistakes are counted in keystrokes. A half mistake counts as half.");
-					lines.Add("Your error must stay at or below " + N(gp("maxErrorPct", 0)) + "% (general category).");
+					lines.Add("Your error must stay at or below " + N(gp("maxErrorPct", 7)) + "% (general category).");
 					break;
 				case "simple-net":
 					lines.Add("Words = keystrokes ÷ 5. Net speed = (words − wrong words) ÷ time.");
@@ -99,12 +99,12 @@ namespace GALBERIX.Core.Typing
 					lines.Add(HalfIsOne(p) ? "Every mistake, including a wrong capital letter or punctuation mark, counts as one wrong word." : "A wrong, missing or extra word is a full mistake. A wrong capital letter or punctuation mark is a half mistake.");
 					if (p.Truthy("doubleSpaceRule") && !HalfIsOne(p)) lines.Add("Each extra space is a half mistake.");
 					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Ind(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
-					if (p.Truthy("marksAllOrNothing")) { lines.Add("Within " + N(gp("maxErrorPct", 0)) + "% mistakes you get full marks (" + N(gp("totalMarks", 0)) + "); above it, 0."); break; }
+					if (p.Truthy("marksAllOrNothing")) { lines.Add("Within " + N(gp("maxErrorPct", 3)) + "% mistakes you get full marks (" + N(gp("totalMarks", 25)) + "); above it, 0."); break; }
 					if (p.Truthy("estimated")) lines.Add("The official marking rule is not published, so marks are an estimate.");
 					break;
 				case "gross-qualify":
 					lines.Add("You qualify on gross speed (everything you type counts): words = keystrokes ÷ 5" + (p.Truthy("halfUp") ? ", rounded up to the next half word" : "") + ".");
-					lines.Add(N(gp("mistakesAllowedPct", 0)) + "% mistakes are allowed" + (p.Truthy("halfUp") ? " (a % of those words, rounded up to the next half)" : "") + ".");
+					lines.Add(N(gp("mistakesAllowedPct", 3)) + "% mistakes are allowed" + (p.Truthy("halfUp") ? " (a % of those words, rounded up to the next half)" : "") + ".");
 					if (HalfIsOne(p)) lines.Add("Every mistake, including a capital letter or punctuation mistake, counts as one wrong word.");
 					if (p.Truthy("cutAtLimit") && ch) lines.Add("The passage is cut at " + Ind(v.Passage.Size) + " keystrokes; a word cut there and typed in full counts as wrong.");
 					break;
