@@ -3,7 +3,6 @@ using GALBERIX.Core.Json.Member;
 using Xamarin.Essentials;
 using System;
 using GALBERIX.Core.Services;
-using GALBERIX.Core.Services.FreemiumLib.Interfaces;
 
 namespace GALBERIX.Core
 {
@@ -33,7 +32,7 @@ namespace GALBERIX.Core
             var isValid = false;
             switch ((AuthMethod)request.AuthMethod)
             {
-                case AuthMethod.EmailPass:
+                case AuthMethod.LoginAndPassword:
                     isValid = !string.IsNullOrEmpty(request.Login) && !string.IsNullOrEmpty(request.Password);
                     break;
                 case AuthMethod.Facebook:
@@ -60,7 +59,7 @@ namespace GALBERIX.Core
         public async Task<AuthResponse> Login(string login, string password)
         {
             var md5Pass = _crypterService.CreateMD5(password);
-            var request = new AuthRequest { Login = login, Password = md5Pass, AuthMethod = (int)AuthMethod.EmailPass};
+            var request = new AuthRequest { Login = login, Password = md5Pass, AuthMethod = (int)AuthMethod.LoginAndPassword};
 
             return await LoginInternal(request);
         }

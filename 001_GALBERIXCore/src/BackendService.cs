@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Threading.Tasks;
-using GALBERIX.Core.Services.FreemiumLib.Interfaces;
 
 namespace GALBERIX.Core
 {

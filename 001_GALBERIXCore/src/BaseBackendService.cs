@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Net;
 using System.Threading.Tasks;
 using GALBERIX.Core.Services;
-using GALBERIX.Core.Services.FreemiumLib.Interfaces;
 using Xamarin.Essentials;
 using Refit;
 
@@ -29,8 +28,8 @@ namespace GALBERIX.Core
             _crypterService = ComponentFactory.Resolve<ICrypterService>();
             _api = RestService.For<T>(ServiceUrl + ServiceName, new RefitSettings(new NewtonsoftJsonContentSerializer()));
             _platformCode = (int)(DeviceInfo.Platform == DevicePlatform.Android 
-                ? GTPlatform.Android 
-                : GTPlatform.Ios);
+                ? RequestPlatform.Android 
+                : RequestPlatform.iOS);
         }
 
         protected async Task CheckNetworkState()

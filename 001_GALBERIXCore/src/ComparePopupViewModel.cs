@@ -333,7 +333,7 @@ namespace GALBERIX.Core
                         new AvatarCell(player.Country, player.Head),
                         new PlayerInfoCell(player.Name, player.Strength, 0, false, 0),
                         new TextCell(player.Age.ToString(), TableCellAlignment.Center),
-                        new TextCell(player.Talent.ToString(), TableCellAlignment.Center, player.Talent > 8 ? TableCellColor.Green : TableCellColor.Default)
+                        new TextCell(player.Talent.ToString(), TableCellAlignment.Center, player.Talent > 8 ? TableCellColor.Positive : TableCellColor.Default)
                         );
 
                     rows.Add(row);

@@ -1,4 +1,3 @@
-using GT.Helper;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -7,6 +6,10 @@ using GALBERIX.Core.Json.Member;
 using Newtonsoft.Json;
 using System.Globalization;
 using JsonCup = GALBERIX.Core.Json.JsonCup;
+using JsonPlayer = GALBERIX.Core.Json.JsonPlayer;
+using JsonSponsor = GALBERIX.Core.Json.JsonSponsor;
+using JsonStadium = GALBERIX.Core.Json.JsonStadium;
+using JsonTeam = GALBERIX.Core.Json.JsonTeam;
 
 namespace GALBERIX.Core
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GALBERIX.Api;
 using GALBERIX.Core;
 
 namespace GALBERIX.Core

@@ -1,4 +1,3 @@
-using GT.Shared.DataTransferObjects.Responses;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

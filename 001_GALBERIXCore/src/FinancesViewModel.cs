@@ -6,8 +6,6 @@
  * applied only if that series has points, and any failure during an update is tracked and sets the
  * mode to None.
  */
-using GT.Shared;
-using GT.Shared.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 
 using GALBERIX.Core.Json.Member;
 using GALBERIX.Core.Json;
+using JsonPlayer = GALBERIX.Core.Json.JsonPlayer;
+using JsonSponsor = GALBERIX.Core.Json.JsonSponsor;
+using JsonStadium = GALBERIX.Core.Json.JsonStadium;
+using JsonTeam = GALBERIX.Core.Json.JsonTeam;
 
 namespace GALBERIX.Core
 {

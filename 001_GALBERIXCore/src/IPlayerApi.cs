@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Refit;
 using GALBERIX.Core.Json;
 using GALBERIX.Core.Json.Member;
+using JsonPlayerTrainingHistory = GALBERIX.Core.Json.JsonPlayerTrainingHistory;
 
 namespace GALBERIX.Core
 {

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using GALBERIX.Core.Json;
 using GALBERIX.Core.Json.Member;
+using JsonPlayerTrainingHistory = GALBERIX.Core.Json.JsonPlayerTrainingHistory;
 
 namespace GALBERIX.Core
 {

@@ -1,4 +1,3 @@
-using Lang = GALBERIX.Strings.Resources;
 using System;
 using System.Threading.Tasks;
 

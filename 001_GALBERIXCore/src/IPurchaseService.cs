@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ElneVel.Extensions;
 using GALBERIX.Core.Json;
 
 namespace GALBERIX.Core

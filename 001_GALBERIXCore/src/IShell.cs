@@ -1,4 +1,3 @@
-using ElneVel.Services.Badges;
 
 namespace GALBERIX.Core
 {

@@ -2,6 +2,17 @@ using GALBERIX.Core.Json;
 using GALBERIX.Core.Json.Member;
 using Refit;
 using System.Threading.Tasks;
+using JsonCup = GALBERIX.Core.Json.JsonCup;
+using JsonEmblem = GALBERIX.Core.Json.JsonEmblem;
+using JsonLadder = GALBERIX.Core.Json.JsonLadder;
+using JsonLadder_Team = GALBERIX.Core.Json.JsonLadder_Team;
+using JsonMatchFormation = GALBERIX.Core.Json.JsonMatchFormation;
+using JsonPlayer = GALBERIX.Core.Json.JsonPlayer;
+using JsonSponsor = GALBERIX.Core.Json.JsonSponsor;
+using JsonStadium = GALBERIX.Core.Json.JsonStadium;
+using JsonTeam = GALBERIX.Core.Json.JsonTeam;
+using JsonTeamLike = GALBERIX.Core.Json.JsonTeamLike;
+using JsonTrikot = GALBERIX.Core.Json.JsonTrikot;
 
 namespace GALBERIX.Core
 {

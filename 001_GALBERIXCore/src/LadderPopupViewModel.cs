@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Input;
-using GALBERIX.Core.Interfaces;
-using GALBERIX.Core.Shared.Responses;
 using Xamarin.Essentials;
 
 namespace GALBERIX.Core

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Core.Domain.Models;
-using GALBERIX.Api;
 using Newtonsoft.Json;
 
 namespace GALBERIX.Core

@@ -1,5 +1,4 @@
 using SimpleInjector;
-using GT.Localization;
 
 namespace GALBERIX.Core
 {

@@ -1,7 +1,7 @@
-using GALBERIX.Common;
 using GALBERIX.Core.Json;
 using GALBERIX.Core.Json.Member;
 using System.Threading.Tasks;
+using JsonPlayerTrainingHistory = GALBERIX.Core.Json.JsonPlayerTrainingHistory;
 
 namespace GALBERIX.Core
 {

@@ -20,7 +20,7 @@ namespace GALBERIX.Core
            new TableCell[]
             {
                 new AvatarCell(player.Country, player.Head, player.ID, true),
-                new PlayerInfoCell(player.Name, player.Strength, player.YellowCards, player.HasRedCard, player.Injured, player.IsForSale, shirtName, player.Shirt, showShirt, forPlayer: true),
+                new PlayerInfoCell(player.Name, player.Strength, player.YellowCards, player.HasRedCard, player.Injured, player.IsForSale, shirtName, player.Shirt, showShirt),
             })
         {
             Player = player;
@@ -82,7 +82,7 @@ namespace GALBERIX.Core
 
         public void UpdateBackground()
         {
-            Background = Player.EndDateValue < DateTime.UtcNow ? TableRowBackground.Disabled : TableRowBackground.Default;
+            Background = Player.EndDateValue < DateTime.UtcNow ? TableRowBackground.Inactive : TableRowBackground.Default;
         }
 
         public bool IsOnField

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GALBERIX.Api;
 using GALBERIX.Core;
 
 namespace GALBERIX.Core
@@ -168,7 +167,7 @@ namespace GALBERIX.Core
             var cryptService = ComponentFactory.Resolve<ICrypterService>();
             var request = new RegisterRequest()
             {
-                AuthMethod = (int) AuthMethod.Login,
+                AuthMethod = (int) AuthMethod.LoginAndPassword,
                 TeamName = TeamName.Trim(),
                 CountryId = SelectedCountry.Id,
                 Login = viewModel.Login,

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using GALBERIX.Api;
 using GALBERIX.Core;
 
 namespace GALBERIX.Core

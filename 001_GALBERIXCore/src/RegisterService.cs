@@ -4,7 +4,6 @@
  * are made without it.
  */
 using System.Threading.Tasks;
-using GT.Api.Auth;
 
 namespace GALBERIX.Core
 {

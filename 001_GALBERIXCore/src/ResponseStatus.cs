@@ -6,6 +6,8 @@ namespace GALBERIX.Core
         InvalidRequest = 2,
         AuthenticationError = 3,
         OperationForbidden = 4,
-        NeedToRefresh = 5
+        NeedToRefresh = 5,
+        Unauthorized = 6,
+        SecurityLockout = 7
     }
 }

@@ -163,10 +163,10 @@ namespace GALBERIX.Core
                     new AvatarCell(p.Country, p.Head),
                     new TextTimerCell(p.Name, p.EndDateValue),
                     new TextCell(p.Age.ToString()),
-                    new TextCell(p.Talent.ToString(), color: p.Talent > 8 ? TableCellColor.Text : TableCellColor.Default),
+                    new TextCell(p.Talent.ToString(), color: p.Talent > 8 ? TableCellColor.Positive : TableCellColor.Default),
                     new TextCell(p.GetShortPositionName(), color: TableCellColor.Accent),
                     new StrengthCell(p.Strength),
-                    new ButtonCell("Recruit".Translate(), command: RecruitCommand, commandParam: p.ID)
+                    new ButtonCell("Recruit".Translate(), command: RecruitCommand, commandParameter: p.ID)
                 )
                 { Command = SelectCommand, CommandParameter = p }).ToList<ITableRow>();
         }
@@ -178,8 +178,8 @@ namespace GALBERIX.Core
             new HeaderCell("Age".Translate(), 100),
             new HeaderCell("Talent".Translate(), 100),
             new HeaderCell("Position".Translate(),140),
-            new HeaderCell("Strength".Translate(),220,type: CellType.Strength),
-            new HeaderCell("Action".Translate(), 200,type: CellType.Button)
+            new HeaderCell("Strength".Translate(),220,cellType: CellType.Strength),
+            new HeaderCell("Action".Translate(), 200,cellType: CellType.Button)
         });
         public string NoPlayersMessage => "NeverScoutedText".Translate();
 

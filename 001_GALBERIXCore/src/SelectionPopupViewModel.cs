@@ -1,4 +1,3 @@
-using GALBERIX.Core.Interfaces;
 
 namespace GALBERIX.Core
 {

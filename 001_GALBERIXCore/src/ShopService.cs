@@ -5,7 +5,6 @@
  */
 using System;
 using System.Threading.Tasks;
-using GT.Api.Shop;
 
 namespace GALBERIX.Core
 {

@@ -1,5 +1,3 @@
-using GT.Shared.DataTransferObjects.Requests;
-using GT.Shared.DataTransferObjects.Responses;
 using Plugin.InAppBilling;
 using System;
 using System.Collections.Generic;
@@ -369,7 +367,7 @@ namespace GALBERIX.Core
         {
             FacebookAuthResult result = await _facebookService.LoginAsync();
 
-            if (result.CallBack != FacebookCallback.Success)
+            if (result.CallBack != CallbackType.Ok)
             {
                 return;
             }

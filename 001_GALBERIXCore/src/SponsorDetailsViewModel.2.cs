@@ -6,8 +6,6 @@
  * answer. Every update also reports the accepted state to the shared club view model, and the
  * subclass's IsMainSponsor tells it which sponsor slot that is.
  */
-using GT.Shared;
-using GT.Shared.Models;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -4,7 +4,6 @@
  */
 using System;
 using System.Threading.Tasks;
-using GT.Api.Sponsor;
 
 namespace GALBERIX.Core
 {

@@ -2,8 +2,6 @@
  * Loads the sponsor screen with one service call, then fills the main and secondary sponsor detail
  * view models from that response. Both receive the same negotiation cost and manager name.
  */
-using GT.Shared;
-using GT.Shared.Models;
 using System.Threading.Tasks;
 
 namespace GALBERIX.Core

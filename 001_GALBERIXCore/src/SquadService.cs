@@ -7,7 +7,6 @@
  */
 using System;
 using System.Threading.Tasks;
-using GT.Api.Squad;
 
 namespace GALBERIX.Core
 {

@@ -328,8 +328,8 @@ namespace GALBERIX.Core
                 row.CommandParameter = player;
                 row.AutoSelect = true;
                 row.IsSelected = player == SelectedPlayer;
-                row.Background = player.HasContract ? TableRowBackground.Normal : TableRowBackground.OrangeBold;
-            }, SquadShirt);
+                row.Background = player.HasContract ? TableRowBackground.Default : TableRowBackground.Warning;
+            }, SquadShirt, true, true);
         }
 
         private void SelectPlayer(SquadPlayerData player)
@@ -477,7 +477,7 @@ namespace GALBERIX.Core
 
             var result = await _popupService.ShowPopupAsync(popupVm);
 
-            if (result == PopupResult.Closed || result == PopupResult.Cancel)
+            if (result == PopupResult.Closed || result == PopupResult.Canceled)
                 return;
 
             var premium = result == PopupResult.Done;

@@ -241,7 +241,7 @@ using System.Collections.Generic;
 
 			await Task.Delay(100);
 			
-			var popupResult = PopupResult.Cancel;
+			var popupResult = PopupResult.Canceled;
 
 			if (building.Id == Guid.Empty)
 			{

@@ -6,6 +6,7 @@ namespace GALBERIX.Core
 		Accent = 1,
 		Negative = 2,
 		Positive = 3,
-		Highlight = 4
+		Highlight = 4,
+		Light = 5
 	}
 }

@@ -5,6 +5,7 @@ namespace GALBERIX.Core
 		Default = 0,
 		New = 1,
 		Inactive = 2,
-		Warning = 3
+		Warning = 3,
+		Secondary = 4
 	}
 }

@@ -3,6 +3,15 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GALBERIX.Core.Json;
 using GALBERIX.Core.Json.Member;
+using JsonCup = GALBERIX.Core.Json.JsonCup;
+using JsonLadder = GALBERIX.Core.Json.JsonLadder;
+using JsonLadder_Team = GALBERIX.Core.Json.JsonLadder_Team;
+using JsonMatchFormation = GALBERIX.Core.Json.JsonMatchFormation;
+using JsonPlayer = GALBERIX.Core.Json.JsonPlayer;
+using JsonSponsor = GALBERIX.Core.Json.JsonSponsor;
+using JsonStadium = GALBERIX.Core.Json.JsonStadium;
+using JsonTeam = GALBERIX.Core.Json.JsonTeam;
+using JsonTeamLike = GALBERIX.Core.Json.JsonTeamLike;
 
 namespace GALBERIX.Core
 {

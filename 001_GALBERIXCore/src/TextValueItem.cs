@@ -29,8 +29,8 @@ namespace GALBERIX.Core
             FirstValue = value1;
             SecondValue = value2;
 
-            FirstValueColor = firstWins || value1 == value2 ? TableCellColor.Green : TableCellColor.Red;
-            SecondValueColor = secondWins || value1 == value2 ? TableCellColor.Green : TableCellColor.Red;
+            FirstValueColor = firstWins || value1 == value2 ? TableCellColor.Positive : TableCellColor.Negative;
+            SecondValueColor = secondWins || value1 == value2 ? TableCellColor.Positive : TableCellColor.Negative;
         }
 
 

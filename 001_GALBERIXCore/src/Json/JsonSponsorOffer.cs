@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using GT.Common;
 using GALBERIX.Core.Json.Member;
 
 namespace GALBERIX.Core.Json

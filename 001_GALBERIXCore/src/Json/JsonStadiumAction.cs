@@ -1,4 +1,3 @@
-using GT.Common;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

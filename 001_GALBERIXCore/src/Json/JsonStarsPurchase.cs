@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using GT.Common;
 
 namespace GALBERIX.Core.Json
 {

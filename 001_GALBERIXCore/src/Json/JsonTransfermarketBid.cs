@@ -1,4 +1,3 @@
-using GT.Common;
 using GALBERIX.Core.Json.Member;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using GT.Common;
 using System;
 using System.Runtime.Serialization;
 

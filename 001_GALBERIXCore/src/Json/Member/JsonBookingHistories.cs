@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using GT.Common;
 
 namespace GALBERIX.Core.Json.Member
 {

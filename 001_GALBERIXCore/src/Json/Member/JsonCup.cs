@@ -1,4 +1,3 @@
-using GT.Common;
 using GALBERIX.Core.Json;
 using System;
 using System.Runtime.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using GT.Common;
 
 namespace GALBERIX.Core.Json.Member
 {

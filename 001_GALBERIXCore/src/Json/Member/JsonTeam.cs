@@ -10,11 +10,10 @@ namespace GALBERIX.Core.Json.Member
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GALBERIX.Core.Domains;
 	
 	
 	[DataContract()]
-	public partial class JsonTeam: GALBERIX.Core.Json.Member.ServiceObject
+	public partial class JsonTeam: GALBERIX.Core.ServiceObject
 	{
 		
 		/// <summary>

@@ -7,11 +7,10 @@ namespace GALBERIX.Core.Json.Member
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GALBERIX.Core.Domains;
 	
 	
 	[DataContract()]
-	public partial class JsonTeamLike: GALBERIX.Core.Json.Member.ServiceObject
+	public partial class JsonTeamLike: GALBERIX.Core.ServiceObject
 	{
 		
 		[DataMember(EmitDefaultValue=false)]

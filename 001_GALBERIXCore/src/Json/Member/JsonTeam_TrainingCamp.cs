@@ -6,11 +6,10 @@ namespace GALBERIX.Core.Json.Member
 {
 	using System;
 	using System.Runtime.Serialization;
-	using GALBERIX.Core.Domains;
 	
 	
 	[DataContract()]
-	public partial class JsonTeam_TrainingCamp: GALBERIX.Core.Json.Member.ServiceObject
+	public partial class JsonTeam_TrainingCamp: GALBERIX.Core.ServiceObject
 	{
 		
 		[DataMember(EmitDefaultValue=false)]

@@ -7,7 +7,7 @@ namespace GALBERIX.Core.Json.Member
 	using System.Runtime.Serialization;
 	
 	
-	public partial class JsonYouthPlayer: GALBERIX.Core.Json.Member.ServiceObject
+	public partial class JsonYouthPlayer: GALBERIX.Core.ServiceObject
 	{
 		
 		[DataMember(EmitDefaultValue=false)]

@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GALBERIX.Core.Common;
-using GALBERIX.Core.Models.Responses;
-using GALBERIX.Core.ViewModels.BasicViewModels;
-using GALBERIX.Core.ViewModels.BasicViewModels.Tables;
-using GALBERIX.Core.ViewModels.PopupViewModels;
 
 namespace GALBERIX.Core.ViewModels.ScreenViewModels
 {

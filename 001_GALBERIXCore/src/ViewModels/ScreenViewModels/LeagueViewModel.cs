@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GALBERIX.Core.Common;
-using GALBERIX.Core.Models.Responses;
-using GALBERIX.Core.ViewModels.BasicViewModels;
-using GALBERIX.Core.ViewModels.BasicViewModels.Tables;
-using GALBERIX.Core.ViewModels.PopupViewModels;
 
 namespace GALBERIX.Core.ViewModels.ScreenViewModels
 {
@@ -127,8 +122,8 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
         {
             Title = "League".Translate();
 
-            _leagueTableResponse = await _leagueService.GetLeagueTable();
-            var matchesResponse = await _leagueService.GetMatches();
+            _leagueTableResponse = await _leagueService.GetLeagueTable(Guid.Empty);
+            var matchesResponse = await _leagueService.GetMatches(Guid.Empty);
 
             ShowLeagueTable(true, true);
 
@@ -228,7 +223,7 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
             }
 
             //Goalgetters
-            var goalGettersResponse = await _leagueService.GetGoalGetters();
+            var goalGettersResponse = await _leagueService.GetGoalGetters(Guid.Empty);
 
             if (goalGettersResponse == null || goalGettersResponse.Players == null || goalGettersResponse.Players.Count == 0)
             {

@@ -1,0 +1,7 @@
+namespace GALBERIX.Core
+{
+    public enum AnalyticsEvent
+    {
+        DecideFriendly
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALBERIX.Core
+{
+    public enum ButtonType
+    {
+        None,
+        Standart,
+        Premium,
+        Inactive
+    }
+}

@@ -1,0 +1,12 @@
+namespace GALBERIX.Core
+{
+    public enum ComparePopupMenuItem
+    {
+        Compare,
+        Club,
+        Squad,
+        League,
+        Matchday,
+        Goalscorers
+    }
+}

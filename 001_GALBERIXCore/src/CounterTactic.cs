@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace GALBERIX.Core
+{
+    [Serializable]
+    [DataContract]
+    public class CounterTactic
+    {
+        [DataMember(EmitDefaultValue = false)]
+        public Guid TacticId { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string TacticName { get; set; }
+    }
+}

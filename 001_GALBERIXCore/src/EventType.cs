@@ -1,0 +1,11 @@
+namespace GALBERIX.Core
+{
+    /// <summary>
+    /// Kind of an event of a live match report.
+    /// </summary>
+    public enum EventType
+    {
+        Statistic,
+        End
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALBERIX.Core
+{
+    public enum FinanceChartMode
+    {
+        None,
+        Balance,
+        Income,
+        Outcome
+    }
+}

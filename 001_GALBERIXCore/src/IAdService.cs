@@ -1,0 +1,9 @@
+using System;
+
+namespace GALBERIX.Core
+{
+    public interface IAdService
+    {
+        void SetUserId(Guid userId);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace GALBERIX.Core.Json
+{
+    [Serializable]
+    [DataContract]
+    public class JsonPreferences : ServiceObject
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace GALBERIX.Core
+{
+    [Serializable]
+    [DataContract]
+    public class LadderEvent
+    {
+        [DataMember(EmitDefaultValue = false)]
+        public int Minute { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public int HomeScore { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public int AwayScore { get; set; }
+    }
+}

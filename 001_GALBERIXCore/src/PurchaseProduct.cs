@@ -1,0 +1,9 @@
+namespace GALBERIX.Core
+{
+    /// <summary>
+    /// A product of IPurchaseService (declared there, never implemented or used).
+    /// </summary>
+    public class PurchaseProduct
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace GALBERIX.Core
+{
+    [Serializable]
+    [DataContract]
+    public class TrainingData : ResponseObject
+    {
+    }
+}

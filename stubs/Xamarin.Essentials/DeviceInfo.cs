@@ -1,0 +1,34 @@
+// Stand-in for Xamarin.Essentials.DeviceInfo (not the package): the stand-in device is an Android one.
+using System;
+
+namespace Xamarin.Essentials
+{
+    public readonly struct DevicePlatform : IEquatable<DevicePlatform>
+    {
+        private readonly string _name;
+
+        private DevicePlatform(string name)
+        {
+            _name = name;
+        }
+
+        public static DevicePlatform Android { get; } = new DevicePlatform("Android");
+
+        public bool Equals(DevicePlatform other) => _name == other._name;
+
+        public override bool Equals(object obj) => obj is DevicePlatform other && Equals(other);
+
+        public override int GetHashCode() => _name?.GetHashCode() ?? 0;
+
+        public override string ToString() => _name ?? string.Empty;
+
+        public static bool operator ==(DevicePlatform left, DevicePlatform right) => left.Equals(right);
+
+        public static bool operator !=(DevicePlatform left, DevicePlatform right) => !left.Equals(right);
+    }
+
+    public static class DeviceInfo
+    {
+        public static DevicePlatform Platform => DevicePlatform.Android;
+    }
+}
