@@ -9,20 +9,8 @@ namespace GALBERIX.Core
 {
     [Serializable]
     [DataContract]
-    public class ServiceObject : IServiceObject
+    public class ServiceObject : RequestObject, IServiceObject
     {
-        [DataMember(EmitDefaultValue = false)]
-        public string Signature { get; set; }
-        [DataMember(EmitDefaultValue = false)]
-        public string Token { get; set; }
-        [DataMember(EmitDefaultValue = false)]
-        public string Locale { get; set; }
-        [DataMember(EmitDefaultValue = false)]
-        public string UtcOffset { get; set; }
-        [DataMember(EmitDefaultValue = false)]
-        public string Culture { get; set; }
-        [DataMember(EmitDefaultValue = false)]
-        public int Platform { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public string ErrorMessage { get; set; }
         [DataMember(EmitDefaultValue = false)]

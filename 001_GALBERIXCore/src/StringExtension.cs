@@ -17,12 +17,18 @@ namespace GALBERIX.Core
         private static readonly Regex JsonDate = new Regex(@"^/Date\((-?\d+)([+-]\d{4})?\)/$");
 
         /// <summary>
-        /// The text for a term in the language of the current UI culture, or the term itself when the
-        /// platform has none.
+        /// The text for a term in the language of the current UI culture (the platform's default
+        /// language when the culture names none).
         /// </summary>
         public static string Translate(this string term)
         {
-            return term.Translate(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+            if (string.IsNullOrEmpty(term))
+                return term;
+
+            var localization = ComponentFactory.Resolve<ILocalizationService>();
+            var culture = CultureInfo.CurrentUICulture;
+            string locale = culture.Equals(CultureInfo.InvariantCulture) ? localization.DefaultLocale : culture.TwoLetterISOLanguageName;
+            return localization.Translate(term, locale);
         }
 
         public static string Translate(this string term, string locale)
