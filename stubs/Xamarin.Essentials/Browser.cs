@@ -9,15 +9,12 @@ namespace Xamarin.Essentials
 {
     public enum BrowserLaunchMode
     {
-        SystemPreferred = 0,
-        External = 1
+        SystemPreferred = 0
     }
 
     public enum BrowserTitleMode
     {
-        Default = 0,
-        Show = 1,
-        Hide = 2
+        Show = 1
     }
 
     public class BrowserLaunchOptions
