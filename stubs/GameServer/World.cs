@@ -150,7 +150,13 @@ namespace GALBERIX.GameServer
                 bot.LeagueId = league.Id;
                 league.TeamIds.Add(bot.Id);
             }
-            // Double round robin: each team meets each other at home and away, one matchday a day.
+            Fixtures(league);
+            return league;
+        }
+
+        /// <summary>A double round robin: each team meets each other at home and away, one matchday a day.</summary>
+        private void Fixtures(League league)
+        {
             var ids = league.TeamIds.ToList();
             int n = ids.Count;
             for (int round = 0; round < (n - 1) * 2; round++)
@@ -163,7 +169,6 @@ namespace GALBERIX.GameServer
                     Matches.Add(new Match { Id = NewId(), LeagueId = league.Id, Matchday = round + 1, Date = league.Start.AddDays(round), Home = ids[swap ? b : a], Away = ids[swap ? a : b] });
                 }
             }
-            return league;
         }
 
         private string NameClub()
@@ -339,6 +344,16 @@ namespace GALBERIX.GameServer
         {
             foreach (var m in Matches.Where(m => !m.Played && m.Date <= Now).ToList())
                 Play(m);
+            // A league whose season is over starts the next one the day after its last match day.
+            foreach (var league in Leagues.Where(l => Matches.Where(m => m.LeagueId == l.Id).All(m => m.Played && m.Date.AddDays(1) <= Now)).ToList())
+            {
+                Matches.RemoveAll(m => m.LeagueId == league.Id);
+                foreach (var p in league.TeamIds.Select(Team).Where(t => t != null).SelectMany(t => t.Players))
+                    PlayerGoals.Remove(p.ID);
+                league.Season++;
+                league.Start = Now.Date.AddDays(Now.Hour < 18 ? 0 : 1).AddHours(18);
+                Fixtures(league);
+            }
             foreach (var t in Teams.Where(t => !t.IsBot))
             {
                 foreach (var b in t.Buildings.Where(b => b.IsUnderConstruction && b.BuildEnd.ParseToDate() <= Now))

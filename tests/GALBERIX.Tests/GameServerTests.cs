@@ -49,6 +49,7 @@ namespace GALBERIX.Tests
             c.Register<IShopService, ShopService>();
             c.Register<ISquadService, SquadService>();
             c.Register<INewStadiumService, NewStadiumService>();
+            c.Register<IMyTransfermarketService, MyTransfermarketService>();
             ComponentFactory.SetContainer(c);
         }
 
@@ -211,6 +212,27 @@ namespace GALBERIX.Tests
             Assert.Equal("Anyone up for a friendly?", post.Message);
             Assert.False(string.IsNullOrEmpty(post.Name));
             Assert.Contains(history.Messages, m => m.Id == post.Id && m.IsMine);
+        }
+
+        [Fact]
+        public async Task A_bid_reaches_the_auction_hub()
+        {
+            await RegisterGuest("Bidders United");
+            var bids = new TaskCompletionSource<Core.Json.JsonRealtimeBid>();
+            var live = new TransfermarketBidService();
+            live.BidUpdated += (sender, e) => bids.TrySetResult(e.BidInfo);
+            await live.Connect();
+            var market = Get<IMyTransfermarketService>();
+            var lot = (await market.Search(new TransfermarketInfo { Budget = 10000000 })).Players.First();
+
+            Assert.Equal(ResponseStatus.OK, (await market.PlaceBid(lot.ID)).Status);
+
+            var bid = await bids.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.Equal(lot.ID, bid.AuctionID);
+            Assert.Equal("Bidders United", bid.BidTeamName);
+            var details = await market.GetDetails(lot.ID);
+            Assert.True(details.AuctionPlayer.IsMyBid);
+            Assert.Equal(bid.Bid, details.AuctionPlayer.Bid);
         }
     }
 
