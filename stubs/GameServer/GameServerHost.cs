@@ -52,6 +52,7 @@ namespace GALBERIX.GameServer
             app.MapHub<ChatHub>("/chat");
             app.MapHub<AuctionHub>("/auc");
             app.MapGet("/api/Common/GetVersion", () => typeof(GameServerHost).Assembly.GetName().Version.ToString(3));
+            app.MapGet("/api/Authentication/Ping", () => Results.Text("{\"Status\":1}", "application/json"));
             AccountRoutes.Map(app);
             ClubRoutes.Map(app);
             SquadRoutes.Map(app);

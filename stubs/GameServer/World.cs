@@ -202,7 +202,7 @@ namespace GALBERIX.GameServer
                 Price(b, cost);
                 t.Buildings.Add(b);
             }
-            t.Equipment.UnionWith(new[] { Shirts[0].Id, Shirts[1].Id, Emblems.First(e => e.Image == t.Logo).Id });
+            t.Equipment.UnionWith(new[] { Shirts[0].Id, Shirts[1].Id, Emblems[0].Id, Emblems[1].Id, Emblems.First(e => e.Image == t.Logo).Id });
             if (!bot)
                 SeedOwnTeam(t);
             Teams.Add(t);
@@ -326,7 +326,7 @@ namespace GALBERIX.GameServer
             LadderPoints.Remove(bot.Id);
             LadderPoints[t.Id] = 0;
             Lots.RemoveAll(l => l.SellerId == bot.Id);
-            // Friends: two mutual friends, one who asked and one asked; one friend challenges.
+            // Friends: two mutual friends, one who asked and one asked; one friend challenges, one friendly was played.
             var others = Teams.Where(x => x.IsBot).OrderBy(_ => Rng.Next()).Take(4).ToList();
             for (int i = 0; i < others.Count; i++)
             {
@@ -334,6 +334,10 @@ namespace GALBERIX.GameServer
                 if (i != 3) others[i].Likes.Add(t.Id);
             }
             Challenges.Add(new Challenge { Id = NewId(), From = others[0].Id, To = t.Id });
+            var played = new Challenge { Id = NewId(), From = t.Id, To = others[1].Id, Accepted = true };
+            played.Match = new Match { Id = NewId(), Home = t.Id, Away = others[1].Id, Friendly = true, Date = Now.Date.AddHours(-12) };
+            Matches.Add(played.Match);
+            Challenges.Add(played);
         }
 
         #endregion
