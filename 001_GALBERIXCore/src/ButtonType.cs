@@ -5,6 +5,10 @@ namespace GALBERIX.Core
         None,
         Standart,
         Premium,
-        Inactive
+        Inactive,
+        Cancel,
+        Primary,
+        Ghost,
+        Transparent
     }
 }

@@ -9,6 +9,7 @@ namespace GALBERIX.Core
         Failed,
         ForceRelogin,
         UserLogedIn,
-        LoggedOut
+        LoggedOut,
+        Canceled
     }
 }

@@ -15,6 +15,10 @@ namespace GALBERIX.Core
         PlayerInfo,
         Strength,
         TeamInfo,
-        TextTimer
+        TextTimer,
+        TimerOnly,
+        NameBid,
+        TitleSubtitle,
+        ButtonTimer
     }
 }

@@ -1,10 +1,12 @@
 namespace GALBERIX.Core
 {
     /// <summary>
-    /// The figure shown beside a message or popup, in its neutral, cheering and pointing poses.
+    /// The figure shown beside a message or popup, in its neutral, cheering and pointing poses;
+    /// NotSpecified shows none. The error and warning figures are placed by the platform's popups.
     /// </summary>
     public enum Character
     {
+        NotSpecified,
         Coach,
         CoachCheer,
         CoachPoint,
@@ -13,6 +15,11 @@ namespace GALBERIX.Core
         AnnaPoint,
         Scout,
         ScoutCheer,
-        ScoutPoint
+        ScoutPoint,
+        ManError,
+        ManWarning,
+        WomanError,
+        WomanWarning,
+        DocError
     }
 }

@@ -11,5 +11,9 @@ namespace GALBERIX.Core
         public Guid TacticId { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public string TacticName { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public decimal Bonus { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public decimal MaxBonus { get; set; }
     }
 }

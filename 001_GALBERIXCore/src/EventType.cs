@@ -6,6 +6,14 @@ namespace GALBERIX.Core
     public enum EventType
     {
         Statistic,
-        End
+        End,
+        ScoreTo,
+        ScoreAway,
+        GoalTo,
+        GoalAway,
+        YellowCard,
+        RedCard,
+        YellowRedCard,
+        Injury
     }
 }

@@ -14,5 +14,7 @@ namespace GALBERIX.Core
         public CallbackType CallBack { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public string UserId { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string Email { get; set; }
     }
 }

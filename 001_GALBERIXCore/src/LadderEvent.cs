@@ -13,5 +13,9 @@ namespace GALBERIX.Core
         public int HomeScore { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public int AwayScore { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string Message { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public bool IsHome { get; set; }
     }
 }

@@ -20,6 +20,14 @@ namespace GALBERIX.Core
         [DataMember(EmitDefaultValue = false)]
         public string AwayCountry { get; set; }
         [DataMember(EmitDefaultValue = false)]
+        public decimal HomeStrength { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public decimal AwayStrength { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string HomeTrikot { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string AwayTrikot { get; set; }
+        [DataMember(EmitDefaultValue = false)]
         public bool IsFriendly { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public Guid OpponentTeamId { get; set; }

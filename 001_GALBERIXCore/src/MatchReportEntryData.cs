@@ -16,6 +16,10 @@ namespace GALBERIX.Core
         [DataMember(EmitDefaultValue = false)]
         public bool IsMinuteVisible { get; set; }
         [DataMember(EmitDefaultValue = false)]
+        public EventSource EventSource { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public string Message { get; set; }
+        [DataMember(EmitDefaultValue = false)]
         public int HomeTeamGoals { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public int AwayTeamGoals { get; set; }

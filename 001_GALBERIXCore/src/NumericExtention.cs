@@ -1,5 +1,5 @@
 /*
- * Number helpers: signed and shortened texts, clamping, and a random value for the live ticker.
+ * Number helpers: signed and shortened texts, strength names, clamping, and a random value for the live ticker.
  */
 using System;
 
@@ -42,6 +42,18 @@ namespace GALBERIX.Core
             if (size >= 1000)
                 return (value / 1000d).ToString("0.#") + "K";
             return value.ToString();
+        }
+
+        public static string ToShortValue(this int value) => ((long)value).ToShortValue();
+
+        /// <summary>
+        /// The translated name of a strength's level: one level per 20 points of 0 to 100, the
+        /// term "StrengthName0" to "StrengthName5".
+        /// </summary>
+        public static string GetStrengthName(this decimal strength)
+        {
+            var level = (int)Math.Floor(Math.Min(Math.Max(strength, 0), 100) / 20);
+            return $"StrengthName{level}".Translate();
         }
 
         public static T Clamp<T>(this T value, T min, T max) where T : IComparable<T>

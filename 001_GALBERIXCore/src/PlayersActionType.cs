@@ -6,6 +6,8 @@ namespace GALBERIX.Core
         RedCard,
         YellowCard,
         Ball,
-        Medikit
+        Medikit,
+        Foul,
+        Shot
     }
 }

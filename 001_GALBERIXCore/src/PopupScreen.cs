@@ -7,6 +7,7 @@ namespace GALBERIX.Core
         Orange = 2,
         Blue = 3,
         Spotlights = 4,
+        Dark = 5,
     }
 
     public enum PopupResult
@@ -14,7 +15,8 @@ namespace GALBERIX.Core
         None = 0,
         Closed = 1,
         Canceled = 2,
-        Done = 3
+        Done = 3,
+        SubAction1 = 4
     }
 
     public enum PopupSize

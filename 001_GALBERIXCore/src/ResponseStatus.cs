@@ -8,6 +8,7 @@ namespace GALBERIX.Core
         OperationForbidden = 4,
         NeedToRefresh = 5,
         Unauthorized = 6,
-        SecurityLockout = 7
+        SecurityLockout = 7,
+        ExceptionOccurred = 8
     }
 }

@@ -9,6 +9,13 @@ namespace GALBERIX.Core
 		Money = 2,
 		Stamp = 3,
 		Signature = 4,
-		Swipe = 5
+		Swipe = 5,
+		None = 6,
+		Card = 7,
+		Win = 8,
+		MatchStart = 9,
+		MatchEnd = 10,
+		GoalForUs = 11,
+		GoalAgainstUs = 12
 	}
 }

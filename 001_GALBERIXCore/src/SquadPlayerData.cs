@@ -44,6 +44,8 @@ namespace GALBERIX.Core
         [DataMember(EmitDefaultValue = false)]
         public double TransfermarketMaxHours { get; set; }
         [DataMember(EmitDefaultValue = false)]
+        public double SliderMaxUpgradeStrength { get; set; }
+        [DataMember(EmitDefaultValue = false)]
         public decimal[] Skills { get; set; }
 
         /// <summary>

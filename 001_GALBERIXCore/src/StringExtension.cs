@@ -98,6 +98,8 @@ namespace GALBERIX.Core
         /// True when the work named by the key was already done today; otherwise notes today for the
         /// key and gives false, so the caller does it once a day.
         /// </summary>
+        public static bool IsNullOrEmpty(this string text) => string.IsNullOrEmpty(text);
+
         public static bool WasUpdatedToday(this string key)
         {
             var today = DateTime.Today;

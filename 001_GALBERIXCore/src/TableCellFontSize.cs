@@ -3,6 +3,7 @@ namespace GALBERIX.Core
 	public enum TableCellFontSize
 	{
 		Default = 0,
-		Large = 1
+		Large = 1,
+		Small = 2
 	}
 }

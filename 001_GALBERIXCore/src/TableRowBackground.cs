@@ -6,6 +6,9 @@ namespace GALBERIX.Core
 		New = 1,
 		Inactive = 2,
 		Warning = 3,
-		Secondary = 4
+		Secondary = 4,
+		PlayoffTop = 5,
+		Playoff = 6,
+		Relegation = 7
 	}
 }

@@ -11,5 +11,7 @@ namespace GALBERIX.Core
         public Guid ID { get; set; }
         [DataMember(EmitDefaultValue = false)]
         public string Name { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public int Value { get; set; }
     }
 }

@@ -10,9 +10,13 @@ namespace GALBERIX.Droid
     public class AppCenterAnalyticsService : IAnalyticsService
     {
         private const string EventPurchase = "Purchase";
+        private const string EventUserLevel = "UserLevel";
+        private const string EventScreen = "Screen";
 
         private const string ParameterProduct = "Product";
         private const string ParameterPrice = "Price";
+        private const string ParameterLevel = "Level";
+        private const string ParameterScreen = "Name";
 
         public AppCenterAnalyticsService()
         {
@@ -33,6 +37,16 @@ namespace GALBERIX.Droid
         private string GetParameterName(AnalyticsKey key)
         {
             return key.ToString();
+        }
+
+        public void TrackUserLevel(int level)
+        {
+            Analytics.TrackEvent(EventUserLevel, new Dictionary<string, string> { { ParameterLevel, level.ToString() } });
+        }
+
+        public void TrackScreen(string screen)
+        {
+            Analytics.TrackEvent(EventScreen, new Dictionary<string, string> { { ParameterScreen, screen } });
         }
 
         public void TrackEvent(AnalyticsEvent analyticsEvent)

@@ -64,12 +64,12 @@ namespace GALBERIX.Droid
             container.Click += (a, b) => { };
 
             Bind(Resource.Id.headerTitle, nameof(TextView.Text), nameof(BasePopupViewModel.Title));
-            Bind(Resource.Id.imgBackground, nameof(FrescoGTImageView.ImageName), nameof(BasePopupViewModel.Background),
+            Bind(Resource.Id.imgBackground, nameof(GTImageView.ImageName), nameof(BasePopupViewModel.Background),
                 x => GetBackgroundImageName(x));
-            Bind(Resource.Id.imgCharacter, nameof(FrescoGTImageView.ImageName), nameof(BasePopupViewModel.Character),
+            Bind(Resource.Id.imgCharacter, nameof(GTImageView.ImageName), nameof(BasePopupViewModel.Character),
                 x => x.GetCharacterImageName());
 
-            Bind(this, nameof(PopupSize), nameof(PopupViewModel.Size));
+            Bind(this, nameof(PopupSize), nameof(BasePopupViewModel.Size));
 
             _popupContainer = FindViewById<View>(Resource.Id.popupContainer);
             _popupContainer.Alpha = 0;
@@ -173,7 +173,7 @@ namespace GALBERIX.Droid
 
         private void OnCloseButtonClicked(object sender, EventArgs eventArgs)
         {
-            ClosePopup(PopupResult.CloseButton);
+            ClosePopup(PopupResult.Closed);
         }
 
         protected void ClosePopup(PopupResult popupResult)

@@ -48,7 +48,7 @@ namespace GALBERIX.Droid
 
         void OnDoneButtonClicked(object sender, EventArgs eventArgs)
         {
-            ClosePopup(PopupResult.Yes);
+            ClosePopup(PopupResult.Done);
         }
 
         void OnArrowRightClicked(object sender, EventArgs eventArgs)

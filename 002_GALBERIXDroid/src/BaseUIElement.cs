@@ -10,7 +10,7 @@ using Android.Text;
 
 namespace GALBERIX.Droid
 {
-	public class BaseUIElement<T> : FrameLayout where T : NotifyObject
+	public partial class BaseUIElement<T> : FrameLayout where T : NotifyObject
 	{
 		BindingEngine _binding = null;
 

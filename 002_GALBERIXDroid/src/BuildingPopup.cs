@@ -4,8 +4,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using GALBERIX.Core;
-using GALBERIX.Droid.Extensions;
-using GALBERIX.Droid.Utils;
 using Object = Java.Lang.Object;
 
 

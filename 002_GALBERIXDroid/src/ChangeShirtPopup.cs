@@ -4,7 +4,6 @@ using Android.Util;
 using GALBERIX.Core;
 using Android.Views;
 using Android.Widget;
-using GALBERIX.Droid.Extensions;
 using Object = Java.Lang.Object;
 
 namespace GALBERIX.Droid

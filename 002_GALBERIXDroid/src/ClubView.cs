@@ -91,13 +91,13 @@ namespace GALBERIX.Droid
 
             Bind(clubView, Resource.Id.clubInfoList, "DataSource", "ClubInfo");
 
-            _teamLogo.SetSoundEffect(Sounds.ClickBack);
-            _homeTrikot.SetSoundEffect(Sounds.ClickBack);
-            _awayTrikot.SetSoundEffect(Sounds.ClickBack);
-            _lastMatchButton.SetSoundEffect(Sounds.ClickBack);
-            _nextMatchButton.SetSoundEffect(Sounds.ClickBack);
-            _lineupButton.SetSoundEffect(Sounds.ClickBack);
-            _compareButton.SetSoundEffect(Sounds.ClickBack);
+            _teamLogo.SetSoundEffect(Sounds.Button);
+            _homeTrikot.SetSoundEffect(Sounds.Button);
+            _awayTrikot.SetSoundEffect(Sounds.Button);
+            _lastMatchButton.SetSoundEffect(Sounds.Button);
+            _nextMatchButton.SetSoundEffect(Sounds.Button);
+            _lineupButton.SetSoundEffect(Sounds.Button);
+            _compareButton.SetSoundEffect(Sounds.Button);
         }
 
         private void AddMailList()

@@ -76,23 +76,23 @@ namespace GALBERIX.Droid
 
             BindMenuItem(_clubButton, _compareClubView, ComparePopupMenuItem.Club);
             BindMenuItem(_squadButton, _compareSquadView, ComparePopupMenuItem.Squad);
-            BindMenuItem(_foreignButton, _compareForeignView, ComparePopupMenuItem.Foreign);
+            BindMenuItem(_foreignButton, _compareForeignView, ComparePopupMenuItem.Compare);
             BindMenuItem(_leagueButton, _compareLeagueView, ComparePopupMenuItem.League);
-            BindMenuItem(_matchdayButton, _compareMatchdayView, ComparePopupMenuItem.Matches);
-            BindMenuItem(_goalscorersButton, _compareGoalscorersView, ComparePopupMenuItem.Goalgetters);
+            BindMenuItem(_matchdayButton, _compareMatchdayView, ComparePopupMenuItem.Matchday);
+            BindMenuItem(_goalscorersButton, _compareGoalscorersView, ComparePopupMenuItem.Goalscorers);
         }
         
         private void BindMenuItem(Button button, View layout, ComparePopupMenuItem menuItem)
         {
             Bind(button, ViewModel.SelectMenuCommand, menuItem);
-            Bind(button, "Selected", "SelectedItem", x => (ComparePopupMenuItem) x == menuItem, forView: false);
+            Bind(button, "Selected", "SelectedItem", x => (ComparePopupMenuItem) x == menuItem);
             Bind(layout, "Visibility", "SelectedItem", x => ((ComparePopupMenuItem) x == menuItem)
-                .ToVisibility(), forView: false);
+                .ToVisibility());
         }
 
         private void OnDoneButtonClicked(object sender, EventArgs eventArgs)
         {
-            ClosePopup(PopupResult.Ok);
+            ClosePopup(PopupResult.Done);
         }
         
         private void AddCompareClubView()
@@ -108,14 +108,14 @@ namespace GALBERIX.Droid
             var trikot_two = _compareClubView.FindViewById<GTImageView>(Resource.Id.compareClubTrikotTwo);
             
             Bind(btnFriend, "Title", "IsFriends", x => (bool)x ? "EndFriendship".Translate() : "BecomeFriends".Translate(), false);
-            Bind(btnFriend, "Command", "LikeUnlikeCommand", forView: false);
+            Bind(btnFriend, "Command", "LikeUnlikeCommand");
             Bind(btnChallange, "Enabled", "IsChallangeSended", x => !((bool)x), false);
-            Bind(btnChallange, "Command", "SendChallangeCommand", forView: false);
-            Bind(clubLogo, "TeamLogo", "Logo", forView: false);
-            Bind(clubName, "Text", "ClubName", forView: false);
-            Bind(trikot_one, "ImageName", "HomeTrikot", forView: false);
-            Bind(trikot_two, "ImageName", "AwayTrikot", forView: false);
-            Bind(clubInfoList, "DataSource", "ClubInfo", forView: false);
+            Bind(btnChallange, "Command", "SendChallangeCommand");
+            Bind(clubLogo, "TeamLogo", "Logo");
+            Bind(clubName, "Text", "ClubName");
+            Bind(trikot_one, "ImageName", "HomeTrikot");
+            Bind(trikot_two, "ImageName", "AwayTrikot");
+            Bind(clubInfoList, "DataSource", "ClubInfo");
             
             _comparePopupContent.AddView(_compareClubView);
         }
@@ -124,8 +124,8 @@ namespace GALBERIX.Droid
         {
             _compareSquadView = new GTTableView(Context) { RowHeight = 55 };
 
-            Bind(_compareSquadView, "HeaderRow", "PlayersListHeader", forView: false);
-            Bind(_compareSquadView, "Rows", "PlayerTableRows", forView: false);
+            Bind(_compareSquadView, "HeaderRow", "PlayersListHeader");
+            Bind(_compareSquadView, "Rows", "PlayerTableRows");
             
             _comparePopupContent.AddView(_compareSquadView);
         }
@@ -134,8 +134,8 @@ namespace GALBERIX.Droid
         {
             _compareLeagueView = new GTTableView(Context) { RowHeight = 55 };
             
-            Bind(_compareLeagueView, "HeaderRow", "LeagueListHeader", forView: false);
-            Bind(_compareLeagueView, "Rows", "LeagueTableRows", forView: false);
+            Bind(_compareLeagueView, "HeaderRow", "LeagueListHeader");
+            Bind(_compareLeagueView, "Rows", "LeagueTableRows");
             
             _comparePopupContent.AddView(_compareLeagueView);
         }
@@ -144,8 +144,8 @@ namespace GALBERIX.Droid
         {
             _compareMatchdayView = new GTTableView(Context) { RowHeight = 55 };
             
-            Bind(_compareMatchdayView, "HeaderRow", "MatchesHeader", forView: false);
-            Bind(_compareMatchdayView, "Rows", "MatchesTableRows", forView: false);
+            Bind(_compareMatchdayView, "HeaderRow", "MatchesHeader");
+            Bind(_compareMatchdayView, "Rows", "MatchesTableRows");
 
             _comparePopupContent.AddView(_compareMatchdayView);
         }
@@ -154,8 +154,8 @@ namespace GALBERIX.Droid
         {
             _compareGoalscorersView = new GTTableView(Context) { RowHeight = 55 };
             
-            Bind(_compareGoalscorersView, "HeaderRow", "GoalGettersHeader", forView: false);
-            Bind(_compareGoalscorersView, "Rows", "GoalGettersTableRows", forView: false);
+            Bind(_compareGoalscorersView, "HeaderRow", "GoalGettersHeader");
+            Bind(_compareGoalscorersView, "Rows", "GoalGettersTableRows");
             
             _comparePopupContent.AddView(_compareGoalscorersView);
         }
@@ -177,11 +177,11 @@ namespace GALBERIX.Droid
             clubList.Bind(Resource.Id.readyClubTimeTV, "Text", "SecondValue");
             clubList.Bind(Resource.Id.readyClubTimeTV, "TextColor", "SecondValueColor", x => ((TableCellColor) x).ToColor(Context));
             
-            Bind(clubList, "DataSource", "ForeignInfo", forView: false);
-            Bind(compareForeignClubLogo, "TeamLogo", "Logo", forView: false);
-            Bind(compareForeignClubNmae, "Text", "ClubName", forView: false);
-            Bind(compareMyClubLogo, "TeamLogo", "MyLogo", forView: false);
-            Bind(compareMyClubName, "Text", "MyClubName", forView: false);
+            Bind(clubList, "DataSource", "ForeignInfo");
+            Bind(compareForeignClubLogo, "TeamLogo", "Logo");
+            Bind(compareForeignClubNmae, "Text", "ClubName");
+            Bind(compareMyClubLogo, "TeamLogo", "MyLogo");
+            Bind(compareMyClubName, "Text", "MyClubName");
             
             _comparePopupContent.AddView(_compareForeignView);
         }

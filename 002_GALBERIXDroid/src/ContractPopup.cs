@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using GALBERIX.Core;
 using Object = Java.Lang.Object;
-using GALBERIX.Droid.Extensions;
 
 namespace GALBERIX.Droid
 {

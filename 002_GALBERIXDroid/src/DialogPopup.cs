@@ -41,8 +41,8 @@ namespace GALBERIX.Droid
             Bind(cancelButton, nameof(GTButton.ButtonType), nameof(DialogPopupViewModel.CancelButtonType));
         }
 
-        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.ButtonDone);
+        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.Done);
 
-        private void OnCancelButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.ButtonCancel);
+        private void OnCancelButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.Canceled);
     }
 }

@@ -43,6 +43,6 @@ namespace GALBERIX.Droid
             Bind(Resource.Id.entryText, nameof(EntryPopupViewModel.EnteredText));
         }
 
-        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.ButtonDone);
+        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.Done);
     }
 }

@@ -67,7 +67,7 @@ namespace GALBERIX.Droid
         {
             Connected?.Invoke(new FacebookAuthResult
             {
-                CallBack = CallbackType.Error
+                CallBack = CallbackType.Failed
             });
         }
 
@@ -89,7 +89,7 @@ namespace GALBERIX.Droid
             {
                 Connected?.Invoke(new FacebookAuthResult
                 {
-                    CallBack = CallbackType.TokenChanged
+                    CallBack = CallbackType.LoggedOut
                 });
             }
         }

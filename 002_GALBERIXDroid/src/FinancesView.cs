@@ -33,7 +33,7 @@ namespace GALBERIX.Droid
             var balanceChart = content.FindViewById<ChartView>(Resource.Id.ChartView3);
             Bind(balanceChart, nameof(balanceChart.Visibility), nameof(ViewModel.ChartMode), x => ((FinanceChartMode)x == FinanceChartMode.Balance).ToVisibility(true));
             Bind(balanceChart, nameof(balanceChart.Chart), nameof(ViewModel.Balance), x => GetChart(x as List<ChartData>, SKColors.Gold));
-            Bind(content, Resource.Id.ChartsTableChartNoData, nameof(ViewModel.ChartMode), x => ((FinanceChartMode)x == FinanceChartMode.None).ToVisibility(true));
+            Bind(content, Resource.Id.ChartsTableChartNoData, "Visibility", nameof(ViewModel.ChartMode), x => ((FinanceChartMode)x == FinanceChartMode.None).ToVisibility(true));
             AddTable("Yesterday".Translate(), nameof(ViewModel.Yesterdays), nameof(ViewModel.YesterdaysTotal));
             AddTable("Today".Translate(), nameof(ViewModel.Todays), nameof(ViewModel.TodaysTotal));
         }
@@ -57,7 +57,7 @@ namespace GALBERIX.Droid
             var table = content.FindViewById<GTTableView>(Resource.Id.TableView);
             table.HeaderRow = ViewModel.MailsHeader;
             var footer = content.FindViewById<GTTableRowView>(Resource.Id.TableViewFooter);
-            footer.CreateCells(headers: table.HeaderRow);
+            footer.CreateCells(table.HeaderRow, false, -1);
             footer.Enabled = false;
 
             Bind(table, nameof(table.Rows), vmProperty);

@@ -75,8 +75,8 @@ namespace GALBERIX.Droid
                     {
                         // Standard keeps the active background that IsPremium = false has just
                         // set.
-                        case ButtonType.Standard: return;
-                        case ButtonType.Confirmation: id = Resource.Drawable.bg_inactive_button; break;
+                        case ButtonType.Standart: return;
+                        case ButtonType.Inactive: id = Resource.Drawable.bg_inactive_button; break;
                         case ButtonType.Cancel: id = Resource.Drawable.bg_error_button; break;
                     }
 
@@ -153,7 +153,7 @@ namespace GALBERIX.Droid
 
             Update();
             Click += OnClick;
-            this.SetSoundEffect(Sounds.Tap);
+            this.SetSoundEffect(Sounds.Button);
         }
 
         private void SetBackground(int id)

@@ -72,7 +72,7 @@ namespace GALBERIX.Droid
                         source = binding.Converter(source);
                     }
 
-                    if (binding.PropertyName == nameof(TableCell.Command))
+                    if (binding.PropertyName == PropertyName.Command)
                     {
                         _commands[view] = source as ICommand;
                         // Detaching before attaching keeps one click handler per view across
@@ -80,7 +80,7 @@ namespace GALBERIX.Droid
                         view.Click -= OnClick;
                         view.Click += OnClick;
                     }
-                    else if (binding.PropertyName == nameof(TableCell.CommandParameter))
+                    else if (binding.PropertyName == PropertyName.CommandParameter)
                     {
                         _commandParameters[view] = source;
                     }

@@ -46,13 +46,13 @@ namespace GALBERIX.Droid
         {
             switch (playersActionType)
             {
-                case PlayersActionType.Goal:
+                case PlayersActionType.Ball:
                     return Resource.Drawable.headIcoGoal;
                 case PlayersActionType.Foul:
                     return Resource.Drawable.headIcoFoul;
                 case PlayersActionType.Shot:
                     return Resource.Drawable.headIcoShot;
-                case PlayersActionType.Card: return Resource.Drawable.headIcoCard;
+                case PlayersActionType.YellowCard: return Resource.Drawable.headIcoCard;
             }
             return 0;
         }

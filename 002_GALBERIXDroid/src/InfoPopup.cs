@@ -4,7 +4,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using GALBERIX.Core;
-using GALBERIX.Droid.Extensions;
 using Object = Java.Lang.Object;
 
 namespace GALBERIX.Droid

@@ -189,17 +189,17 @@ namespace GALBERIX.Droid
 
 			switch (speed)
 			{
-				case LadderMatchSpeed.Normal:					
+				case LadderMatchSpeed.x1:					
 					text = "x1";
 					_ladderMatchSpeedButton.SetTextColor (Resource.Color.colorMatchSpeedNormal.ToColor (Context));
 					((Android.Graphics.Drawables.GradientDrawable)_ladderMatchSpeedButton.Background).SetStroke (5, Resource.Color.colorMatchSpeedNormal.ToColor(Context));
 					break;
-				case LadderMatchSpeed.Fast:					
+				case LadderMatchSpeed.x2:					
 					text = "x2";
 					_ladderMatchSpeedButton.SetTextColor (Resource.Color.colorMatchSpeedFast.ToColor (Context));
 					((Android.Graphics.Drawables.GradientDrawable)_ladderMatchSpeedButton.Background).SetStroke (5, Resource.Color.colorMatchSpeedFast.ToColor(Context));
 					break;
-				case LadderMatchSpeed.Ultra:					
+				case LadderMatchSpeed.x3:					
 					text = "x3";
 					_ladderMatchSpeedButton.SetTextColor (Resource.Color.colorMatchSpeedUltra.ToColor (Context));
 					((Android.Graphics.Drawables.GradientDrawable)_ladderMatchSpeedButton.Background).SetStroke (5, Resource.Color.colorMatchSpeedUltra.ToColor(Context));

@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using GALBERIX.Core;
+using GALBERIX.Core.ViewModels.ScreenViewModels;
 
 namespace GALBERIX.Droid
 {

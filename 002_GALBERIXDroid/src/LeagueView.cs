@@ -1,6 +1,7 @@
 using System;
 using Android.Content;
 using GALBERIX.Core;
+using GALBERIX.Core.ViewModels.ScreenViewModels;
 
 namespace GALBERIX.Droid
 {

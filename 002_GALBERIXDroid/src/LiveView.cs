@@ -30,16 +30,16 @@ namespace GALBERIX.Droid
             Bind(content, Resource.Id.LiveViewTeamTrikot1, "Trikot", nameof(ViewModel.Match), x => ((MatchData)x).AwayTrikot);
 
             var list = content.FindViewById<GTListView>(Resource.Id.LiveViewMatchEventList);
-            list.Bind(Resource.Id.MatchEventAwayLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(LiveMatchEventData.EventSource), x => ((EventSource)x == EventSource.Away).ToVisibility(true));
-            list.Bind(Resource.Id.MatchEventHomeLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(LiveMatchEventData.EventSource), x => ((EventSource)x == EventSource.Home).ToVisibility(true));
-            list.Bind(Resource.Id.MatchEventSystemLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(LiveMatchEventData.EventSource), x => ((EventSource)x == EventSource.System).ToVisibility(true));
-            list.Bind(Resource.Id.MatchEventSystemBackground, nameof(Android.Widget.FrameLayout.Visibility), nameof(LiveMatchEventData.EventSource), x => ((EventSource)x == EventSource.System).ToVisibility(true));
-            list.Bind(Resource.Id.MessageText, nameof(Android.Widget.TextView.Text), nameof(LiveMatchEventData.Message));
-            list.Bind(Resource.Id.MessageText, "TextStyle", nameof(LiveMatchEventData.EventSource),x => (EventSource)x == EventSource.System ? Resource.Style.TextTiny : Resource.Style.TextSmaller);
-            list.Bind(Resource.Id.MessageTime, nameof(Android.Widget.TextView.Text), nameof(LiveMatchEventData.Minute),x => $"{x}'");
-            list.Bind(Resource.Id.MessageTime, nameof(Android.Widget.TextView.Visibility), nameof(LiveMatchEventData.IsMinuteVisible), x => x.ToVisibility(true));
-            list.Bind(Resource.Id.MatchEventIcon, nameof(GTImageView.ImageResource), nameof(LiveMatchEventData.Type), x => GetIcon(x));
-            list.Bind(Resource.Id.MatchEventMessageStub, nameof(GTImageView.ImageResource), nameof(LiveMatchEventData.Type), x => GetBackground(x));
+            list.Bind(Resource.Id.MatchEventAwayLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(MatchReportEntryData.EventSource), x => ((EventSource)x == EventSource.Away).ToVisibility(true));
+            list.Bind(Resource.Id.MatchEventHomeLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(MatchReportEntryData.EventSource), x => ((EventSource)x == EventSource.Home).ToVisibility(true));
+            list.Bind(Resource.Id.MatchEventSystemLayout, nameof(Android.Widget.FrameLayout.Visibility), nameof(MatchReportEntryData.EventSource), x => ((EventSource)x == EventSource.System).ToVisibility(true));
+            list.Bind(Resource.Id.MatchEventSystemBackground, nameof(Android.Widget.FrameLayout.Visibility), nameof(MatchReportEntryData.EventSource), x => ((EventSource)x == EventSource.System).ToVisibility(true));
+            list.Bind(Resource.Id.MessageText, nameof(Android.Widget.TextView.Text), nameof(MatchReportEntryData.Message));
+            list.Bind(Resource.Id.MessageText, "TextStyle", nameof(MatchReportEntryData.EventSource),x => (EventSource)x == EventSource.System ? Resource.Style.TextTiny : Resource.Style.TextSmaller);
+            list.Bind(Resource.Id.MessageTime, nameof(Android.Widget.TextView.Text), nameof(MatchReportEntryData.Minute),x => $"{x}'");
+            list.Bind(Resource.Id.MessageTime, nameof(Android.Widget.TextView.Visibility), nameof(MatchReportEntryData.IsMinuteVisible), x => x.ToVisibility(true));
+            list.Bind(Resource.Id.MatchEventIcon, nameof(GTImageView.ImageResource), nameof(MatchReportEntryData.Type), x => GetIcon(x));
+            list.Bind(Resource.Id.MatchEventMessageStub, nameof(GTImageView.ImageResource), nameof(MatchReportEntryData.Type), x => GetBackground(x));
             Bind(list, nameof(list.DataSource), nameof(ViewModel.MatchEvents));
         }
 

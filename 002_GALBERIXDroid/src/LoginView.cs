@@ -25,11 +25,11 @@ namespace GALBERIX.Droid
             Bind(newPlayerButton, ViewModel.NewPlayerCommand);
             var facebookButton = FindViewById<LoginButton>(Resource.Id.FacebookLoginButton);
             facebookButton.SetPermissions(Settings.FacebookExtendedPermissions);
-            facebookButton.SetSoundEffect(Sounds.Tick);
-            loginButton.SetSoundEffect(Sounds.Tick);
-            supportButton.SetSoundEffect(Sounds.Tick);
-            quickStartButton.SetSoundEffect(Sounds.Tick);
-            newPlayerButton.SetSoundEffect(Sounds.Tick);
+            facebookButton.SetSoundEffect(Sounds.Button);
+            loginButton.SetSoundEffect(Sounds.Button);
+            supportButton.SetSoundEffect(Sounds.Button);
+            quickStartButton.SetSoundEffect(Sounds.Button);
+            newPlayerButton.SetSoundEffect(Sounds.Button);
         }
 
         public override void OnAppearing()

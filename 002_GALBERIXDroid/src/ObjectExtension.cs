@@ -48,31 +48,31 @@ namespace GALBERIX.Droid
             {
                 switch (characterEnum)
                 {
-                    case Character.ANNA_POINT:
+                    case Character.AnnaPoint:
                         return "characters_anna_point";
 
-                    case Character.ANNA_CHEER:
+                    case Character.AnnaCheer:
                         return "characters_anna_cheer";
 
-                    case Character.ANNA_NEUTRAL:
+                    case Character.Anna:
                         return "characters_anna_neutral";
 
-                    case Character.COACH_POINT:
+                    case Character.CoachPoint:
                         return "characters_coach_point";
 
-                    case Character.COACH_CHEER:
+                    case Character.CoachCheer:
                         return "characters_coach_cheer";
 
-                    case Character.COACH_NEUTRAL:
+                    case Character.Coach:
                         return "characters_coach_neutral";
 
-                    case Character.SCOUT_POINT:
+                    case Character.ScoutPoint:
                         return "characters_scout_point";
 
-                    case Character.SCOUT_CHEER:
+                    case Character.ScoutCheer:
                         return "characters_scout_cheer";
 
-                    case Character.SCOUT_NEUTRAL:
+                    case Character.Scout:
                         return "characters_scout_neutral";
 
                 }

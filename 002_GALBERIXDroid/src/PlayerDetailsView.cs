@@ -44,8 +44,8 @@ namespace GALBERIX.Droid
 			_colors = new Dictionary<TableCellColor, Color>
 			{
 				[TableCellColor.Default] = Resource.Color.primary.ToColor(Context),
-				[TableCellColor.ImportantText] = Resource.Color.importantTextColor.ToColor(Context),
-				[TableCellColor.MainTitle] = Resource.Color.badgeBackground.ToColor(Context)
+				[TableCellColor.Highlight] = Resource.Color.importantTextColor.ToColor(Context),
+				[TableCellColor.Accent] = Resource.Color.badgeBackground.ToColor(Context)
 			};
 			
 			LayoutInflater.From(Context).Inflate(Resource.Layout.PlayerDetails, this, true);
@@ -79,7 +79,7 @@ namespace GALBERIX.Droid
 					value.Text = skill.Text;
 					if (skill.IsHighlighted) 
 					{
-						value.SetTextColor(_colors[TableCellColor.ImportantText]);
+						value.SetTextColor(_colors[TableCellColor.Highlight]);
 					}
 
 					progressBar.MaxValue = skill.MaxValue;

@@ -50,7 +50,7 @@ namespace GALBERIX.Droid
 
         public async Task ShowErrorIfAny(IResponseObject response, Character character = Character.NotSpecified)
         {
-            if (response != null && response.Status != ResponseStatus.Ok && response.Status != ResponseStatus.ExceptionOccurred)
+            if (response != null && response.Status != ResponseStatus.OK && response.Status != ResponseStatus.ExceptionOccurred)
             {
                 await ShowInfoPopup(TextOops, response.ErrorMessage, null, character);
             }
@@ -108,7 +108,7 @@ namespace GALBERIX.Droid
 
         public async Task<bool> ShowYesNoMessageAsync(string title, string message, Character character = Character.NotSpecified)
         {
-            return await ShowDialogPopup(title, message, TextYes, TextNo, null, null, character) == PopupResult.Ok;
+            return await ShowDialogPopup(title, message, TextYes, TextNo, null, null, character) == PopupResult.Done;
         }
 
         public async Task<PopupResult> ShowPopupAsync<T>(T popupViewModel) where T : BasePopupViewModel
@@ -186,7 +186,7 @@ namespace GALBERIX.Droid
             };
 
             var popupResult = await ShowPopupAsync(popupViewModel);
-            if (popupResult == PopupResult.Ok)
+            if (popupResult == PopupResult.Done)
             {
                 buttonCallback?.Invoke();
             }
@@ -208,11 +208,11 @@ namespace GALBERIX.Droid
 
             var popupResult = await ShowPopupAsync(popupViewModel);
 
-            if (popupResult == PopupResult.Cancel)
+            if (popupResult == PopupResult.Canceled)
             {
                 noEvent?.Invoke();
             }
-            else if (popupResult == PopupResult.Ok)
+            else if (popupResult == PopupResult.Done)
             {
                 yesEvent?.Invoke();
             }
@@ -222,7 +222,7 @@ namespace GALBERIX.Droid
 
         void GoToShop(int tabIndex)
         {
-            ComponentFactory.Resolve<INavigationService>().NavigateTo(ScreenIdentifier.ShopScreen, tabIndex);
+            ComponentFactory.Resolve<INavigationService>().NavigateTo(ScreenIdentifier.Shop, tabIndex);
         }
     }
 }

@@ -18,10 +18,10 @@ namespace GALBERIX.Droid
             var startButton = FindViewById<Button>(Resource.Id.startButton);
             Bind(startButton, ViewModel.StartCommand);
             var backButton = FindViewById<Button>(Resource.Id.quickStartBackButton);
-            Bind(backButton, "Text", "BackButtonText", forView: false);
+            Bind(backButton, "Text", "BackButtonText");
             Bind(backButton, ViewModel.BackCommand);
             var countryButton = FindViewById<GTImageView>(Resource.Id.quickStartCountryLogo);
-            Bind(countryButton, "ImageName", "SelectedCountry", x => x.GetFlag(), forView: false);
+            Bind(countryButton, "ImageName", "SelectedCountry", x => x.GetFlag());
             Bind(countryButton, ViewModel.SelectCountryCommand);
 
             startButton.SetSoundEffect();
@@ -67,7 +67,7 @@ namespace GALBERIX.Droid
             list.Bind(Resource.Id.selectionContainer, "Command", "Command");
             list.Bind(Resource.Id.selectionContainer, "CommandParameter", "CommandParameter");
 
-            Bind(list, "DataSource", "Countries", forView: false);
+            Bind(list, "DataSource", "Countries");
             
             SetContent(list);
         }

@@ -48,7 +48,7 @@ namespace GALBERIX.Droid
 		{			
 			Bind (_button, ViewModel.RenewCommand);
 			Bind (_button, "Value", "Price");
-			Bind (_button, "Visibility", "Quality", x => ((decimal)x < 100).ToVisibility(reverse: false));
+			Bind (_button, "Visibility", "Quality", x => ((decimal)x < 100).ToVisibility());
 			Bind (Resource.Id.ImageGrass, "ImageName", "ImageName");
 
 			Bind (this, "Quality", "Quality");

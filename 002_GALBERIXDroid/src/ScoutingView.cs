@@ -38,7 +38,7 @@ namespace GALBERIX.Droid
 			var combo = instructView.FindViewById<ComboBox>(Resource.Id.instructComboBox);
 			combo.Items = ViewModel.PositionsList;
 			combo.Text = "SelectPosition".Translate();
-			Bind(combo, nameof(combo.SelectedPositionIndex));
+			Bind(combo, nameof(ViewModel.SelectedPositionIndex));
 			Bind(combo, "Enabled", nameof(ViewModel.IsPremiumInstructEnabled), null, false);
 
 			// instruct

@@ -29,7 +29,7 @@ namespace GALBERIX.Droid
                 case SocialNetworkType.Messenger:
                     ShareViaMessenger(url, text);
                     break;
-                case SocialNetworkType.Others:
+                case SocialNetworkType.Other:
                     ShareViaOthers(url, text);
                     break;
             }

@@ -79,7 +79,7 @@ namespace GALBERIX.Droid
 
 		private TableCellColor GetGoodColor(object x)
 		{
-			return ((bool)x == false) ? TableCellColor.Red : TableCellColor.Green;
+			return ((bool)x == false) ? TableCellColor.Negative : TableCellColor.Positive;
 		}
 
 		private void BindButton(View button)

@@ -34,6 +34,6 @@ namespace GALBERIX.Droid
             Bind(doneButton, nameof(GTButton.Title), nameof(StarterPackagePopupViewModel.ConfirmButtonTitle));
         }
 
-        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.ButtonDone);
+        private void OnDoneButtonClicked(object sender, EventArgs eventArgs) => ClosePopup(PopupResult.Done);
     }
 }

@@ -1,6 +1,5 @@
 using Android.Content;
 using GALBERIX.Core;
-using GALBERIX.Droid.Extensions;
 
 namespace GALBERIX.Droid
 {

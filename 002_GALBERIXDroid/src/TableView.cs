@@ -248,7 +248,7 @@ namespace GALBERIX.Droid
             {
                 case CellType.Avatar:
                     return new PlayerRoundAvatar(Context);
-                case CellType.Timer:
+                case CellType.TextTimer:
                     return new TextTimer(Context);
                 case CellType.Strength:
                     return new StrengthView(Context);
@@ -260,9 +260,9 @@ namespace GALBERIX.Droid
                     return new BaseTimer(Context);
                 case CellType.ImageButton:
                     return new ImageButtonCellView(Context);
-                case CellType.Player:
+                case CellType.PlayerInfo:
                     return new PlayerInfoCellView(Context);
-                case CellType.Team:
+                case CellType.TeamInfo:
                     return new TeamInfoCellView(Context);
                 case CellType.TitleSubtitle:
                     return new TitleSubtitleCellView(Context);
@@ -568,7 +568,7 @@ namespace GALBERIX.Droid
         /// </summary>
         static Dictionary<TableRowBackground, int> _tableSectionBackgroundColors = new Dictionary<TableRowBackground, int>
     {
-        { TableRowBackground.Normal, Resource.Color.table_section_normal },
+        { TableRowBackground.Default, Resource.Color.table_section_normal },
         { TableRowBackground.PlayoffTop, Resource.Color.table_section_playoff_top },
         { TableRowBackground.Playoff, Resource.Color.table_section_playoff },
         { TableRowBackground.Relegation, Resource.Color.table_section_relegation }

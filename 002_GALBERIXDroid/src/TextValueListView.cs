@@ -18,9 +18,9 @@ namespace GALBERIX.Droid
 
             SetContentPadding(0, Resources.GetDimensionPixelSize(Resource.Dimension.cell_padding_vertical));
 
-            Bind(Resource.Id.itemText, nameof(ImageTextValueCell.Text), nameof(ImageTextValueCell.Text));
-            Bind(Resource.Id.itemValue, nameof(ImageTextValueCell.Text), nameof(ImageTextValueCell.Value));
-            Bind(Resource.Id.itemImage, nameof(ImageTextValueCell.ImageResource), nameof(ImageTextValueCell.ImageName), (x) => (x?.ToString()?.GetImageId(Context)));
+            Bind(Resource.Id.itemText, nameof(TextValueItem.Text), nameof(TextValueItem.Text));
+            Bind(Resource.Id.itemValue, nameof(TextValueItem.Text), nameof(TextValueItem.Value));
+            Bind(Resource.Id.itemImage, nameof(GTImageView.ImageResource), nameof(TextValueItem.ImageName), (x) => (x?.ToString()?.GetImageId(Context)));
 
         }
     }

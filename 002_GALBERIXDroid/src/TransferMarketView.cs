@@ -18,10 +18,10 @@ namespace GALBERIX.Droid
 		public TransferMarketView(Context context)
 			: base(context)
 		{
-			AddTransfermarketTable("SearchResult".Translate(), "SearchResult", Character.Normal, "NoResultsDescription".Translate(), "QuickSearch".Translate(), "Reset".Translate(), ViewModel.GoToSearchCommand, ViewModel.ResetAndSearchCommand);
+			AddTransfermarketTable("SearchResult".Translate(), "SearchResult", Character.Coach, "NoResultsDescription".Translate(), "QuickSearch".Translate(), "Reset".Translate(), ViewModel.GoToSearchCommand, ViewModel.ResetAndSearchCommand);
 			AddQuickSearch();
-			AddTransfermarketTable("BidsFavourites".Translate(), "BidsFavourites", Character.Positive, "NoBidsDescription".Translate(), "QuickSearch".Translate(), "GoToTransfermarket".Translate(), ViewModel.GoToSearchCommand, ViewModel.GoToResultCommand);
-			AddTransfermarketTable("MyAuctions".Translate(), "MyAuctions", Character.Positive, "NoAuctionsDescription".Translate(), "Squad".Translate(), null, ViewModel.GoToSquadCommand, null);
+			AddTransfermarketTable("BidsFavourites".Translate(), "BidsFavourites", Character.CoachCheer, "NoBidsDescription".Translate(), "QuickSearch".Translate(), "GoToTransfermarket".Translate(), ViewModel.GoToSearchCommand, ViewModel.GoToResultCommand);
+			AddTransfermarketTable("MyAuctions".Translate(), "MyAuctions", Character.CoachCheer, "NoAuctionsDescription".Translate(), "Squad".Translate(), null, ViewModel.GoToSquadCommand, null);
 		}
 
 		void AddTransfermarketTable(string tabName, string listPropertyName, Character character, string noDataMessage, string noDataButton1Text, string noDataButton2Text, ICommand noDataButton1Command, ICommand noDataButton2Command)

@@ -48,7 +48,7 @@ namespace GALBERIX.Droid
 
 		private void OnDoneButtonClicked(object sender, EventArgs eventArgs)
 		{			
-			ClosePopup (PopupResult.Ok);
+			ClosePopup (PopupResult.Done);
 		}
 	}
 }

@@ -57,7 +57,7 @@ namespace GALBERIX.Droid
 
         private void OnDoneButtonClicked(object sender, EventArgs e)
         {
-            ClosePopup(PopupResult.Ok);
+            ClosePopup(PopupResult.Done);
         }
     }
 }

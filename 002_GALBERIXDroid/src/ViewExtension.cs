@@ -17,11 +17,11 @@ namespace GALBERIX.Droid
 
         static Dictionary<TableCellColor, int> _colors = new Dictionary<TableCellColor, int>()
         {
-            { TableCellColor.DEFAULT, Resource.Color.black },
-            { TableCellColor.NEUTRAL, Resource.Color.light_gray },
-            { TableCellColor.NEGATIVE, Resource.Color.red },
-            { TableCellColor.POSITIVE, Resource.Color.green },
-            { TableCellColor.WARNING, Resource.Color.orange }
+            { TableCellColor.Default, Resource.Color.black },
+            { TableCellColor.Accent, Resource.Color.light_gray },
+            { TableCellColor.Negative, Resource.Color.red },
+            { TableCellColor.Positive, Resource.Color.green },
+            { TableCellColor.Highlight, Resource.Color.orange }
         };
 
         public static void FadeIn(this View view)
@@ -55,8 +55,8 @@ namespace GALBERIX.Droid
         {
             switch (alignment)
             {
-                case TableCellAlignment.RIGHT: return GravityFlags.End | GravityFlags.CenterVertical;
-                case TableCellAlignment.CENTER: return GravityFlags.Center;
+                case TableCellAlignment.Right: return GravityFlags.End | GravityFlags.CenterVertical;
+                case TableCellAlignment.Center: return GravityFlags.Center;
                 default: return GravityFlags.Start | GravityFlags.CenterVertical;
             }
         }
@@ -65,7 +65,7 @@ namespace GALBERIX.Droid
 
         public static int ToFontSize(this TableCellFontSize fontsize)
         {
-            return fontsize == TableCellFontSize.SMALL ? Resource.Style.TextViewSlim : Resource.Style.TextViewStyle;
+            return fontsize == TableCellFontSize.Small ? Resource.Style.TextViewSlim : Resource.Style.TextViewStyle;
         }
 
         public static void SetSize(this View view, int width, int height)
@@ -76,7 +76,7 @@ namespace GALBERIX.Droid
             view.LayoutParameters = layoutParams;
         }
 
-        public static void SetSoundEffect(this View view, Sounds sound=Sounds.NONE)
+        public static void SetSoundEffect(this View view, Sounds sound=Sounds.None)
         {
             var listener = new SoundTouchListener(sound);
             view.SetOnTouchListener(listener);

@@ -1,0 +1,8 @@
+namespace GALBERIX.Droid
+{
+    public static class Constants
+    {
+        public const string CURRENCY_SIGN = "€";
+        public const string CLUB_SPLITTER = " | ";
+    }
+}
