@@ -157,7 +157,7 @@ namespace GALBERIX.GameServer
                         if (!IsSigned(request))
                             result = new ResponseObject { Status = ResponseStatus.AuthenticationError, ErrorMessage = "The request's signature does not match." };
                         else if (auth && !call.W.Sessions.TryGetValue(request.Token ?? "", out call.Me))
-                            result = new ResponseObject { Status = ResponseStatus.Unauthorized };
+                            result = new ResponseObject { Status = ResponseStatus.Unauthorized, ErrorMessage = "Your session has ended; you are logged in again." };
                         else
                             result = handler(call, request);
                     }

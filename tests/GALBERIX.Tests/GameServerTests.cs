@@ -60,6 +60,7 @@ namespace GALBERIX.Tests
         }
     }
 
+    [Collection("Backend")]
     public class GameServerTests : IClassFixture<GameServerFixture>
     {
         readonly GameServerFixture _f;
