@@ -53,6 +53,15 @@ namespace GALBERIX.Tests
             return new TextHost(typeof(MainActivity));
         }
 
+        /// <summary>Starts the app fresh and registers a new club through quick start; the app is on its Club screen.</summary>
+        public TextHost StartWithClub(string club)
+        {
+            var app = Start();
+            Run(app, "tap QuickStartButton", "type quickStartTeamName " + club, "tap quickStartCountryLogo", "tap Germany", "tap startButton");
+            Shows(app, "#clubNameLabel TextView \"" + club + "\"");
+            return app;
+        }
+
         /// <summary>Runs the commands one by one; the screen after the last.</summary>
         public static string Run(TextHost app, params string[] commands)
         {
@@ -78,10 +87,7 @@ namespace GALBERIX.Tests
         [Fact]
         public void QuickStartRegistersAGuestAndOpensTheClub()
         {
-            using var app = _app.Start();
-            AppFixture.Shows(app, "#QuickStartButton");
-            AppFixture.Run(app, "tap QuickStartButton", "type quickStartTeamName Harbour Rovers", "tap quickStartCountryLogo", "tap Germany", "tap startButton");
-            AppFixture.Shows(app, "#clubNameLabel TextView \"Harbour Rovers\"");
+            using var app = _app.StartWithClub("Harbour Rovers");
             AppFixture.Shows(app, "#moneyLabel TextView \"250,000\"");
         }
 
