@@ -7,5 +7,12 @@ namespace GALBERIX.Core
     [DataContract]
     public class IndividualTrainingInfo : RequestObject
     {
+        [DataMember(EmitDefaultValue = false)]
+        public Guid PlayerId { get; set; }
+        /// <summary>
+        /// Index in Skill.GetAllSkills().
+        /// </summary>
+        [DataMember(EmitDefaultValue = false)]
+        public int SkillIndex { get; set; }
     }
 }

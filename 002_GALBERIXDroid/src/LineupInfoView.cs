@@ -1,6 +1,7 @@
 using Android.Content;
 using Android.Graphics;
 using GALBERIX.Core;
+using LineupData = GALBERIX.Core.NewLineupStatusData;
 
 namespace GALBERIX.Droid
 {
@@ -24,7 +25,7 @@ namespace GALBERIX.Droid
             lineupsView.Bind(Resource.Id.LineupItemAway, nameof(Android.Widget.TextView.Text), nameof(LineupData.AwayName));
             lineupsView.Bind(Resource.Id.LineupItemLineupStatus, nameof(Android.Widget.TextView.Text), nameof(LineupData.LineupStatus), x => $"LineupStatus_{(LineupStatus)x}".Translate());
             lineupsView.Bind(Resource.Id.LineupItemLineupStatus, "TextColor", nameof(LineupData.LineupStatus), x => StatusToColor((LineupStatus)x));
-            lineupsView.Bind(Resource.Id.LineupItemWarningView, nameof(lineupsView.Visibility), nameof(LineupData.LineupStatus), x => ((LineupStatus)x != LineupStatus.Ok).ToVisibility(true));
+            lineupsView.Bind(Resource.Id.LineupItemWarningView, nameof(lineupsView.Visibility), nameof(LineupData.LineupStatus), x => ((LineupStatus)x != LineupStatus.OK).ToVisibility(true));
             lineupsView.Bind(Resource.Id.LineupItemWarningView, "Command", nameof(ViewModel.ShowWarningCommand));
             Bind(lineupsView, nameof(lineupsView.DataSource), nameof(ViewModel.Lineups));
 
@@ -36,11 +37,11 @@ namespace GALBERIX.Droid
             Color color;
             switch (status)
             {
-                case LineupStatus.Warning:
+                case LineupStatus.Incomplete:
                     color = Resource.Color.base_orange.ToColor(Context);
                     break;
 
-                case LineupStatus.Error:
+                case LineupStatus.NoLineup:
                     color = Resource.Color.base_red.ToColor(Context);
                     break;
 

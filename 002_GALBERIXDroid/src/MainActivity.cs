@@ -194,6 +194,7 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.League, typeof(LeagueView));
             navigation.Register(ScreenIdentifier.Live, typeof(LiveView));
             navigation.Register(ScreenIdentifier.Settings, typeof(SettingsView));
+            navigation.Register(ScreenIdentifier.Lineup, typeof(LineupInfoView));
         }
 
         #endregion

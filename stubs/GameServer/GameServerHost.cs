@@ -58,6 +58,7 @@ namespace GALBERIX.GameServer
             SquadRoutes.Map(app);
             StadiumRoutes.Map(app);
             CompetitionRoutes.Map(app);
+            TrainingRoutes.Map(app);
             return app;
         }
     }

@@ -251,45 +251,7 @@ namespace GALBERIX.GameServer
 
             #endregion
 
-            #region Training and line-ups
-
-            // Their data classes carry no fields yet (their screens are still missing), so these answer
-            // with the envelope; the tactic and the camps keep what is sent.
-            app.Post<RequestObject>("Training/GetTraining", (c, r) => Api.Ok(new TrainingData()));
-            app.Post<TeamTrainingInfo>("Training/SaveTeamTraining", (c, r) => Api.Ok(new TeamTrainingData()));
-            app.Post<IdRequest>("Training/SaveTacticTraining", (c, r) =>
-            {
-                if (c.W.Tactics.All(t => t.ID != r.Id))
-                    throw new Refusal("No such tactic.", ResponseStatus.InvalidRequest);
-                c.Me.TacticId = r.Id;
-                return Tactics(c);
-            });
-            app.Post<TrainingCampBookInfo>("Training/BookCamp", (c, r) => Api.Ok(new TrainingCampData { UpdateCampsCost = CampsUpdateCost, IsUpdateEnabled = true }));
-            app.Post<RequestObject>("Training/CancelCamp", (c, r) => Api.Ok(new TrainingCampData { UpdateCampsCost = CampsUpdateCost, IsUpdateEnabled = true }));
-            app.Post<RequestObject>("Training/UpdateCamps", (c, r) =>
-            {
-                c.PayStars(CampsUpdateCost);
-                return Api.Ok(new TrainingCampData { UpdateCampsCost = CampsUpdateCost, IsUpdateEnabled = true });
-            });
-            app.Post<IndividualTrainingInfo>("Training/StartIndividualTraining", (c, r) => Api.Ok(new IndividualTrainingData()));
-            app.Post<IndividualTrainingInfo>("Training/CancelIndividualTraining", (c, r) => Api.Ok(new IndividualTrainingData()));
-            app.Post<IndividualTrainingInfo>("Training/RenewIndividualTraining", (c, r) => Api.Ok(new IndividualTrainingData()));
-            app.Post<RequestObject>("Training/RenewAllIndividualTrainings", (c, r) => Api.Ok(new IndividualTrainingData()));
-
-            app.Post<RequestObject>("Lineup/GetLineups", (c, r) => Api.Ok(new LineupsResponse()));
-            app.Post<LineupRequest>("Lineup/GetMatchLineup", (c, r) =>
-            {
-                var match = c.W.Matches.FirstOrDefault(m => m.Id == r.Id);
-                return Api.Ok(new MatchLineupResponse { Tactics = c.W.Tactics.ToArray(), IsLocked = match?.Played ?? false, HomeShirt = c.Me.HomeShirt });
-            });
-            app.Post<SaveLineupRequest>("Lineup/SaveLineup", (c, r) =>
-            {
-                if (c.W.Matches.FirstOrDefault(m => m.Id == r.Id)?.Played == true)
-                    throw new Refusal("The match has been played.");
-                return Api.Ok();
-            });
-
-            #endregion
+            // Training and line-ups: TrainingRoutes.cs.
         }
 
         /// <summary>A player of the own squad, a scouted one or one on the market.</summary>
@@ -357,19 +319,5 @@ namespace GALBERIX.GameServer
             Sellings = c.W.Lots.Where(l => l.SellerId == c.Me.Id).Select(l => Lot(c.W, l)).ToArray(),
             MyTeamId = c.Me.Id,
         });
-
-        private static TacticTrainingData Tactics(Call c)
-        {
-            var list = c.W.Tactics;
-            return Api.Ok(new TacticTrainingData
-            {
-                SelectedTacticId = c.Me.TacticId,
-                TacticBonusList = list.Select((t, i) => new TacticBonus
-                {
-                    Tactic = t,
-                    CounterTactics = new[] { list[(i + 1) % list.Count], list[(i + 2) % list.Count] }.Select(x => new CounterTactic { TacticId = x.ID, TacticName = x.Name }).ToArray(),
-                }).ToArray(),
-            });
-        }
     }
 }

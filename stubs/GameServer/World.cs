@@ -28,6 +28,12 @@ namespace GALBERIX.GameServer
         public DateTime LastDailyReward, NextScouting, NextPremiumScouting, LadderDate;
         public List<SquadPlayerData> Scouted = new();
         public Guid TacticId;
+        public Dictionary<Guid, MatchFormationData> Lineups = new();
+        public int TrainingMain, TrainingSub;
+        public DateTime TrainingChanged, TacticSince;
+        public Dictionary<Guid, int> TacticLevels = new();
+        public List<TrainingCampItem> Camps = new();
+        public Dictionary<Guid, (int Skill, decimal Change, DateTime End)> Trainings = new();
         public NotificationSettings Notifications = new() { System = true, MatchResults = true, LineupIncomplete = true, FriendInvite = true, FriendlyMatch = true, AuctionOverbid = true, IneffectiveTraining = true };
 
         public decimal Strength => Players.Count == 0 ? 0 : Math.Round(Players.OrderByDescending(p => p.Strength).Take(11).Average(p => p.Strength), 1);
