@@ -195,6 +195,7 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.Live, typeof(LiveView));
             navigation.Register(ScreenIdentifier.Settings, typeof(SettingsView));
             navigation.Register(ScreenIdentifier.Lineup, typeof(LineupInfoView));
+            navigation.Register(ScreenIdentifier.Lineup_Formation, typeof(LineupFormationView));
         }
 
         #endregion

@@ -21,6 +21,7 @@ namespace GALBERIX.Droid
             { TableCellColor.Accent, Resource.Color.light_gray },
             { TableCellColor.Negative, Resource.Color.red },
             { TableCellColor.Positive, Resource.Color.green },
+            { TableCellColor.Light, Resource.Color.light_gray },
             { TableCellColor.Highlight, Resource.Color.orange }
         };
 
