@@ -52,6 +52,8 @@ namespace GALBERIX.Droid
                 _starImage.Visibility = _ispremium.ToVisibility();
 
                 _valueLabel.SetTextColor((_ispremium ? Resource.Color.white : Resource.Color.white40).ToColor(Context));
+                if (Value > 0)
+                    _valueLabel.Text = (_ispremium ? string.Empty : "€") + Value.ToShortValue();
             }
         }
 

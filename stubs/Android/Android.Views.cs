@@ -685,6 +685,19 @@ namespace Android.Views
             _children.Clear();
         }
 
+        /// <summary>Places each child at its margins, its own size or (match/wrap) the rest of this group's: a crude frame, not Android's measuring.</summary>
+        protected override void OnLayout(bool changed, int left, int top, int right, int bottom)
+        {
+            foreach (var child in _children.ToList())
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int l = m?.LeftMargin ?? 0, t = m?.TopMargin ?? 0;
+                int w = child.LayoutParameters?.Width >= 0 ? child.LayoutParameters.Width : Math.Max(0, right - left - l);
+                int h = child.LayoutParameters?.Height >= 0 ? child.LayoutParameters.Height : Math.Max(0, bottom - top - t);
+                child.Layout(l, t, l + w, t + h);
+            }
+        }
+
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
         public override bool DispatchTouchEvent(MotionEvent e)

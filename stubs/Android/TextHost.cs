@@ -202,18 +202,47 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case ImageView image when image.Drawable?.ResourceId > 0:
+                    return "<" + ResourceRegistry.GetName(image.Drawable.ResourceId) + ">" + (view.Selected ? " [selected]" : "");
                 default:
                     return view.Selected ? "[selected]" : null;
             }
         }
 
-        /// <summary>Clicks the first visible view with that id name, else with that text (or its nearest clickable parent).</summary>
+        /// <summary>Clicks the visible view with that id name, else with that text, else with that image (or its nearest clickable parent);
+        /// "what@N" takes the N-th such view from the top, else the last. A view that nothing clicks is touched at its centre.</summary>
         public bool Tap(string what)
         {
-            var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what) ?? Find(v => (v as TextView)?.Text == what);
+            int at = what.LastIndexOf('@'), n = 0;
+            if (at > 0 && int.TryParse(what.Substring(at + 1), out n))
+                what = what.Substring(0, at);
+            string image = what.Trim('<', '>');
+            var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what, n) ?? Find(v => (v as TextView)?.Text == what, n)
+                ?? Find(v => v is ImageView i && i.Drawable?.ResourceId > 0 && ResourceRegistry.GetName(i.Drawable.ResourceId) == image, n);
             for (var v = view; v != null; v = v.Parent as View)
                 if (v.Enabled && v.Clickable && v.PerformClick())
                     return true;
+            return view != null && Touch(view);
+        }
+
+        /// <summary>A finger down and up at the view's centre, laid out on the screen; the view or the nearest parent that takes the touch gets it.</summary>
+        private bool Touch(View view)
+        {
+            var metrics = Activity.Resources.DisplayMetrics;
+            for (int pass = 0; pass < 2; pass++)
+                Activity.Window.DecorView.Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
+            int[] at = new int[2], own = new int[2];
+            view.GetLocationOnScreen(at);
+            long time = Environment.TickCount64;
+            for (var v = view; v != null; v = v.Parent as View)
+            {
+                v.GetLocationOnScreen(own);
+                float x = at[0] - own[0] + view.Width / 2f, y = at[1] - own[1] + view.Height / 2f;
+                if (!v.DispatchTouchEvent(MotionEvent.Obtain(time, time, MotionEventActions.Down, x, y)))
+                    continue;
+                v.DispatchTouchEvent(MotionEvent.Obtain(time, time + 50, MotionEventActions.Up, x, y));
+                return true;
+            }
             return false;
         }
 
@@ -226,12 +255,12 @@ namespace Android.Host
             return true;
         }
 
-        private View Find(Func<View, bool> match)
+        private View Find(Func<View, bool> match, int n = 0)
         {
             var found = new List<View>();
             Walk(Activity?.Window.DecorView, match, found);
             // The last match is on top: popups are added after the page.
-            return found.LastOrDefault();
+            return n > 0 ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
         }
 
         private static void Walk(View view, Func<View, bool> match, List<View> found)

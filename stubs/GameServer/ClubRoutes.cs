@@ -190,9 +190,9 @@ namespace GALBERIX.GameServer
                 if (r.Equipment == (int)EquipmentType.Emblem)
                     c.Me.Logo = item.Image;
                 else if (r.InUse == 2)
-                    c.Me.AwayShirt = item.Image;
+                    (c.Me.AwayShirt, c.Me.HomeShirt) = (item.Image, c.Me.HomeShirt == item.Image ? c.Me.AwayShirt : c.Me.HomeShirt);
                 else
-                    c.Me.HomeShirt = item.Image;
+                    (c.Me.HomeShirt, c.Me.AwayShirt) = (item.Image, c.Me.AwayShirt == item.Image ? c.Me.HomeShirt : c.Me.AwayShirt);
                 return Api.Ok();
             });
 

@@ -15,6 +15,8 @@ namespace GALBERIX.GameServer
             app.Post<IdRequest>("Stadium/GetStadium", (c, r) =>
             {
                 var t = ClubRoutes.Other(c, r.Id);
+                foreach (var b in t.Buildings)
+                    b.HasWarning = NeedsOffice(t, b);
                 var home = c.W.Matches.Where(m => m.Played && !m.Friendly && m.Home == t.Id).OrderBy(m => m.Date).ToList();
                 long Visitors(Match m) => Math.Min(t.Capacity, t.Fans * 3 - (m.Matchday * 37 % 500));
                 return Api.Ok(new StadiumResponse
@@ -52,6 +54,8 @@ namespace GALBERIX.GameServer
                     throw new Refusal("Another building is under construction.");
                 if (b.CurrentValue >= b.MaxValue)
                     throw new Refusal($"{b.Name} has reached its top level.");
+                if (NeedsOffice(c.Me, b))
+                    throw new Refusal($"{b.Name} level {b.CurrentValue + 1} needs the office at level {b.CurrentValue + 1}.");
                 if (r.IsPremium)
                     c.PayStars((long)b.UpgradeCostPremium);
                 else
@@ -92,6 +96,10 @@ namespace GALBERIX.GameServer
 
             app.Post<RequestObject>("Stadium/GetUnderConstruction", (c, r) => Api.Ok(new UnderConstructionResponse { Building = c.Me.Buildings.FirstOrDefault(b => b.IsUnderConstruction) }));
         }
+
+        /// <summary>A building other than the office and the stadium's places goes no higher than the office's level.</summary>
+        private static bool NeedsOffice(Team t, BuildingData b) =>
+            b.EffectName != "Places" && b.Id != Guids.Building_Office && b.CurrentValue + 1 > (t.Buildings.FirstOrDefault(x => x.Id == Guids.Building_Office)?.CurrentValue ?? 0);
 
         private static int GrassCost(Team t) => (int)(100 - t.Grass) * 500;
 
