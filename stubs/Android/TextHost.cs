@@ -146,7 +146,7 @@ namespace Android.Host
                         OnUi(() => AppHost.Back());
                         break;
                     default:
-                        return "commands: screen, tap <id-name|text>, type <id-name> <text>, back, quit";
+                        return "commands: screen, tap <id-name|text|image-name>[@N], type <id-name> <text>, back, quit";
                 }
             }
             catch (Exception e)

@@ -83,7 +83,7 @@ namespace GALBERIX.GameServer
             (Guids.Building_StadiumSeats, "Seats", "Places", 15000, 3000, 90),
             (Guids.Building_StadiumVips, "VIP boxes", "Places", 500, 20, 1500),
             (Guids.Building_Fanshop, "Fan shop", "Income", 20, 2, 60000),
-            (Guids.Building_Office, "Office", "Scouting", 20, 1, 50000),
+            (Guids.Building_Office, "Office", "Scouting", 20, 3, 50000),
             (Guids.Building_Museum, "Museum", "Fans", 20, 0, 80000),
             (Guids.Building_Hotel, "Hotel", "Income", 20, 0, 120000),
             (Guids.Building_MedCenter, "Medical centre", "Healing", 20, 1, 70000),

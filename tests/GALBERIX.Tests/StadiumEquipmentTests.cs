@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.Host;
+using GALBERIX.Core;
+using Xunit;
+
+namespace GALBERIX.Tests
+{
+    /// <summary>The stadium (buildings, places, rename, grass, statistics) and the equipment screen, through the text host.</summary>
+    [Collection("Backend")]
+    public class StadiumEquipmentTests : IClassFixture<AppFixture>
+    {
+        readonly AppFixture _app;
+
+        public StadiumEquipmentTests(AppFixture app) => _app = app;
+
+        /// <summary>A new club past the tour, on the screen of that menu item; commands settle sooner (build timers tick every second).</summary>
+        TextHost Open(string club, string menu)
+        {
+            var app = _app.StartWithClub(club);
+            // The tour shows once a process (the tutorial's state is static).
+            while (app.Screen().Contains("#ButtonDone GTButton"))
+                app.Do("tap ButtonDone");
+            app.Longest = TimeSpan.FromSeconds(6);
+            AppFixture.Run(app, "tap menuButton", "tap " + menu);
+            AppFixture.Shows(app, "#titleLabel TextView \"" + menu + "\"");
+            return app;
+        }
+
+        static int Stars(TextHost app) => Count(app, "starsLabel");
+
+        static int Money(TextHost app) => Count(app, "moneyLabel");
+
+        static int Count(TextHost app, string label) =>
+            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#" + label + " TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+
+        static string Label(string label, int value) => "#" + label + " TextView \"" + value.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "\"";
+
+        static void Sees(TextHost app, string command, string text)
+        {
+            app.Do(command);
+            AppFixture.Shows(app, text);
+        }
+
+        [Fact]
+        public void Buildings_are_built_with_money_or_stars_locked_while_one_builds_sped_up_and_warned_about_the_office()
+        {
+            using var app = Open("Stadium Rovers", "Stadium");
+            int stars = Stars(app);
+            Sees(app, "tap building_fanshop01", "#headerTitle TextView \"Fan shop - Level 2\"");
+            Sees(app, "tap buildButton1", "#moneyLabel TextView \"70,000\"");
+            AppFixture.Shows(app, "BuildingView <building_fanshop>");
+
+            Sees(app, "tap building_office01", "#lockedImage ImageView");
+            Sees(app, "tap lockedImage", "\"BuildingInProgressMessage\"");
+            AppFixture.Run(app, "tap infoDone", "tap btnClose");
+
+            Sees(app, "tap building_fanshop", "#speedUpButton GTButton");
+            Sees(app, "tap speedUpButton", "\"BuildingSpeedupQuestion\"");
+            Sees(app, "tap doneButton", Label("starsLabel", stars - 6));
+
+            // Level 4 needs the office at level 4: the popup warns and offers no build.
+            Sees(app, "tap building_fanshop01", "#infoButton ImageView");
+            Assert.DoesNotContain("#buildButton1", app.Screen());
+            Sees(app, "tap infoButton", "\"BuildingRequirementText\"");
+            AppFixture.Run(app, "tap infoDone", "tap btnClose");
+
+            Sees(app, "tap building_museum00", "#buildButton2 GTButton");
+            Sees(app, "tap buildButton2", "\"BuildingUpgradeQuestion\"");
+            Sees(app, "tap doneButton", Label("starsLabel", stars - 16));
+            AppFixture.Shows(app, "BuildingView <building_museum01>");
+
+            // A build above the balance: the app's own message, and nothing is spent.
+            Sees(app, "tap building_hotel00", "#headerTitle TextView \"Hotel\"");
+            Sees(app, "tap buildButton1", "#infoText TextView \"NoMoneyMessage\"");
+            AppFixture.Run(app, "tap infoDone", "tap btnClose");
+            AppFixture.Shows(app, "#moneyLabel TextView \"70,000\"");
+
+            Sees(app, "tap building_stadion01", "#BlockSeats LinearLayout");
+            AppFixture.Run(app, "tap ButtonPlus@2", "tap ButtonPlus@2", "tap ButtonPlus@1", "tap ButtonMinus@1");
+            AppFixture.Shows(app, "#TextCurrent TextView \"3,002\"");
+            Sees(app, "tap ButtonBuild", "#moneyLabel TextView \"69,820\"");
+            AppFixture.Shows(app, "#buildingNameLabel TextView \"Stadium Rovers Arena\"");
+        }
+
+        [Fact]
+        public void The_stadium_is_renamed_for_stars_its_grass_renewed_for_money_and_its_statistics_show_both()
+        {
+            using var app = Open("Grass Rovers", "Stadium");
+            int stars = Stars(app), money = Money(app);
+            Sees(app, "tap contextMenuButton", "\"StadiumRenameTitle\"");
+            Sees(app, "tap StadiumRenameTitle", "#entryText TextField");
+            Assert.Contains("#btnDone GTButton (disabled)", app.Screen());
+            app.Do("type entryText Rovers Park");
+            Sees(app, "tap btnDone", "\"StadiumRenameQuestion\"");
+            Sees(app, "tap doneButton", Label("starsLabel", stars - 10));
+
+            AppFixture.Run(app, "tap contextMenuButton", "tap StadiumRenewGrass");
+            AppFixture.Shows(app, "#GradientProgressBar_largeTextview TextView \"80.0%\"");
+            Sees(app, "tap ButtonRenew", "\"StadiumRenewGrassQuestion\"");
+            Sees(app, "tap doneButton", Label("moneyLabel", money - 10000));
+            AppFixture.Shows(app, "\"100.0%\"");
+            Assert.DoesNotContain("#ButtonRenew", app.Screen());
+
+            AppFixture.Run(app, "tap btnClose", "tap contextMenuButton", "tap Statistics");
+            AppFixture.Shows(app, "#statisticsCaption TextView \"Rovers Park\"");
+            AppFixture.Shows(app, "#statisticsCaption TextView \"Seats\"");
+        }
+
+        [Fact]
+        public void Shirts_are_worn_home_or_away_emblems_activated_and_both_bought_for_stars()
+        {
+            using var app = Open("Shirt Rovers", "Equipment");
+            int stars = Stars(app);
+            AppFixture.Shows(app, "#EquipmentItemIcon GTImageView <trikot2>");
+            Sees(app, "tap EquipmentHomeButton@2", "#EquipmentAwayButton GTButton (disabled)");
+            var mine = app.Screen();
+            // trikot2 is home now, trikot1 (home before) away.
+            Assert.Matches("<trikot1>\\s+#EquipmentHomeButton GTButton\\s+#button_titleLabel TextView \"Home\"\\s+#EquipmentAwayButton GTButton \\(disabled\\)", mine);
+            Assert.Matches("<trikot2>\\s+#EquipmentHomeButton GTButton \\(disabled\\)", mine);
+
+            Sees(app, "tap EquipmentItemButton@1", "\"BuyShirtsQuestion\"");
+            Sees(app, "tap doneButton", Label("starsLabel", stars - 20));
+            AppFixture.Shows(app, "<trikot3>\n      #EquipmentHomeButton");
+
+            // trikot8 costs 50 stars, more than are left.
+            Assert.True(stars - 20 < 50);
+            Sees(app, "tap EquipmentItemButton@5", "\"NoGTStarsMessage\"");
+            app.Do("tap Ok");
+            AppFixture.Shows(app, Label("starsLabel", stars - 20));
+
+            Sees(app, "tap MyEmblems", "#EquipmentItemIcon GTImageView <wappen02_normal>");
+            Sees(app, "tap EquipmentItemButton@7", "<wappen02_normal>\n      #EquipmentItemButton GTButton (disabled)");
+            Sees(app, "tap BuyEmblems", "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_starImageView");
+            Sees(app, "tap EquipmentItemButton@4", "\"BuyEmblemsQuestion\"");
+            Sees(app, "tap doneButton", Label("starsLabel", stars - 35));
+            AppFixture.Shows(app, "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_titleLabel TextView \"Activate\"");
+        }
+    }
+
+    /// <summary>The stand-in's rules under those screens, through the core's services.</summary>
+    [Collection("Backend")]
+    public class StadiumEquipmentRuleTests : IClassFixture<GameServerFixture>
+    {
+        public StadiumEquipmentRuleTests(GameServerFixture fixture)
+        {
+        }
+
+        static T Get<T>() where T : class => ComponentFactory.Resolve<T>();
+
+        static async Task Register(string club)
+        {
+            var countries = await Get<ICommonService>().GetCountries();
+            var registered = await Get<IRegisterService>().Register(new RegisterRequest { IsGuest = true, TeamName = club, CountryId = countries.Countries[1].Id });
+            await Get<ICredentialService>().SaveCredentials(new AuthRequest { Login = registered.Login, Password = registered.Password });
+            Assert.Equal(ResponseStatus.OK, (await Get<IAuthService>().Login()).Status);
+        }
+
+        [Fact]
+        public async Task A_building_waits_for_the_office_and_the_stadium_refuses_bad_orders()
+        {
+            await Register("Rule Rovers");
+            var stadium = Get<INewStadiumService>();
+            BuildingData Of(StadiumResponse s, Guid id) => s.Buildings.Single(b => b.Id == id);
+
+            var before = await stadium.GetStadium();
+            Assert.True(Of(before, Guids.Building_Fanshop).CurrentValue < Of(before, Guids.Building_Office).CurrentValue);
+            Assert.False(Of(before, Guids.Building_Fanshop).HasWarning);
+            Assert.Equal(ResponseStatus.OK, (await stadium.Build(Guids.Building_Fanshop, true)).Status);
+            var after = await stadium.GetStadium();
+            Assert.True(Of(after, Guids.Building_Fanshop).HasWarning);
+            Assert.False(Of(after, Guids.Building_Office).HasWarning);
+            Assert.NotEqual(ResponseStatus.OK, (await stadium.Build(Guids.Building_Fanshop, true)).Status);
+
+            Assert.NotEqual(ResponseStatus.OK, (await stadium.Speedup(Guids.Building_Office)).Status);
+            Assert.NotEqual(ResponseStatus.OK, (await stadium.RenameStadium(" ")).Status);
+            Assert.Equal(ResponseStatus.OK, (await stadium.RenewGrass()).Status);
+            Assert.NotEqual(ResponseStatus.OK, (await stadium.RenewGrass()).Status);
+            Assert.NotEqual(ResponseStatus.OK, (await stadium.BuildPlaces(new() { new StadiumPlacesOrder { Id = Guids.Building_StadiumVips, Count = 100000 } }, false)).Status);
+        }
+
+        [Fact]
+        public async Task A_shirt_worn_on_the_other_side_swaps_and_only_owned_items_are_used()
+        {
+            await Register("Swap Rovers");
+            var shop = Get<IShopService>();
+            var shirts = await shop.GetEquipment(EquipmentType.Shirt);
+            var home = shirts.MyShirts.Single(s => s.InUse == 1);
+            var away = shirts.MyShirts.Single(s => s.InUse == 2);
+
+            Assert.Equal(ResponseStatus.OK, (await shop.UseEquipment(home.Id, EquipmentType.Shirt, 2)).Status);
+            var now = (await shop.GetEquipment(EquipmentType.Shirt)).MyShirts;
+            Assert.Equal(2, now.Single(s => s.Id == home.Id).InUse);
+            Assert.Equal(1, now.Single(s => s.Id == away.Id).InUse);
+
+            Assert.NotEqual(ResponseStatus.OK, (await shop.UseEquipment(shirts.Shirts[0].Id, EquipmentType.Shirt, 1)).Status);
+            Assert.NotEqual(ResponseStatus.OK, (await shop.BuyEquipment(home.Id, EquipmentType.Shirt, home.Cost)).Status);
+        }
+    }
+}
