@@ -62,7 +62,7 @@ namespace GALBERIX.Core
 
         private void OnFacebookResult(FacebookAuthResult result)
         {
-            if (result.CallBack == CallbackType.ForceRelogin || result.CallBack == CallbackType.Failed)
+            if (result.CallBack == CallbackType.Ok || result.CallBack == CallbackType.Failed)
             {
                 LoginViaFacebook(result).FireAndForgetSafeAsync();
             }
@@ -73,7 +73,7 @@ namespace GALBERIX.Core
             IsBusy = true;
             AuthResponse response = null;
 
-            if (facebookAuthResult.CallBack == CallbackType.ForceRelogin)
+            if (facebookAuthResult.CallBack == CallbackType.Ok)
             {
                 response = await _authService.Login(facebookAuthResult.UserId, AuthMethod.Facebook);
             }

@@ -336,7 +336,7 @@ namespace GALBERIX.Core
 
         private void FacebookTokenChanged(FacebookAuthResult result)
         {
-            if (result.CallBack == CallbackType.UserLogedIn)
+            if (result.CallBack == CallbackType.Ok)
             {
                 ConnectFacebook(result).FireAndForgetSafeAsync();
             }

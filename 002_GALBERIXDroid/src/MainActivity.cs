@@ -81,7 +81,7 @@ namespace GALBERIX.Droid
             _resources.PropertyChanged += (sender, e) => UpdateShell();
 
             FindViewById(Resource.Id.menuButton).Click += (sender, e) => ToggleMainMenu();
-            FindViewById(Resource.Id.purchaseButton).Click += (sender, e) => _resources.PurchaseCommand.Execute(null);
+            FindViewById(Resource.Id.purchaseButton).Click += (sender, e) => _resources.PurchaseCommand.Execute((int)ShopTab.Gtstars);
             FindViewById(Resource.Id.helpButton).Click += (sender, e) => ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(_shell.HelpSection).FireAndForgetSafeAsync();
             _contextMenuButton.Click += (sender, e) => _contextMenu.Visibility = _contextMenu.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
             UpdateMenu();

@@ -24,8 +24,8 @@ namespace GALBERIX.Droid
             collection.Bind(Resource.Id.image, "ImageResource", "Image", x => x.ToString().GetImageId(Context));
             collection.Bind(Resource.Id.name, "Text", "Text");
             collection.Bind(Resource.Id.buyButton, "Title", "ButtonText");
-            collection.Bind(Resource.Id.buyButton, "Value", "Cost");
             collection.Bind(Resource.Id.buyButton, "IsPremium", "IsPremium");
+            collection.Bind(Resource.Id.buyButton, "Value", "Cost");
             collection.Bind(Resource.Id.buyButton, "Command", "Command");
             collection.Bind(Resource.Id.buyButton, "CommandParameter", "CommandParameter");
             Bind(collection, nameof(collection.DataSource), sourceName);

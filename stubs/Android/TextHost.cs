@@ -1,7 +1,9 @@
 // Stand-in host (not Android): it does Android's part of running the app and no more. It creates the
 // application, starts the activity marked MainLauncher, runs the UI loop on its own thread (with the
 // SynchronizationContext and Xamarin.Essentials dispatcher an app's code expects there), and shows the
-// screen as text. Commands, one a line: screen, tap <id-name|text>, type <id-name> <text>, back, quit.
+// screen as text. Commands, one a line: screen, tap <id-name|text>, type <id-name> <text>, back, quit;
+// and what the system does: alarms (the alarms set), fire <days> (the clock moves on; due alarms go off),
+// push <title> | <body> (a push message reaches the app's messaging service).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +24,7 @@ namespace Android.Host
         private readonly CancellationTokenSource _stop = new CancellationTokenSource();
         private readonly ManualResetEventSlim _started = new ManualResetEventSlim();
         private int _toastsSeen;
+        private int _supportSeen;
 
         /// <summary>How long the UI must stay quiet before a command is taken as done.</summary>
         public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(800);
@@ -126,6 +129,7 @@ namespace Android.Host
             if (parts.Length == 0)
                 return "";
             _toastsSeen = Toast.Shown.Count;
+            _supportSeen = HelpshiftApi.HelpshiftSupport.Shown.Count;
             try
             {
                 switch (parts[0])
@@ -145,8 +149,18 @@ namespace Android.Host
                     case "back":
                         OnUi(() => AppHost.Back());
                         break;
+                    case "alarms":
+                        return OnUi(() => Alarms());
+                    case "fire":
+                        double days = parts.Length > 1 ? double.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 0;
+                        OnUi(() => AppHost.AlarmManager.FireDue(DateTimeOffset.UtcNow.AddDays(days)));
+                        break;
+                    case "push" when parts.Length > 1:
+                        var message = line.Trim().Substring(5).Split('|', 2);
+                        OnUi(() => Push(message[0].Trim(), message.Length > 1 ? message[1].Trim() : null));
+                        break;
                     default:
-                        return "commands: screen, tap <id-name|text>, type <id-name> <text>, back, quit";
+                        return "commands: screen, tap <id-name|text>, type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
                 }
             }
             catch (Exception e)
@@ -166,7 +180,35 @@ namespace Android.Host
                 Print(root, 0, sb);
             foreach (var toast in Toast.Shown.Skip(_toastsSeen))
                 sb.Append("toast: ").AppendLine(toast.Text);
+            // The support SDK opens its own screens over the app: what it was asked to show.
+            foreach (var (faq, config) in HelpshiftApi.HelpshiftSupport.Shown.Skip(_supportSeen))
+                sb.Append("support: ").Append(faq == null ? "FAQs" : "FAQ " + faq)
+                    .Append(config?.CustomMetadata == null ? "" : " {" + string.Join(", ", config.CustomMetadata.Metadata.Select(m => m.Key + ": " + m.Value)) + "} tags " + string.Join(",", config.CustomMetadata.Tags))
+                    .AppendLine();
             return sb.ToString();
+        }
+
+        /// <summary>The alarms set with the system, soonest first: local time and the extras of what each one sends.</summary>
+        public string Alarms()
+        {
+            var sb = new StringBuilder();
+            foreach (var alarm in AppHost.AlarmManager.Alarms.OrderBy(a => a.TriggerAtMillis))
+            {
+                var extras = alarm.Operation.Intent.Extras;
+                sb.Append("alarm: ").Append(DateTimeOffset.FromUnixTimeMilliseconds(alarm.TriggerAtMillis).ToLocalTime().ToString("yyyy-MM-dd HH:mm"))
+                    .Append(' ').AppendLine(extras == null ? "" : string.Join(", ", extras.KeySet().Select(k => k + "=" + extras.Get(k))));
+            }
+            return sb.Length == 0 ? "no alarms\n" : sb.ToString();
+        }
+
+        /// <summary>Delivers a push message with a notification part to the app's FirebaseMessagingService.</summary>
+        public void Push(string title, string body)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t) && t != typeof(Firebase.Messaging.FirebaseMessagingService))
+                ?? throw new InvalidOperationException("The app has no messaging service.");
+            var service = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(type);
+            service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(null, title, body ?? ""));
         }
 
         private static void Print(View view, int depth, StringBuilder sb)
@@ -202,6 +244,8 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case Microcharts.Droid.ChartView chart when chart.Chart != null:
+                    return "[" + string.Join(", ", chart.Chart.Entries.Select(e => e.Label + " " + e.ValueLabel)) + "]";
                 default:
                     return view.Selected ? "[selected]" : null;
             }

@@ -28,7 +28,7 @@ namespace GALBERIX.GameServer
                     c.W.Sessions.Remove(old);
                 string token = Convert.ToHexStringLower(RandomNumberGenerator.GetBytes(16));
                 c.W.Sessions[token] = team;
-                return Api.Ok(new AuthResponse { Token = token, UserId = team.UserId, Level = 1 + team.Score / 100 });
+                return Api.Ok(new AuthResponse { Token = token, UserId = team.UserId, Level = 1 + team.Score / 100, IsAdmin = IsAdmin(team) });
             }, auth: false);
 
             app.Post<TextRequest>("Authentication/VerifyLogin", (c, r) =>
@@ -102,7 +102,12 @@ namespace GALBERIX.GameServer
                 return Api.Ok(new ValueResponse { Value = DailyReward });
             });
 
-            app.Post<RequestObject>("User/GetHelpshiftUserInfo", (c, r) => Api.Ok(new HelpshiftUserResponse { ManagerName = c.Me.Manager }));
+            // No store purchase is ever credited here, so the purchase count and lifetime value stay 0.
+            app.Post<RequestObject>("User/GetHelpshiftUserInfo", (c, r) => Api.Ok(new HelpshiftUserResponse
+            {
+                UserId = c.Me.UserId, ManagerName = c.Me.Manager, ClubName = c.Me.Name, CreationDate = World.D(c.Me.Created),
+                LeagueName = c.W.Leagues.FirstOrDefault(l => l.Id == c.Me.LeagueId)?.Name, UserLevel = 1 + c.Me.Score / 100,
+            }));
 
             app.Post<RequestObject>("User/GetPreferences", (c, r) => Api.Ok(new PreferencesResponse { NotificationSettings = c.Me.Notifications, UserData = UserData(c.Me) }));
 
@@ -195,6 +200,13 @@ namespace GALBERIX.GameServer
 
             #endregion
         }
+
+        /// <summary>The server's setting GALBERIX_ADMINS: login names (comma-separated) whose users get the admin menu.</summary>
+        public const string AdminsSetting = "GALBERIX_ADMINS";
+
+        private static bool IsAdmin(Team team) =>
+            (Environment.GetEnvironmentVariable(AdminsSetting) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+                .Any(name => string.Equals(name, team.Login, StringComparison.OrdinalIgnoreCase));
 
         private static bool NameTaken(World w, string name) =>
             w.Teams.Any(t => !t.IsBot && string.Equals(t.Login, name.Trim(), StringComparison.OrdinalIgnoreCase));

@@ -140,7 +140,9 @@ namespace GALBERIX.GameServer
 
             app.Post<RequestObject>("Purchase/GetProducts", (c, r) => Api.Ok(new ProductsResponse
             {
-                Products = Tables.Products.Select(p => new ProductData { Identifier = p.Identifier, Section = p.Section, Image = p.Image, Action = p.Action, Cost = p.Cost, Money = p.Money, GTStars = p.GTStars, Medipacks = p.Medipacks }).ToList(),
+                // The free stars of an e-mail or Facebook connection are offered until that connection is made.
+                Products = Tables.Products.Where(p => !(p.Identifier == "Free_Stars_Email" && !string.IsNullOrEmpty(c.Me.Email)) && !(p.Identifier == "Free_Stars_Facebook" && !string.IsNullOrEmpty(c.Me.FacebookId)))
+                    .Select(p => new ProductData { Identifier = p.Identifier, Section = p.Section, Image = p.Image, Action = p.Action, Cost = p.Cost, Money = p.Money, GTStars = p.GTStars, Medipacks = p.Medipacks }).ToList(),
                 UserData = AccountRoutes.UserData(c.Me),
             }));
 

@@ -1,6 +1,7 @@
 // Stand-in for Plugin.InAppBilling (not the package). There is no store here: it connects, lists
-// every asked-for product at the price set in Price/CurrencyCode, and answers each purchase as
-// canceled, never as Purchased, so nothing is bought and no purchase can be consumed.
+// every asked-for product at the price set in Price/CurrencyCode, and answers each purchase with no
+// purchase (null, the plugin's "not purchased"), never as Purchased, so nothing is bought and no
+// purchase can be consumed.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -34,7 +35,7 @@ namespace Plugin.InAppBilling
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)
         {
-            return Task.FromResult(new InAppBillingPurchase { ProductId = productId, State = PurchaseState.Canceled });
+            return Task.FromResult<InAppBillingPurchase>(null);
         }
 
         public Task<bool> ConsumePurchaseAsync(string productId, string purchaseToken) => Task.FromResult(false);
