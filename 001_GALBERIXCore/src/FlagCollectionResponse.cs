@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace GALBERIX.Core
@@ -7,5 +8,7 @@ namespace GALBERIX.Core
     [DataContract]
     public class FlagCollectionResponse : ResponseObject
     {
+        [DataMember(EmitDefaultValue = false)]
+        public List<CountryCollectionData> Flags { get; set; }
     }
 }

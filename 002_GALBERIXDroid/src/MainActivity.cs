@@ -191,6 +191,8 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.Scouting_Details, typeof(ScoutingDetailsView));
             navigation.Register(ScreenIdentifier.GTLadder, typeof(LadderView));
             navigation.Register(ScreenIdentifier.Friends, typeof(FriendsView));
+            navigation.Register(ScreenIdentifier.Friends_Invite, typeof(FriendsInviteView));
+            navigation.Register(ScreenIdentifier.Friends_Flags, typeof(FlagCollectionView));
             navigation.Register(ScreenIdentifier.League, typeof(LeagueView));
             navigation.Register(ScreenIdentifier.Live, typeof(LiveView));
             navigation.Register(ScreenIdentifier.Settings, typeof(SettingsView));

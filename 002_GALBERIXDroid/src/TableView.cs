@@ -590,7 +590,7 @@ namespace GALBERIX.Droid
                 sectionView.Gravity = section.Alignment.ToGravity();
                 // Looks up the colour resource for the background and turns it into a colour for
                 // this context.
-                sectionView.SetBackgroundColor(_tableSectionBackgroundColors[section.Background].ToColor(sectionView.Context));
+                sectionView.SetBackgroundColor(_tableSectionBackgroundColors.GetValueOrDefault(section.Background, Resource.Color.table_section_normal).ToColor(sectionView.Context));
             }
         }
     }

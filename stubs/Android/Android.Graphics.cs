@@ -218,6 +218,17 @@ namespace Android.Graphics
                 .SelectMany(d => Directory.GetFiles(d, name + ".*"))
                 .FirstOrDefault(f => !f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase));
         }
+
+        /// <summary>True for a drawable resource written as a &lt;shape&gt; in XML (Android inflates it as a GradientDrawable).</summary>
+        internal static bool IsShape(int resId)
+        {
+            if (!ResourceRegistry.TryGetName(resId, out var kind, out var name) || kind != "drawable" || !Directory.Exists(ResourceRegistry.ResourcesDirectory))
+            {
+                return false;
+            }
+            var file = Directory.GetDirectories(ResourceRegistry.ResourcesDirectory, kind + "*").OrderBy(d => d.Length).Select(d => Path.Combine(d, name + ".xml")).FirstOrDefault(File.Exists);
+            return file != null && System.Xml.Linq.XDocument.Load(file).Root?.Name.LocalName == "shape";
+        }
     }
 
     public static class BitmapFactory
@@ -251,7 +262,7 @@ namespace Android.Graphics.Drawables
                 return null;
             }
             var file = Bitmap.FindImageFile(resId);
-            return file != null ? new BitmapDrawable(resId, file) : new Drawable(resId);
+            return file != null ? new BitmapDrawable(resId, file) : Bitmap.IsShape(resId) ? new GradientDrawable(resId) : new Drawable(resId);
         }
 
         internal static Drawable FromAttribute(string value)
@@ -317,6 +328,14 @@ namespace Android.Graphics.Drawables
 
     public class GradientDrawable : Drawable
     {
+        public GradientDrawable()
+        {
+        }
+
+        public GradientDrawable(int resourceId) : base(resourceId)
+        {
+        }
+
         public int StrokeWidth { get; private set; }
         public Color StrokeColor { get; private set; }
         public Color Color { get; private set; }

@@ -202,6 +202,9 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                // A named image shows its picture (and its transparency when it is faded).
+                case ImageView image when image.Id > 0 && image.Drawable?.ResourceId > 0:
+                    return "[" + image.Drawable + (image.Alpha < 1f ? ", alpha " + image.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + "]" + (view.Selected ? " [selected]" : "");
                 default:
                     return view.Selected ? "[selected]" : null;
             }
@@ -211,9 +214,23 @@ namespace Android.Host
         public bool Tap(string what)
         {
             var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what) ?? Find(v => (v as TextView)?.Text == what);
-            for (var v = view; v != null; v = v.Parent as View)
-                if (v.Enabled && v.Clickable && v.PerformClick())
+            if (Click(view))
+                return true;
+            // The top one takes no tap (e.g. the same text in a neighbouring page's list): the next one below that does.
+            var found = new List<View>();
+            Walk(Activity?.Window.DecorView, v => v != view && (v as TextView)?.Text == what, found);
+            for (int i = found.Count - 1; i >= 0; i--)
+                if (Click(found[i]))
                     return true;
+            return false;
+        }
+
+        /// <summary>Clicks the view or its nearest clickable parent; a disabled clickable one takes the tap and does nothing.</summary>
+        private static bool Click(View view)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.Clickable && (!v.Enabled || v.PerformClick()))
+                    return v.Enabled;
             return false;
         }
 

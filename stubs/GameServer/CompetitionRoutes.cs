@@ -85,8 +85,8 @@ namespace GALBERIX.GameServer
 
             app.Post<IdRequest>("Live/GetMatchDetails", (c, r) =>
             {
-                var mine = c.W.Matches.Where(m => m.Played && (m.Home == c.Me.Id || m.Away == c.Me.Id)).OrderBy(m => m.Date);
-                var match = r.Id == Guid.Empty ? mine.LastOrDefault() : c.W.Matches.FirstOrDefault(m => m.Id == r.Id && m.Played);
+                // No id: the running match (the user's own, else the one its league keeps running).
+                var match = r.Id == Guid.Empty ? c.W.Running(c.Me) : c.W.Matches.FirstOrDefault(m => m.Id == r.Id && m.Played);
                 if (match == null)
                     throw new Refusal("No match has been played yet.");
                 return Api.Ok(new MatchDetailsResponse { Match = Competition.Data(c.W, match, c.Me), Report = JsonConvert.SerializeObject(Report(c.W, match)).Compress() });
@@ -139,9 +139,9 @@ namespace GALBERIX.GameServer
                 for (int i = 0; i < minutes.Count; i++)
                 {
                     if (sides[i]) h++; else a++;
-                    events.Add(new LadderEvent { Minute = minutes[i], HomeScore = h, AwayScore = a });
+                    events.Add(new LadderEvent { Minute = minutes[i], HomeScore = h, AwayScore = a, IsHome = sides[i], Message = $"Goal for {(sides[i] ? c.Me : other).Name}: {h}:{a}" });
                 }
-                events.Add(new LadderEvent { Minute = 90, HomeScore = h, AwayScore = a });
+                events.Add(new LadderEvent { Minute = 90, HomeScore = h, AwayScore = a, IsHome = true, Message = $"Final whistle: {h}:{a}" });
                 c.W.LadderPlayed.Add((c.Me.Id, other.Id));
                 c.W.LadderPoints[c.Me.Id] = Math.Max(0, c.W.LadderPoints.GetValueOrDefault(c.Me.Id) + (home > away ? LadderWin : home < away ? LadderLoss : 1));
                 c.W.LadderScored[c.Me.Id] = c.W.LadderScored.GetValueOrDefault(c.Me.Id) + home;
@@ -230,7 +230,14 @@ namespace GALBERIX.GameServer
                 return Challenges(c);
             });
 
-            app.Post<RequestObject>("Friends/GetFlagCollection", (c, r) => Api.Ok(new FlagCollectionResponse()));
+            // A flag is collected with a friend (both like each other) from its country, and one's own.
+            app.Post<RequestObject>("Friends/GetFlagCollection", (c, r) => Api.Ok(new FlagCollectionResponse
+            {
+                Flags = c.W.Countries.Select(x => new CountryCollectionData
+                {
+                    Country = x.Short, IsCollected = x.Short == c.Me.Country.Short || c.W.Teams.Any(t => t != c.Me && t.Country.Short == x.Short && Mutual(c.Me, t)),
+                }).ToList(),
+            }));
 
             #endregion
         }
@@ -238,15 +245,21 @@ namespace GALBERIX.GameServer
         private static MatchReportData Report(World w, Match m)
         {
             List<LineUp> Lineup(Guid team) => w.Team(team)?.Players.OrderBy(p => p.GetPositionOrder()).ThenByDescending(p => p.Strength).Take(11).Select(p => new LineUp { Name = p.Name, ShirtNr = p.Shirt }).ToList() ?? new();
-            var events = new List<MatchReportEntryData> { new() { Minute = 1, IsMinuteVisible = true } };
+            Team home = w.Team(m.Home), away = w.Team(m.Away);
+            var events = new List<MatchReportEntryData> { new() { Minute = 1, IsMinuteVisible = true, EventSource = EventSource.System, Message = $"Kick-off: {home?.Name} against {away?.Name}." } };
             int h = 0, a = 0;
             foreach (var goal in m.Goals)
             {
                 if (goal.Home) h++; else a++;
-                events.Add(new MatchReportEntryData { Minute = goal.Minute, IsMinuteVisible = true, HomeTeamGoals = h, AwayTeamGoals = a });
+                string scorer = (goal.Home ? home : away)?.Players.FirstOrDefault(p => p.ID == goal.Player)?.Name;
+                events.Add(new MatchReportEntryData
+                {
+                    Minute = goal.Minute, IsMinuteVisible = true, HomeTeamGoals = h, AwayTeamGoals = a, Type = goal.Home ? EventType.GoalTo : EventType.GoalAway,
+                    EventSource = goal.Home ? EventSource.Home : EventSource.Away, Message = $"Goal! {scorer} scores for {(goal.Home ? home : away)?.Name}: {h}:{a}.",
+                });
             }
-            events.Add(new MatchReportEntryData { Minute = 90, Type = EventType.Statistic, HomeTeamGoals = m.HomeScore, AwayTeamGoals = m.AwayScore });
-            events.Add(new MatchReportEntryData { Minute = 90, Second = 30, Type = EventType.End, IsMinuteVisible = true, HomeTeamGoals = m.HomeScore, AwayTeamGoals = m.AwayScore });
+            events.Add(new MatchReportEntryData { Minute = 90, Type = EventType.Statistic, EventSource = EventSource.System, Message = $"Strength {home?.Strength} : {away?.Strength}", HomeTeamGoals = m.HomeScore, AwayTeamGoals = m.AwayScore });
+            events.Add(new MatchReportEntryData { Minute = 90, Second = 30, Type = EventType.End, IsMinuteVisible = true, EventSource = EventSource.System, Message = $"Final whistle: {m.HomeScore}:{m.AwayScore}.", HomeTeamGoals = m.HomeScore, AwayTeamGoals = m.AwayScore });
             return new MatchReportData { HomeLineUp = Lineup(m.Home), AwayLineUp = Lineup(m.Away), MatchEvents = events };
         }
 

@@ -42,6 +42,8 @@ namespace GALBERIX.GameServer
         public int Season = 1;
         public DateTime Start;
         public List<Guid> TeamIds = new();
+        /// <summary>The friendly the league keeps running for the Live screen.</summary>
+        public Guid Running;
     }
 
     public class Match
@@ -92,6 +94,8 @@ namespace GALBERIX.GameServer
         public DateTime Now => DateTime.UtcNow;
 
         public const int TeamsPerLeague = 10;
+        /// <summary>How long a match is live: 90 minutes and the time after the final whistle the client allows.</summary>
+        public const int LiveMinutes = 95;
 
         public World(int seed)
         {
@@ -390,7 +394,8 @@ namespace GALBERIX.GameServer
                 {
                     var scorer = field.OrderByDescending(p => p.Position * 10 + Rng.Next(40)).First();
                     m.Goals.Add((Rng.Next(1, 91), scorer.ID, isHome));
-                    PlayerGoals[scorer.ID] = PlayerGoals.GetValueOrDefault(scorer.ID) + 1;
+                    if (!m.Friendly)
+                        PlayerGoals[scorer.ID] = PlayerGoals.GetValueOrDefault(scorer.ID) + 1;
                 }
                 foreach (var p in team.Players.OrderByDescending(p => p.Strength).Take(11))
                     PlayerMatches[p.ID] = PlayerMatches.GetValueOrDefault(p.ID) + 1;
@@ -402,6 +407,33 @@ namespace GALBERIX.GameServer
                 home.Money += tickets;
                 Book(home, m.Date, "Tickets", $"Match against {away.Name}", true, tickets);
             }
+        }
+
+        /// <summary>
+        /// The match the Live screen shows a team: its own match (league or friendly) that kicked off
+        /// less than <see cref="LiveMinutes"/> ago; else the one its league keeps running, a friendly
+        /// of two other teams of the league that kicks off whenever the last one is over. A match is
+        /// played at kick-off; the client reveals its report minute by minute.
+        /// </summary>
+        public Match Running(Team t)
+        {
+            bool live(Match m) => m != null && m.Played && m.Date <= Now && Now < m.Date.AddMinutes(LiveMinutes);
+            var own = Matches.Where(m => (m.Home == t.Id || m.Away == t.Id) && live(m)).OrderBy(m => m.Date).LastOrDefault();
+            if (own != null)
+                return own;
+            var league = Leagues.FirstOrDefault(l => l.Id == t.LeagueId);
+            if (league == null)
+                return null;
+            var running = Matches.FirstOrDefault(m => m.Id == league.Running);
+            if (!live(running))
+            {
+                var two = league.TeamIds.Where(id => id != t.Id).OrderBy(_ => Rng.Next()).Take(2).ToList();
+                running = new Match { Id = NewId(), Home = two[0], Away = two[1], Friendly = true, Date = Now };
+                Matches.Add(running);
+                Play(running);
+                league.Running = running.Id;
+            }
+            return running;
         }
 
         public int Goals(decimal own, decimal other)

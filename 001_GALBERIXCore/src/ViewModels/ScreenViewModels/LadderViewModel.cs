@@ -76,6 +76,7 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
         public LadderViewModel(ILadderService ladderService, IPopupService popupService, INavigationService navigationService)
         {
             SelectedTeamCommand = new AsyncCommand<Guid>(ShowLadderPopup);
+            OpenLadderPopupCommand = SelectedTeamCommand;
             OpenLineupCommand = new Command(GoToLineup);
             _ladderService = ladderService;
             _popupService = popupService;
