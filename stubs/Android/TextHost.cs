@@ -1,7 +1,7 @@
 // Stand-in host (not Android): it does Android's part of running the app and no more. It creates the
 // application, starts the activity marked MainLauncher, runs the UI loop on its own thread (with the
 // SynchronizationContext and Xamarin.Essentials dispatcher an app's code expects there), and shows the
-// screen as text. Commands, one a line: screen, tap <id-name|text>, type <id-name> <text>, back, quit.
+// screen as text. Commands, one a line: screen, tap <id-name|text|picture>[ @ <text near it>], type <id-name> <text>, back, quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -146,7 +146,7 @@ namespace Android.Host
                         OnUi(() => AppHost.Back());
                         break;
                     default:
-                        return "commands: screen, tap <id-name|text>, type <id-name> <text>, back, quit";
+                        return "commands: screen, tap <id-name|text|picture>[ @ <text near it>], type <id-name> <text>, back, quit";
                 }
             }
             catch (Exception e)
@@ -203,26 +203,73 @@ namespace Android.Host
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
                 // A named image shows its picture (and its transparency when it is faded).
-                case ImageView image when image.Id > 0 && image.Drawable?.ResourceId > 0:
-                    return "[" + image.Drawable + (image.Alpha < 1f ? ", alpha " + image.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + "]" + (view.Selected ? " [selected]" : "");
+                case View named when Picture(named) != null:
+                    return "[" + Picture(named) + (named.Alpha < 1f ? ", alpha " + named.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + "]" + (view.Selected ? " [selected]" : "");
                 default:
                     return view.Selected ? "[selected]" : null;
             }
         }
 
-        /// <summary>Clicks the first visible view with that id name, else with that text (or its nearest clickable parent).</summary>
+        /// <summary>
+        /// Clicks the first visible view with that id name, else with that text, else showing that picture (or its
+        /// nearest clickable parent). "what @ text" picks, among the views that match, the one nearest to a view
+        /// showing that text (e.g. the button in that row).
+        /// </summary>
         public bool Tap(string what)
         {
-            var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what) ?? Find(v => (v as TextView)?.Text == what);
-            if (Click(view))
-                return true;
-            // The top one takes no tap (e.g. the same text in a neighbouring page's list): the next one below that does.
-            var found = new List<View>();
-            Walk(Activity?.Window.DecorView, v => v != view && (v as TextView)?.Text == what, found);
-            for (int i = found.Count - 1; i >= 0; i--)
-                if (Click(found[i]))
-                    return true;
+            string scope = null;
+            int at = what.IndexOf(" @ ", StringComparison.Ordinal);
+            if (at > 0)
+            {
+                scope = what.Substring(at + 3).Trim();
+                what = what.Substring(0, at).Trim();
+            }
+            Func<View, bool>[] matches =
+            {
+                v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what,
+                v => (v as TextView)?.Text == what,
+                v => Picture(v) == what,
+            };
+            foreach (var match in matches)
+            {
+                var found = new List<View>();
+                Walk(Activity?.Window.DecorView, match, found);
+                found.Reverse();
+                if (scope != null)
+                    found = found.Select(v => (View: v, Climb: Climb(v, scope))).Where(x => x.Climb >= 0).OrderBy(x => x.Climb).Select(x => x.View).ToList();
+                if (found.Count == 0)
+                    continue;
+                // An id names one view: the top one. The top one with a text or picture may take no tap (e.g. the same
+                // text in a neighbouring page's list): the next one below that does.
+                foreach (var view in match == matches[0] ? found.Take(1) : found)
+                    if (Click(view))
+                        return true;
+                return false;
+            }
             return false;
+        }
+
+        /// <summary>How many parents up from the view the nearest one holding a view with that text is; -1 if none.</summary>
+        private static int Climb(View view, string text)
+        {
+            int climb = 0;
+            for (var v = view; v != null; v = v.Parent as View, climb++)
+            {
+                var found = new List<View>();
+                Walk(v, x => (x as TextView)?.Text == text, found);
+                if (found.Count > 0)
+                    return climb;
+            }
+            return -1;
+        }
+
+        /// <summary>The picture a named view shows: an image's drawable, a button's background; null if none.</summary>
+        private static string Picture(View view)
+        {
+            if (view.Id <= 0)
+                return null;
+            var drawable = view is ImageView image ? image.Drawable : view is Button button && string.IsNullOrEmpty(button.Text) ? button.Background : null;
+            return drawable?.ResourceId > 0 ? drawable.ToString() : null;
         }
 
         /// <summary>Clicks the view or its nearest clickable parent; a disabled clickable one takes the tap and does nothing.</summary>

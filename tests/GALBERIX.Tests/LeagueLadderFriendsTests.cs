@@ -30,6 +30,15 @@ namespace GALBERIX.Tests
 
         static void Tap(TextHost app, string what) => Assert.DoesNotContain("nothing to tap", app.Do("tap " + what));
 
+        /// <summary>Waits until the screen passes the check (as WaitFor does for a text).</summary>
+        static void Until(TextHost app, Func<string, bool> check)
+        {
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (!check(app.Screen()) && DateTime.UtcNow < until)
+                Thread.Sleep(50);
+            Assert.True(check(app.Screen()), app.Screen());
+        }
+
         static string Errors() => string.Join("\n", Microsoft.AppCenter.Crashes.Crashes.Errors.Select(e => e.exception.ToString()));
 
         [Fact]
@@ -78,7 +87,113 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap TextTeamLadderMode", "tap TextTeamLadderMode");
             AppFixture.Shows(app, "#TextTeamLadderMode TextView \"x3\"");
             Tap(app, "ButtonMatchStart");
+            AppFixture.Shows(app, "TeamFitness: 80.");
+            // Ninety match minutes at a third of a second each.
             Assert.True(app.WaitFor("#MessageText TextView \"Final whistle: ") || app.WaitFor("#MessageText TextView \"Final whistle: "), app.Screen() + Errors());
+            Assert.Matches("TextView \"(Victory|Defeat|Draw)\"", app.Screen());
+            // Stamina back to full for 5 stars: the balance goes down by them.
+            Tap(app, "ButtonLadderRestore");
+            AppFixture.Shows(app, "TeamFitness: 100.0");
+            AppFixture.Shows(app, "#starsLabel TextView \"47\"");
+            // The team played is no longer offered; the ladder counts the match.
+            AppFixture.Run(app, "tap btnClose");
+            Assert.Contains("nothing to tap", app.Do("tap " + rival));
+        }
+
+        [Fact]
+        public void Friends_requests_challenges_search_by_language_and_compare()
+        {
+            using var app = Open("Friendly Foxes", "Friends");
+            AppFixture.Shows(app, "TextView \"FriendshipRequests: 1\"");
+            string Row(string section) => Regex.Match(app.Screen(), "\"" + section + "[^\\n]*\\n\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
+            // A friendship request accepted, a pending invitation withdrawn.
+            string asking = Row("FriendshipRequests"), asked = Row("PendingInvites");
+            Tap(app, "button_accept_selector @ " + asking);
+            AppFixture.Shows(app, "TextView \"MyFriends: 3\"");
+            Tap(app, "button_decline_selector @ " + asked);
+            Until(app, screen => screen.Contains("MyFriends: 3") && !screen.Contains("PendingInvites"));
+            // The friend's challenge declined; then a friend challenged, whom the bot accepts at once.
+            Tap(app, "button_decline_selector @ AcceptSign");
+            Until(app, screen => screen.Contains("TextView \"MatchHistory\"") && !screen.Contains("FriendlyMatchRequests"));
+            AppFixture.Run(app, "tap Challenge @ " + asking);
+            AppFixture.Shows(app, "#popupTextMessage TextView \"CompareChallengeClub\"");
+            Tap(app, "doneButton");
+            AppFixture.Shows(app, "#multiMainText TextView \"Booked\"");
+            // Search with the language filter; a club found is added and compared; a challenge to a non-friend is refused.
+            int Found() => Regex.Matches(app.Screen(), "\\[button_(add|decline)\\]\\n").Count;
+            AppFixture.Run(app, "tap SearchFriends");
+            Until(app, screen => Found() > 0);
+            int all = Found();
+            AppFixture.Run(app, "tap combobox_button", "tap Language_de", "tap FriendsViewSerchButton");
+            AppFixture.Shows(app, "#button_titleLabel TextView \"Language_de\"");
+            Until(app, screen => Found() < all);
+            AppFixture.Run(app, "tap FriendsViewResetButton", "tap FriendsViewSerchButton");
+            Until(app, screen => Found() == all);
+            int adds = Regex.Matches(app.Screen(), "\\[button_add\\]").Count;
+            Tap(app, "button_add");
+            Until(app, screen => Regex.Matches(screen, "\\[button_add\\]").Count == adds - 1);
+            AppFixture.Run(app, "tap FriendsViewResetButton", "type FriendsViewFindFriendInput " + asked, "tap FriendsViewSerchButton");
+            AppFixture.Shows(app, "TextCellView \"" + asked + "\"");
+            Tap(app, asked);
+            AppFixture.Shows(app, "#compareClubName TextView \"" + asked + "\"");
+            AppFixture.Run(app, "tap compareBtnChallange", "tap doneButton");
+            AppFixture.Shows(app, "#infoText TextView \"Only friends can be challenged.\"");
+            AppFixture.Run(app, "tap infoDone", "tap compareBtnFriend");
+            AppFixture.Shows(app, "TextView \"EndFriendship\"");
+        }
+
+        [Fact]
+        public void Friends_menu_opens_the_flag_collection_and_invites_through_the_share_service()
+        {
+            using var app = Open("Flag Falcons", "Friends");
+            AppFixture.Run(app, "tap Challenges", "tap contextMenuButton", "tap FlagCollection");
+            // One's own flag and the friends' are collected; the rest are faded.
+            AppFixture.Shows(app, "#flagImage ImageView [flag_de]");
+            AppFixture.Shows(app, ", alpha 0.4]");
+            AppFixture.Run(app, "back", "tap SearchFriends", "tap contextMenuButton", "tap InviteFriends");
+            AppFixture.Shows(app, "#titleLabel TextView \"InviteFriends\"");
+            Assert.Contains("toast: Please Install WhatsApp", app.Do("tap btnInviteWhatsApp"));
+            int shared = Xamarin.Facebook.Share.Widget.ShareDialog.Shared.Count, started = AppHost.StartedActivities.Count;
+            AppFixture.Run(app, "tap btnInviteFacebook", "tap btnInviteOthers");
+            Assert.Equal(shared + 1, Xamarin.Facebook.Share.Widget.ShareDialog.Shared.Count);
+            Assert.Equal("InviteFriendsText", ((Xamarin.Facebook.Share.Model.ShareLinkContent)Xamarin.Facebook.Share.Widget.ShareDialog.Shared.Last()).Quote);
+            Assert.Equal(started + 1, AppHost.StartedActivities.Count);
+        }
+    }
+}
+
+namespace GALBERIX.Tests
+{
+    /// <summary>The backend stand-in's rules behind the Live screen.</summary>
+    public class LiveMatchRulesTests
+    {
+        [Fact]
+        public void A_league_keeps_a_friendly_running_and_a_team_sees_its_own_match_first()
+        {
+            var w = new World(7);
+            var me = w.NewTeam("Rule Rovers", w.Countries[0], false);
+            w.Teams.Add(me);
+            w.JoinLeague(me);
+            int goals = w.PlayerGoals.Values.Sum();
+
+            var running = w.Running(me);
+            Assert.True(running.Friendly && running.Played && running.Home != me.Id && running.Away != me.Id);
+            Assert.Contains(running.Home, w.Leagues.First(l => l.Id == me.LeagueId).TeamIds);
+            Assert.Same(running, w.Running(me));
+            // Its goals are no league goals.
+            Assert.Equal(goals, w.PlayerGoals.Values.Sum());
+
+            // Once it is over, the next one kicks off.
+            running.Date = w.Now.AddMinutes(-World.LiveMinutes);
+            var next = w.Running(me);
+            Assert.NotSame(running, next);
+            Assert.True(next.Date <= w.Now && next.Date > w.Now.AddMinutes(-1));
+
+            // A match of the team's own that kicked off a while ago is the one shown.
+            var own = w.Matches.First(m => m.LeagueId == me.LeagueId && m.Home == me.Id && !m.Played);
+            own.Date = w.Now.AddMinutes(-30);
+            w.Tick();
+            Assert.Same(own, w.Running(me));
         }
     }
 }
