@@ -1,9 +1,9 @@
 // Stand-in host (not Android): it does Android's part of running the app and no more. It creates the
 // application, starts the activity marked MainLauncher, runs the UI loop on its own thread (with the
 // SynchronizationContext and Xamarin.Essentials dispatcher an app's code expects there), and shows the
-// screen as text. Commands, one a line: screen, tap <id-name|text>, type <id-name> <text>, back, quit;
-// and what the system does: alarms (the alarms set), fire <days> (the clock moves on; due alarms go off),
-// push <title> | <body> (a push message reaches the app's messaging service).
+// screen as text. Commands, one a line: screen, tap <id-name|text|<picture>>[@N | @ <text near it>],
+// type <id-name> <text>, back, quit; and what the system does: alarms (the alarms set), fire <days> (the
+// clock moves on; due alarms go off), push <title> | <body> (a push message reaches the app's messaging service).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -160,7 +160,7 @@ namespace Android.Host
                         OnUi(() => Push(message[0].Trim(), message.Length > 1 ? message[1].Trim() : null));
                         break;
                     default:
-                        return "commands: screen, tap <id-name|text|image-name>[@N], type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
+                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
                 }
             }
             catch (Exception e)
@@ -244,8 +244,9 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
-                case ImageView image when image.Drawable?.ResourceId > 0:
-                    return "<" + ResourceRegistry.GetName(image.Drawable.ResourceId) + ">" + (view.Selected ? " [selected]" : "");
+                // A picture shows its name (and its transparency when it is faded).
+                case View pictured when Picture(pictured) != null:
+                    return "<" + Picture(pictured) + (pictured.Alpha < 1f ? ", alpha " + pictured.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + ">" + (view.Selected ? " [selected]" : "");
                 case Microcharts.Droid.ChartView chart when chart.Chart != null:
                     return "[" + string.Join(", ", chart.Chart.Entries.Select(e => e.Label + " " + e.ValueLabel)) + "]";
                 default:
@@ -253,20 +254,87 @@ namespace Android.Host
             }
         }
 
-        /// <summary>Clicks the visible view with that id name, else with that text, else with that image (or its nearest clickable parent);
-        /// "what@N" takes the N-th such view from the top, else the last. A view that nothing clicks is touched at its centre.</summary>
+        /// <summary>
+        /// Clicks the visible view with that id name, else with that text, else showing that picture (or its nearest
+        /// clickable parent). "what@N" takes the N-th such view from the top; "what @ text" the one nearest to a view
+        /// showing that text (e.g. the button in that row). A view that nothing clicks is touched at its centre.
+        /// </summary>
         public bool Tap(string what)
         {
-            int at = what.LastIndexOf('@'), n = 0;
-            if (at > 0 && int.TryParse(what.Substring(at + 1), out n))
+            string scope = null;
+            int n = 0, at = what.IndexOf(" @ ", StringComparison.Ordinal);
+            if (at > 0)
+            {
+                scope = what.Substring(at + 3).Trim();
+                what = what.Substring(0, at).Trim();
+            }
+            else if ((at = what.LastIndexOf('@')) > 0 && int.TryParse(what.Substring(at + 1), out n))
                 what = what.Substring(0, at);
-            string image = what.Trim('<', '>');
-            var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what, n) ?? Find(v => (v as TextView)?.Text == what, n)
-                ?? Find(v => v is ImageView i && i.Drawable?.ResourceId > 0 && ResourceRegistry.GetName(i.Drawable.ResourceId) == image, n);
+            string picture = what.Trim('<', '>');
+            Func<View, bool>[] matches =
+            {
+                v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what,
+                v => (v as TextView)?.Text == what,
+                v => Picture(v) == picture,
+            };
+            foreach (var match in matches)
+            {
+                var found = new List<View>();
+                Walk(Activity?.Window.DecorView, match, found);
+                if (n > 0)
+                    found = found.Skip(n - 1).Take(1).ToList();
+                else
+                    found.Reverse();
+                if (scope != null)
+                    found = found.Select(v => (View: v, Climb: Climb(v, scope))).Where(x => x.Climb >= 0).OrderBy(x => x.Climb).Select(x => x.View).ToList();
+                if (found.Count == 0)
+                    continue;
+                // An id names one view: the top one. The top one with a text or picture may take no tap (e.g. the same
+                // text in a neighbouring page's list): the next one below that does.
+                foreach (var view in match == matches[0] ? found.Take(1) : found)
+                    if (Click(view))
+                        return true;
+                return !Clickable(found[0]) && Touch(found[0]);
+            }
+            return false;
+        }
+
+        /// <summary>How many parents up from the view the nearest one holding a view with that text is; -1 if none.</summary>
+        private static int Climb(View view, string text)
+        {
+            int climb = 0;
+            for (var v = view; v != null; v = v.Parent as View, climb++)
+            {
+                var found = new List<View>();
+                Walk(v, x => (x as TextView)?.Text == text, found);
+                if (found.Count > 0)
+                    return climb;
+            }
+            return -1;
+        }
+
+        /// <summary>The picture a view shows: an image's drawable, a named text-less button's background; null if none.</summary>
+        private static string Picture(View view)
+        {
+            var drawable = view is ImageView image ? image.Drawable : view.Id > 0 && view is Button button && string.IsNullOrEmpty(button.Text) ? button.Background : null;
+            return drawable?.ResourceId > 0 ? ResourceRegistry.GetName(drawable.ResourceId) : null;
+        }
+
+        private static bool Clickable(View view)
+        {
             for (var v = view; v != null; v = v.Parent as View)
-                if (v.Enabled && v.Clickable && v.PerformClick())
+                if (v.Clickable)
                     return true;
-            return view != null && Touch(view);
+            return false;
+        }
+
+        /// <summary>Clicks the view or its nearest clickable parent; a disabled clickable one takes the tap and does nothing.</summary>
+        private static bool Click(View view)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.Clickable && (!v.Enabled || v.PerformClick()))
+                    return v.Enabled;
+            return false;
         }
 
         /// <summary>A finger down and up at the view's centre, laid out on the screen; the view or the nearest parent that takes the touch gets it.</summary>
