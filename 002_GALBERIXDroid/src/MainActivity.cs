@@ -41,6 +41,8 @@ namespace GALBERIX.Droid
         TextView _stars;
         TextView _medipacks;
         Button _contextMenuButton;
+        FrameLayout _chatPanel;
+        ChatView _chat;
 
         ShellViewModel _shell;
         ResourcesViewModel _resources;
@@ -66,6 +68,7 @@ namespace GALBERIX.Droid
             _stars = FindViewById<TextView>(Resource.Id.starsLabel);
             _medipacks = FindViewById<TextView>(Resource.Id.medipacksLabel);
             _contextMenuButton = FindViewById<Button>(Resource.Id.contextMenuButton);
+            _chatPanel = FindViewById<FrameLayout>(Resource.Id.chatPanel);
 
             ComponentFactory.SetContainer(CreateContainer());
 
@@ -82,6 +85,7 @@ namespace GALBERIX.Droid
 
             FindViewById(Resource.Id.menuButton).Click += (sender, e) => ToggleMainMenu();
             FindViewById(Resource.Id.purchaseButton).Click += (sender, e) => _resources.PurchaseCommand.Execute(null);
+            FindViewById(Resource.Id.chatButton).Click += (sender, e) => ToggleChat();
             FindViewById(Resource.Id.helpButton).Click += (sender, e) => ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(_shell.HelpSection).FireAndForgetSafeAsync();
             _contextMenuButton.Click += (sender, e) => _contextMenu.Visibility = _contextMenu.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
             UpdateMenu();
@@ -234,6 +238,11 @@ namespace GALBERIX.Droid
                 CloseMenus();
                 return;
             }
+            if (_chatPanel.Visibility == ViewStates.Visible)
+            {
+                ToggleChat();
+                return;
+            }
             _navigation.NavigateBack();
         }
 
@@ -346,6 +355,27 @@ namespace GALBERIX.Droid
             {
                 OpenMainMenu();
             }
+        }
+
+        /// <summary>
+        /// The chat panel over the page: made on first use, opened and closed by the chat button (or back).
+        /// </summary>
+        void ToggleChat()
+        {
+            if (_chatPanel.Visibility == ViewStates.Visible)
+            {
+                _chatPanel.Visibility = ViewStates.Gone;
+                _chat.OnDisappearing();
+                return;
+            }
+            if (_chat == null)
+            {
+                _chat = new ChatView(this);
+                _chatPanel.AddView(_chat);
+            }
+            CloseMenus();
+            _chatPanel.Visibility = ViewStates.Visible;
+            _chat.OnAppearing();
         }
 
         void CloseMenus()

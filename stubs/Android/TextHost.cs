@@ -202,6 +202,10 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case Android.Webkit.WebView web when web.Data != null:
+                    // A web view shows its page: its text, without markup, styles and scripts.
+                    var page = System.Text.RegularExpressions.Regex.Replace(web.Data, "(?s)<(style|script)[^>]*>.*?</\\1>|<[^>]*>", " ");
+                    return "[" + System.Text.RegularExpressions.Regex.Replace(System.Net.WebUtility.HtmlDecode(page), "\\s+", " ").Trim() + "]";
                 default:
                     return view.Selected ? "[selected]" : null;
             }

@@ -220,7 +220,7 @@ namespace GALBERIX.GameServer
             return new TutorialStep
             {
                 TopicID = s.Topic, NextTopicID = t.TutorialStep + 1 < Tables.Tutorial.Length ? Tables.Tutorial[t.TutorialStep + 1].Topic : null,
-                Title = s.Title, Message = s.Message, CharacterID = s.Stars > 0 ? "anna_cheer" : "anna_neutral", ControlID = s.Control, MenuID = s.Menu, TabIndex = s.Tab,
+                Title = s.Title, Message = s.Message, CharacterID = s.Control != "" ? null : s.Stars > 0 ? "anna_cheer" : "anna_neutral", ControlID = s.Control, MenuID = s.Menu, TabIndex = s.Tab,
                 CanSkip = true, HasReward = s.Stars > 0, RewardStars = s.Stars,
             };
         }

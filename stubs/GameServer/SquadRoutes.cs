@@ -230,7 +230,7 @@ namespace GALBERIX.GameServer
                     throw new Refusal($"Not enough money: {bid:N0} needed, {c.Me.Money:N0} available.");
                 var outbid = c.W.Team(lot.BidTeamId);
                 if (outbid != null && !outbid.IsBot)
-                    outbid.Mails.Add(new MailData { Id = c.W.NewId(), Date = World.D(c.W.Now), Sender = "Transfer market", SenderType = 2, Subject = "Outbid", Message = $"{c.Me.Name} bid {bid:N0} for {lot.Player.Name}.", IsNew = true });
+                    outbid.Mails.Add(new MailData { Id = c.W.NewId(), Date = World.D(c.W.Now), Sender = "Transfer market", SenderType = 2, Subject = "Outbid", Message = $"{c.Me.Name} bid {bid:N0} for {lot.Player.Name}.".Compress(), IsNew = true });
                 lot.Bid = bid;
                 lot.BidTeamId = c.Me.Id;
                 c.Send<AuctionHub>("Bidded", new JsonRealtimeBid { AuctionID = lot.Id, EndDate = World.D(lot.End), BidTeamId = c.Me.Id, BidTeamName = c.Me.Name, BidTeamLogo = c.Me.Logo, Bid = bid, BidIncrement = lot.Increment });

@@ -93,13 +93,12 @@ namespace GALBERIX.GameServer
             (Guids.Building_TrainingCenter, "Training centre", "Training", 20, 1, 100000),
         };
 
-        /// <summary>Tutorial steps in order: topic, menu, tab, control to highlight, text.</summary>
+        /// <summary>Tutorial steps in order: topic, menu, tab, control to highlight (a step with a control has no popup: tapping the control ends it), text.</summary>
         public static readonly (string Topic, MenuItemIdentifier Menu, int Tab, string Control, string Title, string Message, int Stars)[] Tutorial =
         {
-            ("General#1", MenuItemIdentifier.Team, 0, "", "Welcome", "Welcome to your new club! I am your assistant and will show you around.", 0),
-            ("General#2", MenuItemIdentifier.Team, 1, "", "Sponsors", "A sponsor has made us an offer. Accept it to get money after every match.", 0),
-            ("General#3", MenuItemIdentifier.Player, 0, "", "Your squad", "These are your players. Keep an eye on injuries and contracts.", 0),
-            ("General#4", MenuItemIdentifier.Stadium, 0, "", "The stadium", "More places and buildings bring more income on match days.", 0),
+            ("General#1", MenuItemIdentifier.Team, 0, "", "Welcome", "Welcome to your new club! I am your assistant and will show you around. Tap Sponsors to see who wants to pay us.", 0),
+            ("General#2", MenuItemIdentifier.Team, 0, "tab_sponsors", "", "", 0),
+            ("General#3", MenuItemIdentifier.Team, 1, "", "Our sponsors", "A sponsor has made us an offer. Accept it to get money after every match.", 0),
             ("Reward#1", MenuItemIdentifier.Team, 0, "", "Well done", "That's the tour. Here are some stars to start with!", 10),
         };
     }

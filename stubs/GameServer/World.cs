@@ -266,7 +266,7 @@ namespace GALBERIX.GameServer
                 (Guids.MailType_TeamGT, "The game team", "Have fun", "Good luck with your new club!"),
             };
             for (int i = 0; i < mails.Length; i++)
-                t.Mails.Add(new MailData { Id = NewId(), Date = D(Now.AddMinutes(-i * 30)), Sender = mails[i].Sender, SenderType = i, Subject = mails[i].Subject, Message = mails[i].Text, IsNew = i > 0 });
+                t.Mails.Add(new MailData { Id = NewId(), Date = D(Now.AddMinutes(-i * 30)), Sender = mails[i].Sender, SenderType = i, Subject = mails[i].Subject, Message = mails[i].Text.Compress(), IsNew = i > 0 });
             long balance = t.Money;
             for (int day = 1; day <= 14; day++)
             {
