@@ -38,7 +38,7 @@ namespace GALBERIX.Core
             // A converter result of null falls back to the unconverted value.
             var newValue = Converter?.Invoke(value) ?? value;
             var oldValue = Property.GetValue(View);
-            if (oldValue == null && newValue == null || oldValue != null && oldValue.Equals(newValue) && !oldValue.GetType().IsByRef)
+            if (oldValue == null && newValue == null || oldValue != null && oldValue.Equals(newValue) && !(oldValue is System.Collections.IList))
             {
                 return;
             }

@@ -208,6 +208,10 @@ namespace GALBERIX.Droid
         {
             CloseMenus();
             _resourceBar.Visibility = isGameScreen ? ViewStates.Visible : ViewStates.Gone;
+            if (isGameScreen)
+            {
+                _resources.Update().FireAndForgetSafeAsync();
+            }
 
             if (!_pages.TryGetValue(screenType, out var page))
             {
