@@ -244,6 +244,10 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case Android.Webkit.WebView web when web.Data != null:
+                    // A web view shows its page: its text, without markup, styles and scripts.
+                    var page = System.Text.RegularExpressions.Regex.Replace(web.Data, "(?s)<(style|script)[^>]*>.*?</\\1>|<[^>]*>", " ");
+                    return "[" + System.Text.RegularExpressions.Regex.Replace(System.Net.WebUtility.HtmlDecode(page), "\\s+", " ").Trim() + "]";
                 // A picture shows its name (and its transparency when it is faded).
                 case View pictured when Picture(pictured) != null:
                     return "<" + Picture(pictured) + (pictured.Alpha < 1f ? ", alpha " + pictured.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + ">" + (view.Selected ? " [selected]" : "");
