@@ -81,7 +81,7 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Ladder Lynx", "Ladder");
             AppFixture.Shows(app, "#tv_name TextView \"Rewards\"");
-            var rival = Regex.Match(app.Screen(), "TextCellView \"1\"\\n\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
+            var rival = Regex.Match(app.Screen(), "TextCellView \"1\"\\n(?:\\s+\\w+ <[^>\\n]*>\\n)*\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
             Tap(app, rival);
             AppFixture.Shows(app, "#TextTeamPlayerAway TextView \"" + rival + "\"");
             AppFixture.Run(app, "tap TextTeamLadderMode", "tap TextTeamLadderMode");
@@ -105,7 +105,7 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Friendly Foxes", "Friends");
             AppFixture.Shows(app, "TextView \"FriendshipRequests: 1\"");
-            string Row(string section) => Regex.Match(app.Screen(), "\"" + section + "[^\\n]*\\n\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
+            string Row(string section) => Regex.Match(app.Screen(), "\"" + section + "[^\\n]*\\n(?:\\s+\\w+ <[^>\\n]*>\\n)*\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
             // A friendship request accepted, a pending invitation withdrawn.
             string asking = Row("FriendshipRequests"), asked = Row("PendingInvites");
             Tap(app, "button_accept_selector @ " + asking);
