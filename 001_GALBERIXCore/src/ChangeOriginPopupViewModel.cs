@@ -16,5 +16,13 @@ namespace GALBERIX.Core
         public List<CountryData> Countries { get => _countries; set => Set(ref _countries, value); }
 
         public CountryData SelectedOrigin { get => _selectedOrigin; set => Set(ref _selectedOrigin, value); }
+
+        /// <summary>The squad pays the new origin in stars.</summary>
+        public bool IsButtonPremium => true;
+
+        public ChangeOriginPopupViewModel()
+        {
+            ConfirmButtonTitle = "Change".Translate();
+        }
     }
 }

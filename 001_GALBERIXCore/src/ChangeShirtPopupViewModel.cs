@@ -18,6 +18,10 @@ namespace GALBERIX.Core
         public ChangeShirtPopupViewModel(string playerName)
         {
             Title = playerName;
+            ConfirmButtonTitle = "Change".Translate();
         }
+
+        /// <summary>The squad pays the new number in stars.</summary>
+        public bool IsButtonPremium => true;
     }
 }

@@ -73,7 +73,7 @@ namespace GALBERIX.Droid
 			slider.ResetToMinimum = true;
 			Bind(slider, "MinValue", () => ViewModel.SelectedPlayer, x => (double)((x as SquadPlayerData)?.Strength ?? 0));
 			Bind(slider, "MaxValue", () => ViewModel.SelectedPlayer, x => (x as SquadPlayerData)?.SliderMaxUpgradeStrength ?? 0d);
-			Bind(slider, EnabledPropertyName, () => ViewModel.SelectedPlayer, x => ((x as SquadPlayerData)?.IsUpgraded == true).ToInverseVisibility(true));
+			Bind(slider, EnabledPropertyName, () => ViewModel.SelectedPlayer, x => (x as SquadPlayerData)?.IsUpgraded != true);
 			Bind(slider, nameof(ViewModel.UpgradeStrength));
 			
 			var strengthIndicator = view.FindViewById<TextView>(Resource.Id.PlayerUpgradeIndicatorValueLabel);

@@ -202,6 +202,9 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case ViewGroup slider when slider.GetType().GetProperty("Value")?.PropertyType == typeof(double):
+                    var t = slider.GetType();
+                    return string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0} of {1}..{2}]", t.GetProperty("Value").GetValue(slider), t.GetProperty("MinValue")?.GetValue(slider), t.GetProperty("MaxValue")?.GetValue(slider));
                 default:
                     return view.Selected ? "[selected]" : null;
             }
@@ -221,8 +224,25 @@ namespace Android.Host
         public bool Type(string idName, string text)
         {
             if (!(Find(v => v is EditText && v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName) is EditText field))
-                return false;
+                return Slide(Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName), text);
             field.Text = text;
+            return true;
+        }
+
+        /// <summary>Moves a slider (a view with a numeric Value, or a range with SetSelection(min, max)) as a finger would.</summary>
+        private static bool Slide(View view, string text)
+        {
+            var numbers = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var range = view?.GetType().GetMethod("SetSelection", new[] { typeof(int), typeof(int) });
+            var value = view?.GetType().GetProperty("Value");
+            if (view == null || !view.Enabled)
+                return false;
+            if (range != null && numbers.Length == 2)
+                range.Invoke(view, new object[] { int.Parse(numbers[0]), int.Parse(numbers[1]) });
+            else if (value != null && value.CanWrite && numbers.Length == 1 && value.PropertyType == typeof(double))
+                value.SetValue(view, double.Parse(numbers[0], System.Globalization.CultureInfo.InvariantCulture));
+            else
+                return false;
             return true;
         }
 

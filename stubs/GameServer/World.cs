@@ -251,6 +251,7 @@ namespace GALBERIX.GameServer
             p.TransfermarketMinOffer = Math.Round(p.MarketValue * 0.5m);
             p.TransfermarketMaxOffer = p.MarketValue * 2;
             p.TransfermarketMaxHours = 72;
+            p.SliderMaxUpgradeStrength = (double)Math.Min(100, p.Strength + (p.IsUpgraded ? 0 : 10));
         }
 
         private void SeedOwnTeam(Team t)
