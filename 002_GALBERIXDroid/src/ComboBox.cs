@@ -159,7 +159,7 @@ namespace GALBERIX.Droid
 
             _table.HeaderRow = new HeaderRow(new HeaderCell());
             _table.RowHeight = Resource.Dimension.ComboboxRowHeight.ToSize(Context);
-            _table.SetHeaderHeight(2131100223.ToSize(Context));
+            _table.SetHeaderHeight(Resource.Dimension.ComboboxRowHeight.ToSize(Context));
             _table.SetHeaderColor(Resource.Color.black);
         }
 

@@ -95,7 +95,8 @@ namespace Android.Host
             while (DateTime.UtcNow < until)
             {
                 Thread.Sleep(50);
-                string now = OnUi(() => Screen());
+                // A running clock (hh:mm:ss) is no work left to wait for.
+                string now = System.Text.RegularExpressions.Regex.Replace(OnUi(() => Screen()), @"\d+:\d\d:\d\d", "h:mm:ss");
                 if (now != last)
                 {
                     last = now;
@@ -151,7 +152,7 @@ namespace Android.Host
             }
             catch (Exception e)
             {
-                return "error: " + (e.InnerException ?? e).Message;
+                return "error: " + (e.InnerException ?? e);
             }
             Settle();
             return OnUi(() => Screen());
