@@ -7,5 +7,9 @@ namespace GALBERIX.Core
     [DataContract]
     public class SearchCriteria
     {
+        [DataMember(EmitDefaultValue = false)]
+        public int Min { get; set; }
+        [DataMember(EmitDefaultValue = false)]
+        public int Max { get; set; }
     }
 }

@@ -5,5 +5,9 @@ namespace GALBERIX.Core
     /// </summary>
     public enum TransferMarketSearchProperty
     {
+        Age,
+        Strength,
+        Talent,
+        Skill
     }
 }

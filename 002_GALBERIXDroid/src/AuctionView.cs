@@ -68,8 +68,8 @@ namespace GALBERIX.Droid
             Bind(bidView, Resource.Id.seller, nameof(TextView.Text), nameof(AuctionViewModel.Seller));
             Bind(bidView, Resource.Id.bidAmount, nameof(TextView.Text), nameof(AuctionViewModel.Bid),
                 x => $"{x:N0} €");
-            Bind(bidView, Resource.Id.bidTeamLogo, nameof(GTTeamDrawableView.TeamLogo), nameof(AuctionViewModel.BidTeamLogo));
-            Bind(bidView, Resource.Id.bidTeamLogo, nameof(GTTeamDrawableView.Visibility), nameof(AuctionViewModel.HasBid),
+            Bind(bidView, Resource.Id.bidTeamLogo, nameof(GTImageView.TeamLogo), nameof(AuctionViewModel.BidTeamLogo));
+            Bind(bidView, Resource.Id.bidTeamLogo, nameof(GTImageView.Visibility), nameof(AuctionViewModel.HasBid),
                 x => x.ToVisibility());
             Bind(bidView, Resource.Id.timeLeft, nameof(TextView.Text), nameof(AuctionViewModel.TimeLeftText));
             Bind(bidView, Resource.Id.bidIncrement, nameof(TextView.Text), nameof(AuctionViewModel.BidIncrement),
@@ -115,8 +115,8 @@ namespace GALBERIX.Droid
             {
                 case nameof(AuctionViewModel.IsMyBid):
                     _bidTeamName.SetTextColor(ViewModel.IsMyBid
-                        ? TableCellColor.Green.ToColor(Context)
-                        : TableCellColor.White.ToColor(Context));
+                        ? TableCellColor.Positive.ToColor(Context)
+                        : TableCellColor.Default.ToColor(Context));
                     break;
                 case nameof(AuctionViewModel.BidDifference):
                     AnimateBid();

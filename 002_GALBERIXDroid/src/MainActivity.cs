@@ -189,6 +189,8 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.Squad_TrainingProgress, typeof(TrainingProgressView));
             navigation.Register(ScreenIdentifier.Scouting, typeof(ScoutingView));
             navigation.Register(ScreenIdentifier.Scouting_Details, typeof(ScoutingDetailsView));
+            navigation.Register(ScreenIdentifier.Transfermarket, typeof(TransferMarketView));
+            navigation.Register(ScreenIdentifier.Transfermarket_Auction, typeof(AuctionView));
             navigation.Register(ScreenIdentifier.GTLadder, typeof(LadderView));
             navigation.Register(ScreenIdentifier.Friends, typeof(FriendsView));
             navigation.Register(ScreenIdentifier.League, typeof(LeagueView));

@@ -152,7 +152,7 @@ namespace Android.Host
             }
             catch (Exception e)
             {
-                return "error: " + (e.InnerException ?? e);
+                return "error: " + (e.InnerException ?? e).Message;
             }
             Settle();
             return OnUi(() => Screen());

@@ -188,7 +188,7 @@ namespace GALBERIX.GameServer
 
             #region Transfermarket
 
-            app.Post<TransfermarketInfo>("Transfermarket/Search", (c, r) => Market(c, c.W.Lots.Where(l => l.SellerId != c.Me.Id && (r.Budget <= 0 || l.NextBid <= r.Budget))));
+            app.Post<TransfermarketInfo>("Transfermarket/Search", (c, r) => Market(c, c.W.Lots.Where(l => l.SellerId != c.Me.Id && (r.Budget <= 0 || l.NextBid <= r.Budget) && Matches(l.Player, r))));
 
             app.Post<RequestObject>("Transfermarket/GetFavorites", (c, r) => Market(c, Enumerable.Empty<Lot>()));
 
@@ -229,6 +229,13 @@ namespace GALBERIX.GameServer
                 if (c.Me.Money < bid)
                     throw new Refusal($"Not enough money: {bid:N0} needed, {c.Me.Money:N0} available.");
                 var outbid = c.W.Team(lot.BidTeamId);
+                // The bid is held until the auction ends; an outbid club gets its bid back.
+                c.PayMoney((long)bid, "Transfers", $"Bid for {lot.Player.Name}");
+                if (outbid != null)
+                {
+                    outbid.Money += (long)lot.Bid;
+                    c.W.Book(outbid, c.W.Now, "Transfers", $"Bid for {lot.Player.Name} returned", true, (long)lot.Bid);
+                }
                 if (outbid != null && !outbid.IsBot)
                     outbid.Mails.Add(new MailData { Id = c.W.NewId(), Date = World.D(c.W.Now), Sender = "Transfer market", SenderType = 2, Subject = "Outbid", Message = $"{c.Me.Name} bid {bid:N0} for {lot.Player.Name}.", IsNew = true });
                 lot.Bid = bid;
@@ -353,10 +360,19 @@ namespace GALBERIX.GameServer
         private static TransfermarketData Market(Call c, IEnumerable<Lot> found) => Api.Ok(new TransfermarketData
         {
             Players = found.OrderBy(l => l.End).Select(l => Lot(c.W, l)).ToArray(),
-            Favorites = c.W.Lots.Where(l => c.Me.Favorites.Contains(l.Id)).Select(l => Lot(c.W, l)).ToArray(),
+            Favorites = c.W.Lots.Where(l => c.Me.Favorites.Contains(l.Id) || l.BidTeamId == c.Me.Id).Select(l => Lot(c.W, l)).ToArray(),
             Sellings = c.W.Lots.Where(l => l.SellerId == c.Me.Id).Select(l => Lot(c.W, l)).ToArray(),
             MyTeamId = c.Me.Id,
         });
+
+        /// <summary>The search's filters: a criterion's Max of 0 has no upper bound; a skill criterion with its index picks the players of the position whose main skill it is.</summary>
+        private static bool Matches(SquadPlayerData p, TransfermarketInfo r)
+        {
+            static bool In(decimal value, SearchCriteria range) => range == null || value >= range.Min && (range.Max <= 0 || value <= range.Max);
+            if (!In(p.Age, r.Age) || !In(p.Strength, r.Strength) || !In(p.Talent, r.Talent))
+                return false;
+            return r.Skill == null || r.SkillIndex < 0 || p.GetMainSkillIndex() == r.SkillIndex && p.Skills != null && r.SkillIndex < p.Skills.Length && In(p.Skills[r.SkillIndex], r.Skill);
+        }
 
         private static TacticTrainingData Tactics(Call c)
         {

@@ -425,11 +425,10 @@ namespace GALBERIX.GameServer
             Team seller = Team(lot.SellerId), buyer = Team(lot.BidTeamId);
             // A player on the market stays in the seller's squad until the auction is won.
             lot.Player.IsForSale = false;
-            if (buyer == null || buyer.Money < lot.Bid)
+            // The buyer paid its bid when it bid (Transfermarket/PlaceBid).
+            if (buyer == null)
                 return;
             seller?.Players.Remove(lot.Player);
-            buyer.Money -= (long)lot.Bid;
-            Book(buyer, Now, "Transfers", $"Bought {lot.Player.Name}", false, (long)lot.Bid);
             lot.Player.Shirt = FreeShirt(buyer);
             buyer.Players.Add(lot.Player);
             if (seller != null)
