@@ -117,7 +117,7 @@ namespace GALBERIX.GameServer
             {
                 var p = c.Player(r.Id);
                 decimal increase = Math.Min(100, r.Strength) - p.Strength;
-                if (p.IsUpgraded || increase <= 0 || r.Strength > (decimal)p.SliderMaxUpgradeStrength)
+                if (p.IsUpgraded || increase <= 0)
                     throw new Refusal($"{p.Name} can't be upgraded.");
                 c.PayStars((int)(increase * CostUpgrade));
                 p.Strength += increase;
