@@ -98,7 +98,8 @@ namespace Android.Host
             while (DateTime.UtcNow < until)
             {
                 Thread.Sleep(50);
-                string now = OnUi(() => Screen());
+                // A running clock (hh:mm:ss) is no work left to wait for.
+                string now = System.Text.RegularExpressions.Regex.Replace(OnUi(() => Screen()), @"\d+:\d\d:\d\d", "h:mm:ss");
                 if (now != last)
                 {
                     last = now;
@@ -253,6 +254,9 @@ namespace Android.Host
                     return "<" + Picture(pictured) + (pictured.Alpha < 1f ? ", alpha " + pictured.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + ">" + (view.Selected ? " [selected]" : "");
                 case Microcharts.Droid.ChartView chart when chart.Chart != null:
                     return "[" + string.Join(", ", chart.Chart.Entries.Select(e => e.Label + " " + e.ValueLabel)) + "]";
+                case ViewGroup slider when slider.GetType().GetProperty("Value")?.PropertyType == typeof(double):
+                    var t = slider.GetType();
+                    return string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0} of {1}..{2}]", t.GetProperty("Value").GetValue(slider), t.GetProperty("MinValue")?.GetValue(slider), t.GetProperty("MaxValue")?.GetValue(slider));
                 default:
                     return view.Selected ? "[selected]" : null;
             }
@@ -366,8 +370,25 @@ namespace Android.Host
         public bool Type(string idName, string text)
         {
             if (!(Find(v => v is EditText && v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName) is EditText field))
-                return false;
+                return Slide(Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName), text);
             field.Text = text;
+            return true;
+        }
+
+        /// <summary>Moves a slider (a view with a numeric Value, or a range with SetSelection(min, max)) as a finger would.</summary>
+        private static bool Slide(View view, string text)
+        {
+            var numbers = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var range = view?.GetType().GetMethod("SetSelection", new[] { typeof(int), typeof(int) });
+            var value = view?.GetType().GetProperty("Value");
+            if (view == null || !view.Enabled)
+                return false;
+            if (range != null && numbers.Length == 2)
+                range.Invoke(view, new object[] { int.Parse(numbers[0]), int.Parse(numbers[1]) });
+            else if (value != null && value.CanWrite && numbers.Length == 1 && value.PropertyType == typeof(double))
+                value.SetValue(view, double.Parse(numbers[0], System.Globalization.CultureInfo.InvariantCulture));
+            else
+                return false;
             return true;
         }
 
