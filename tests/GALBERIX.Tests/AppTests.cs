@@ -36,10 +36,11 @@ namespace GALBERIX.Tests
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_DATA_DIR", _data);
         }
 
-        public async Task DisposeAsync()
-        {
-            await _server.DisposeAsync();
-        }
+        /// <summary>
+        /// The server stays up until the process ends: the apps started on it keep background work (timers,
+        /// hubs, reloads) that would otherwise retry against a closed port for the rest of the run.
+        /// </summary>
+        public Task DisposeAsync() => Task.CompletedTask;
 
         /// <summary>Starts the app as a user does; fresh: with nothing stored from an earlier run.</summary>
         public TextHost Start(bool fresh = true)

@@ -92,9 +92,10 @@ namespace GALBERIX.Tests
             Assert.True(app.WaitFor("#MessageText TextView \"Final whistle: ") || app.WaitFor("#MessageText TextView \"Final whistle: "), app.Screen() + Errors());
             Assert.Matches("TextView \"(Victory|Defeat|Draw)\"", app.Screen());
             // Stamina back to full for 5 stars: the balance goes down by them.
+            int stars = int.Parse(Regex.Match(app.Screen(), "#starsLabel TextView \"([0-9]+)\"").Groups[1].Value);
             Tap(app, "ButtonLadderRestore");
             AppFixture.Shows(app, "TeamFitness: 100.0");
-            AppFixture.Shows(app, "#starsLabel TextView \"47\"");
+            AppFixture.Shows(app, $"#starsLabel TextView \"{stars - 5}\"");
             // The team played is no longer offered; the ladder counts the match.
             AppFixture.Run(app, "tap btnClose");
             Assert.Contains("nothing to tap", app.Do("tap " + rival));

@@ -35,7 +35,8 @@ namespace GALBERIX.Tests
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_DATA_DIR", _data);
         }
 
-        public async Task DisposeAsync() => await Server.DisposeAsync();
+        // The server stays up until the process ends, as AppFixture's does (the apps' background work still calls it).
+        public Task DisposeAsync() => Task.CompletedTask;
 
         /// <summary>A new club on its Club screen, the tutorial skipped; its team on the server.</summary>
         public (TextHost App, Team Team) StartWithClub(string club)

@@ -28,7 +28,18 @@ namespace GALBERIX.Tests
         static int Stars(TextHost app) =>
             int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#starsLabel TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
 
-        static void ShowsStars(TextHost app, int stars) => AppFixture.Shows(app, $"#starsLabel TextView \"{stars:N0}\"");
+        /// <summary>Waits for the resource bar to show that many stars, or two more when the day's reward came in meanwhile.</summary>
+        static void ShowsStars(TextHost app, int stars)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                int shown = Stars(app);
+                if (shown == stars || shown == stars + 2)
+                    return;
+                System.Threading.Thread.Sleep(200);
+            }
+            Assert.Fail($"the resource bar shows {Stars(app)} stars, not {stars}\n" + app.Screen());
+        }
 
         [Fact]
         public void ThePurchaseButtonOpensTheShopAndAStarPackIsNotCredited()
