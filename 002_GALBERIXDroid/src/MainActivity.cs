@@ -41,6 +41,8 @@ namespace GALBERIX.Droid
         TextView _stars;
         TextView _medipacks;
         Button _contextMenuButton;
+        FrameLayout _chatPanel;
+        ChatView _chat;
 
         ShellViewModel _shell;
         ResourcesViewModel _resources;
@@ -66,6 +68,7 @@ namespace GALBERIX.Droid
             _stars = FindViewById<TextView>(Resource.Id.starsLabel);
             _medipacks = FindViewById<TextView>(Resource.Id.medipacksLabel);
             _contextMenuButton = FindViewById<Button>(Resource.Id.contextMenuButton);
+            _chatPanel = FindViewById<FrameLayout>(Resource.Id.chatPanel);
 
             ComponentFactory.SetContainer(CreateContainer());
 
@@ -81,7 +84,8 @@ namespace GALBERIX.Droid
             _resources.PropertyChanged += (sender, e) => UpdateShell();
 
             FindViewById(Resource.Id.menuButton).Click += (sender, e) => ToggleMainMenu();
-            FindViewById(Resource.Id.purchaseButton).Click += (sender, e) => _resources.PurchaseCommand.Execute(null);
+            FindViewById(Resource.Id.purchaseButton).Click += (sender, e) => _resources.PurchaseCommand.Execute((int)ShopTab.Gtstars);
+            FindViewById(Resource.Id.chatButton).Click += (sender, e) => ToggleChat();
             FindViewById(Resource.Id.helpButton).Click += (sender, e) => ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(_shell.HelpSection).FireAndForgetSafeAsync();
             _contextMenuButton.Click += (sender, e) => _contextMenu.Visibility = _contextMenu.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
             UpdateMenu();
@@ -189,8 +193,12 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.Squad_TrainingProgress, typeof(TrainingProgressView));
             navigation.Register(ScreenIdentifier.Scouting, typeof(ScoutingView));
             navigation.Register(ScreenIdentifier.Scouting_Details, typeof(ScoutingDetailsView));
+            navigation.Register(ScreenIdentifier.Transfermarket, typeof(TransferMarketView));
+            navigation.Register(ScreenIdentifier.Transfermarket_Auction, typeof(AuctionView));
             navigation.Register(ScreenIdentifier.GTLadder, typeof(LadderView));
             navigation.Register(ScreenIdentifier.Friends, typeof(FriendsView));
+            navigation.Register(ScreenIdentifier.Friends_Invite, typeof(FriendsInviteView));
+            navigation.Register(ScreenIdentifier.Friends_Flags, typeof(FlagCollectionView));
             navigation.Register(ScreenIdentifier.League, typeof(LeagueView));
             navigation.Register(ScreenIdentifier.Live, typeof(LiveView));
             navigation.Register(ScreenIdentifier.Settings, typeof(SettingsView));
@@ -206,6 +214,10 @@ namespace GALBERIX.Droid
         {
             CloseMenus();
             _resourceBar.Visibility = isGameScreen ? ViewStates.Visible : ViewStates.Gone;
+            if (isGameScreen)
+            {
+                _resources.Update().FireAndForgetSafeAsync();
+            }
 
             if (!_pages.TryGetValue(screenType, out var page))
             {
@@ -234,6 +246,11 @@ namespace GALBERIX.Droid
             if (_mainMenu.Visibility == ViewStates.Visible || _contextMenu.Visibility == ViewStates.Visible)
             {
                 CloseMenus();
+                return;
+            }
+            if (_chatPanel.Visibility == ViewStates.Visible)
+            {
+                ToggleChat();
                 return;
             }
             _navigation.NavigateBack();
@@ -348,6 +365,27 @@ namespace GALBERIX.Droid
             {
                 OpenMainMenu();
             }
+        }
+
+        /// <summary>
+        /// The chat panel over the page: made on first use, opened and closed by the chat button (or back).
+        /// </summary>
+        void ToggleChat()
+        {
+            if (_chatPanel.Visibility == ViewStates.Visible)
+            {
+                _chatPanel.Visibility = ViewStates.Gone;
+                _chat.OnDisappearing();
+                return;
+            }
+            if (_chat == null)
+            {
+                _chat = new ChatView(this);
+                _chatPanel.AddView(_chat);
+            }
+            CloseMenus();
+            _chatPanel.Visibility = ViewStates.Visible;
+            _chat.OnAppearing();
         }
 
         void CloseMenus()

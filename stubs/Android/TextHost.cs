@@ -1,7 +1,9 @@
 // Stand-in host (not Android): it does Android's part of running the app and no more. It creates the
 // application, starts the activity marked MainLauncher, runs the UI loop on its own thread (with the
 // SynchronizationContext and Xamarin.Essentials dispatcher an app's code expects there), and shows the
-// screen as text. Commands, one a line: screen, tap <id-name|text>, type <id-name> <text>, back, quit.
+// screen as text. Commands, one a line: screen, tap <id-name|text|<picture>>[@N | @ <text near it>],
+// type <id-name> <text>, back, quit; and what the system does: alarms (the alarms set), fire <days> (the
+// clock moves on; due alarms go off), push <title> | <body> (a push message reaches the app's messaging service).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +24,7 @@ namespace Android.Host
         private readonly CancellationTokenSource _stop = new CancellationTokenSource();
         private readonly ManualResetEventSlim _started = new ManualResetEventSlim();
         private int _toastsSeen;
+        private int _supportSeen;
 
         /// <summary>How long the UI must stay quiet before a command is taken as done.</summary>
         public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(800);
@@ -95,7 +98,8 @@ namespace Android.Host
             while (DateTime.UtcNow < until)
             {
                 Thread.Sleep(50);
-                string now = OnUi(() => Screen());
+                // A running clock (hh:mm:ss) is no work left to wait for.
+                string now = System.Text.RegularExpressions.Regex.Replace(OnUi(() => Screen()), @"\d+:\d\d:\d\d", "h:mm:ss");
                 if (now != last)
                 {
                     last = now;
@@ -126,6 +130,7 @@ namespace Android.Host
             if (parts.Length == 0)
                 return "";
             _toastsSeen = Toast.Shown.Count;
+            _supportSeen = HelpshiftApi.HelpshiftSupport.Shown.Count;
             try
             {
                 switch (parts[0])
@@ -145,8 +150,18 @@ namespace Android.Host
                     case "back":
                         OnUi(() => AppHost.Back());
                         break;
+                    case "alarms":
+                        return OnUi(() => Alarms());
+                    case "fire":
+                        double days = parts.Length > 1 ? double.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 0;
+                        OnUi(() => AppHost.AlarmManager.FireDue(DateTimeOffset.UtcNow.AddDays(days)));
+                        break;
+                    case "push" when parts.Length > 1:
+                        var message = line.Trim().Substring(5).Split('|', 2);
+                        OnUi(() => Push(message[0].Trim(), message.Length > 1 ? message[1].Trim() : null));
+                        break;
                     default:
-                        return "commands: screen, tap <id-name|text>, type <id-name> <text>, back, quit";
+                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
                 }
             }
             catch (Exception e)
@@ -166,7 +181,35 @@ namespace Android.Host
                 Print(root, 0, sb);
             foreach (var toast in Toast.Shown.Skip(_toastsSeen))
                 sb.Append("toast: ").AppendLine(toast.Text);
+            // The support SDK opens its own screens over the app: what it was asked to show.
+            foreach (var (faq, config) in HelpshiftApi.HelpshiftSupport.Shown.Skip(_supportSeen))
+                sb.Append("support: ").Append(faq == null ? "FAQs" : "FAQ " + faq)
+                    .Append(config?.CustomMetadata == null ? "" : " {" + string.Join(", ", config.CustomMetadata.Metadata.Select(m => m.Key + ": " + m.Value)) + "} tags " + string.Join(",", config.CustomMetadata.Tags))
+                    .AppendLine();
             return sb.ToString();
+        }
+
+        /// <summary>The alarms set with the system, soonest first: local time and the extras of what each one sends.</summary>
+        public string Alarms()
+        {
+            var sb = new StringBuilder();
+            foreach (var alarm in AppHost.AlarmManager.Alarms.OrderBy(a => a.TriggerAtMillis))
+            {
+                var extras = alarm.Operation.Intent.Extras;
+                sb.Append("alarm: ").Append(DateTimeOffset.FromUnixTimeMilliseconds(alarm.TriggerAtMillis).ToLocalTime().ToString("yyyy-MM-dd HH:mm"))
+                    .Append(' ').AppendLine(extras == null ? "" : string.Join(", ", extras.KeySet().Select(k => k + "=" + extras.Get(k))));
+            }
+            return sb.Length == 0 ? "no alarms\n" : sb.ToString();
+        }
+
+        /// <summary>Delivers a push message with a notification part to the app's FirebaseMessagingService.</summary>
+        public void Push(string title, string body)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t) && t != typeof(Firebase.Messaging.FirebaseMessagingService))
+                ?? throw new InvalidOperationException("The app has no messaging service.");
+            var service = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(type);
+            service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(null, title, body ?? ""));
         }
 
         private static void Print(View view, int depth, StringBuilder sb)
@@ -202,18 +245,124 @@ namespace Android.Host
             {
                 case ProgressBar bar:
                     return "[" + bar.Progress + "/" + bar.Max + "]";
+                case Android.Webkit.WebView web when web.Data != null:
+                    // A web view shows its page: its text, without markup, styles and scripts.
+                    var page = System.Text.RegularExpressions.Regex.Replace(web.Data, "(?s)<(style|script)[^>]*>.*?</\\1>|<[^>]*>", " ");
+                    return "[" + System.Text.RegularExpressions.Regex.Replace(System.Net.WebUtility.HtmlDecode(page), "\\s+", " ").Trim() + "]";
+                // A picture shows its name (and its transparency when it is faded).
+                case View pictured when Picture(pictured) != null:
+                    return "<" + Picture(pictured) + (pictured.Alpha < 1f ? ", alpha " + pictured.Alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : "") + ">" + (view.Selected ? " [selected]" : "");
+                case Microcharts.Droid.ChartView chart when chart.Chart != null:
+                    return "[" + string.Join(", ", chart.Chart.Entries.Select(e => e.Label + " " + e.ValueLabel)) + "]";
+                case ViewGroup slider when slider.GetType().GetProperty("Value")?.PropertyType == typeof(double):
+                    var t = slider.GetType();
+                    return string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0} of {1}..{2}]", t.GetProperty("Value").GetValue(slider), t.GetProperty("MinValue")?.GetValue(slider), t.GetProperty("MaxValue")?.GetValue(slider));
                 default:
                     return view.Selected ? "[selected]" : null;
             }
         }
 
-        /// <summary>Clicks the first visible view with that id name, else with that text (or its nearest clickable parent).</summary>
+        /// <summary>
+        /// Clicks the visible view with that id name, else with that text, else showing that picture (or its nearest
+        /// clickable parent). "what@N" takes the N-th such view from the top; "what @ text" the one nearest to a view
+        /// showing that text (e.g. the button in that row). A view that nothing clicks is touched at its centre.
+        /// </summary>
         public bool Tap(string what)
         {
-            var view = Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what) ?? Find(v => (v as TextView)?.Text == what);
+            string scope = null;
+            int n = 0, at = what.IndexOf(" @ ", StringComparison.Ordinal);
+            if (at > 0)
+            {
+                scope = what.Substring(at + 3).Trim();
+                what = what.Substring(0, at).Trim();
+            }
+            else if ((at = what.LastIndexOf('@')) > 0 && int.TryParse(what.Substring(at + 1), out n))
+                what = what.Substring(0, at);
+            string picture = what.Trim('<', '>');
+            Func<View, bool>[] matches =
+            {
+                v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == what,
+                v => (v as TextView)?.Text == what,
+                v => Picture(v) == picture,
+            };
+            foreach (var match in matches)
+            {
+                var found = new List<View>();
+                Walk(Activity?.Window.DecorView, match, found);
+                if (n > 0)
+                    found = found.Skip(n - 1).Take(1).ToList();
+                else
+                    found.Reverse();
+                if (scope != null)
+                    found = found.Select(v => (View: v, Climb: Climb(v, scope))).Where(x => x.Climb >= 0).OrderBy(x => x.Climb).Select(x => x.View).ToList();
+                if (found.Count == 0)
+                    continue;
+                // An id names one view: the top one. The top one with a text or picture may take no tap (e.g. the same
+                // text in a neighbouring page's list): the next one below that does.
+                foreach (var view in match == matches[0] ? found.Take(1) : found)
+                    if (Click(view))
+                        return true;
+                return !Clickable(found[0]) && Touch(found[0]);
+            }
+            return false;
+        }
+
+        /// <summary>How many parents up from the view the nearest one holding a view with that text is; -1 if none.</summary>
+        private static int Climb(View view, string text)
+        {
+            int climb = 0;
+            for (var v = view; v != null; v = v.Parent as View, climb++)
+            {
+                var found = new List<View>();
+                Walk(v, x => (x as TextView)?.Text == text, found);
+                if (found.Count > 0)
+                    return climb;
+            }
+            return -1;
+        }
+
+        /// <summary>The picture a view shows: an image's drawable, a named text-less button's background; null if none.</summary>
+        private static string Picture(View view)
+        {
+            var drawable = view is ImageView image ? image.Drawable : view.Id > 0 && view is Button button && string.IsNullOrEmpty(button.Text) ? button.Background : null;
+            return drawable?.ResourceId > 0 ? ResourceRegistry.GetName(drawable.ResourceId) : null;
+        }
+
+        private static bool Clickable(View view)
+        {
             for (var v = view; v != null; v = v.Parent as View)
-                if (v.Enabled && v.Clickable && v.PerformClick())
+                if (v.Clickable)
                     return true;
+            return false;
+        }
+
+        /// <summary>Clicks the view or its nearest clickable parent; a disabled clickable one takes the tap and does nothing.</summary>
+        private static bool Click(View view)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.Clickable && (!v.Enabled || v.PerformClick()))
+                    return v.Enabled;
+            return false;
+        }
+
+        /// <summary>A finger down and up at the view's centre, laid out on the screen; the view or the nearest parent that takes the touch gets it.</summary>
+        private bool Touch(View view)
+        {
+            var metrics = Activity.Resources.DisplayMetrics;
+            for (int pass = 0; pass < 2; pass++)
+                Activity.Window.DecorView.Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
+            int[] at = new int[2], own = new int[2];
+            view.GetLocationOnScreen(at);
+            long time = Environment.TickCount64;
+            for (var v = view; v != null; v = v.Parent as View)
+            {
+                v.GetLocationOnScreen(own);
+                float x = at[0] - own[0] + view.Width / 2f, y = at[1] - own[1] + view.Height / 2f;
+                if (!v.DispatchTouchEvent(MotionEvent.Obtain(time, time, MotionEventActions.Down, x, y)))
+                    continue;
+                v.DispatchTouchEvent(MotionEvent.Obtain(time, time + 50, MotionEventActions.Up, x, y));
+                return true;
+            }
             return false;
         }
 
@@ -221,17 +370,34 @@ namespace Android.Host
         public bool Type(string idName, string text)
         {
             if (!(Find(v => v is EditText && v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName) is EditText field))
-                return false;
+                return Slide(Find(v => v.Id > 0 && ResourceRegistry.GetName(v.Id) == idName), text);
             field.Text = text;
             return true;
         }
 
-        private View Find(Func<View, bool> match)
+        /// <summary>Moves a slider (a view with a numeric Value, or a range with SetSelection(min, max)) as a finger would.</summary>
+        private static bool Slide(View view, string text)
+        {
+            var numbers = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var range = view?.GetType().GetMethod("SetSelection", new[] { typeof(int), typeof(int) });
+            var value = view?.GetType().GetProperty("Value");
+            if (view == null || !view.Enabled)
+                return false;
+            if (range != null && numbers.Length == 2)
+                range.Invoke(view, new object[] { int.Parse(numbers[0]), int.Parse(numbers[1]) });
+            else if (value != null && value.CanWrite && numbers.Length == 1 && value.PropertyType == typeof(double))
+                value.SetValue(view, double.Parse(numbers[0], System.Globalization.CultureInfo.InvariantCulture));
+            else
+                return false;
+            return true;
+        }
+
+        private View Find(Func<View, bool> match, int n = 0)
         {
             var found = new List<View>();
             Walk(Activity?.Window.DecorView, match, found);
             // The last match is on top: popups are added after the page.
-            return found.LastOrDefault();
+            return n > 0 ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
         }
 
         private static void Walk(View view, Func<View, bool> match, List<View> found)

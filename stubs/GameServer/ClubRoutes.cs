@@ -140,7 +140,9 @@ namespace GALBERIX.GameServer
 
             app.Post<RequestObject>("Purchase/GetProducts", (c, r) => Api.Ok(new ProductsResponse
             {
-                Products = Tables.Products.Select(p => new ProductData { Identifier = p.Identifier, Section = p.Section, Image = p.Image, Action = p.Action, Cost = p.Cost, Money = p.Money, GTStars = p.GTStars, Medipacks = p.Medipacks }).ToList(),
+                // The free stars of an e-mail or Facebook connection are offered until that connection is made.
+                Products = Tables.Products.Where(p => !(p.Identifier == "Free_Stars_Email" && !string.IsNullOrEmpty(c.Me.Email)) && !(p.Identifier == "Free_Stars_Facebook" && !string.IsNullOrEmpty(c.Me.FacebookId)))
+                    .Select(p => new ProductData { Identifier = p.Identifier, Section = p.Section, Image = p.Image, Action = p.Action, Cost = p.Cost, Money = p.Money, GTStars = p.GTStars, Medipacks = p.Medipacks }).ToList(),
                 UserData = AccountRoutes.UserData(c.Me),
             }));
 
@@ -190,9 +192,9 @@ namespace GALBERIX.GameServer
                 if (r.Equipment == (int)EquipmentType.Emblem)
                     c.Me.Logo = item.Image;
                 else if (r.InUse == 2)
-                    c.Me.AwayShirt = item.Image;
+                    (c.Me.AwayShirt, c.Me.HomeShirt) = (item.Image, c.Me.HomeShirt == item.Image ? c.Me.AwayShirt : c.Me.HomeShirt);
                 else
-                    c.Me.HomeShirt = item.Image;
+                    (c.Me.HomeShirt, c.Me.AwayShirt) = (item.Image, c.Me.AwayShirt == item.Image ? c.Me.HomeShirt : c.Me.AwayShirt);
                 return Api.Ok();
             });
 

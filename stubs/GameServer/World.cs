@@ -48,6 +48,8 @@ namespace GALBERIX.GameServer
         public int Season = 1;
         public DateTime Start;
         public List<Guid> TeamIds = new();
+        /// <summary>The friendly the league keeps running for the Live screen.</summary>
+        public Guid Running;
     }
 
     public class Match
@@ -98,6 +100,8 @@ namespace GALBERIX.GameServer
         public DateTime Now => DateTime.UtcNow;
 
         public const int TeamsPerLeague = 10;
+        /// <summary>How long a match is live: 90 minutes and the time after the final whistle the client allows.</summary>
+        public const int LiveMinutes = 95;
 
         public World(int seed)
         {
@@ -257,6 +261,7 @@ namespace GALBERIX.GameServer
             p.TransfermarketMinOffer = Math.Round(p.MarketValue * 0.5m);
             p.TransfermarketMaxOffer = p.MarketValue * 2;
             p.TransfermarketMaxHours = 72;
+            p.SliderMaxUpgradeStrength = (double)Math.Min(100, p.Strength + (p.IsUpgraded ? 0 : 10));
         }
 
         private void SeedOwnTeam(Team t)
@@ -272,7 +277,7 @@ namespace GALBERIX.GameServer
                 (Guids.MailType_TeamGT, "The game team", "Have fun", "Good luck with your new club!"),
             };
             for (int i = 0; i < mails.Length; i++)
-                t.Mails.Add(new MailData { Id = NewId(), Date = D(Now.AddMinutes(-i * 30)), Sender = mails[i].Sender, SenderType = i, Subject = mails[i].Subject, Message = mails[i].Text, IsNew = i > 0 });
+                t.Mails.Add(new MailData { Id = NewId(), Date = D(Now.AddMinutes(-i * 30)), Sender = mails[i].Sender, SenderType = i, Subject = mails[i].Subject, Message = mails[i].Text.Compress(), IsNew = i > 0 });
             long balance = t.Money;
             for (int day = 1; day <= 14; day++)
             {
@@ -396,7 +401,8 @@ namespace GALBERIX.GameServer
                 {
                     var scorer = field.OrderByDescending(p => p.Position * 10 + Rng.Next(40)).First();
                     m.Goals.Add((Rng.Next(1, 91), scorer.ID, isHome));
-                    PlayerGoals[scorer.ID] = PlayerGoals.GetValueOrDefault(scorer.ID) + 1;
+                    if (!m.Friendly)
+                        PlayerGoals[scorer.ID] = PlayerGoals.GetValueOrDefault(scorer.ID) + 1;
                 }
                 foreach (var p in team.Players.OrderByDescending(p => p.Strength).Take(11))
                     PlayerMatches[p.ID] = PlayerMatches.GetValueOrDefault(p.ID) + 1;
@@ -408,6 +414,33 @@ namespace GALBERIX.GameServer
                 home.Money += tickets;
                 Book(home, m.Date, "Tickets", $"Match against {away.Name}", true, tickets);
             }
+        }
+
+        /// <summary>
+        /// The match the Live screen shows a team: its own match (league or friendly) that kicked off
+        /// less than <see cref="LiveMinutes"/> ago; else the one its league keeps running, a friendly
+        /// of two other teams of the league that kicks off whenever the last one is over. A match is
+        /// played at kick-off; the client reveals its report minute by minute.
+        /// </summary>
+        public Match Running(Team t)
+        {
+            bool live(Match m) => m != null && m.Played && m.Date <= Now && Now < m.Date.AddMinutes(LiveMinutes);
+            var own = Matches.Where(m => (m.Home == t.Id || m.Away == t.Id) && live(m)).OrderBy(m => m.Date).LastOrDefault();
+            if (own != null)
+                return own;
+            var league = Leagues.FirstOrDefault(l => l.Id == t.LeagueId);
+            if (league == null)
+                return null;
+            var running = Matches.FirstOrDefault(m => m.Id == league.Running);
+            if (!live(running))
+            {
+                var two = league.TeamIds.Where(id => id != t.Id).OrderBy(_ => Rng.Next()).Take(2).ToList();
+                running = new Match { Id = NewId(), Home = two[0], Away = two[1], Friendly = true, Date = Now };
+                Matches.Add(running);
+                Play(running);
+                league.Running = running.Id;
+            }
+            return running;
         }
 
         public int Goals(decimal own, decimal other)
@@ -430,11 +463,10 @@ namespace GALBERIX.GameServer
             Team seller = Team(lot.SellerId), buyer = Team(lot.BidTeamId);
             // A player on the market stays in the seller's squad until the auction is won.
             lot.Player.IsForSale = false;
-            if (buyer == null || buyer.Money < lot.Bid)
+            // The buyer paid its bid when it bid (Transfermarket/PlaceBid).
+            if (buyer == null)
                 return;
             seller?.Players.Remove(lot.Player);
-            buyer.Money -= (long)lot.Bid;
-            Book(buyer, Now, "Transfers", $"Bought {lot.Player.Name}", false, (long)lot.Bid);
             lot.Player.Shirt = FreeShirt(buyer);
             buyer.Players.Add(lot.Player);
             if (seller != null)
