@@ -5,7 +5,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build GALBERIX.sln
-app="StartTests ClubScreenTests ShopSettingsTests StadiumEquipmentTests LeagueLadderFriendsTests MarketScreenTests LineupTests"
+app="StartTests ClubScreenTests ShopSettingsTests StadiumEquipmentTests LeagueLadderFriendsTests MarketScreenTests LineupTests TrainingTests"
 filter=""
 for c in $app; do filter="$filter&FullyQualifiedName!~GALBERIX.Tests.$c"; done
 dotnet test GALBERIX.sln --no-build --filter "${filter#&}"

@@ -204,6 +204,7 @@ namespace GALBERIX.Droid
             navigation.Register(ScreenIdentifier.Settings, typeof(SettingsView));
             navigation.Register(ScreenIdentifier.Lineup, typeof(LineupInfoView));
             navigation.Register(ScreenIdentifier.Lineup_Formation, typeof(LineupFormationView));
+            navigation.Register(ScreenIdentifier.Training, typeof(TrainingView));
         }
 
         #endregion

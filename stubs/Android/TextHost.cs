@@ -340,8 +340,12 @@ namespace Android.Host
         private static bool Click(View view)
         {
             for (var v = view; v != null; v = v.Parent as View)
-                if (v.Clickable && (!v.Enabled || v.PerformClick()))
-                    return v.Enabled;
+            {
+                // Enabled as the finger came down: the click itself may disable the view (a save while it runs).
+                bool enabled = v.Enabled;
+                if (v.Clickable && (!enabled || v.PerformClick()))
+                    return enabled;
+            }
             return false;
         }
 

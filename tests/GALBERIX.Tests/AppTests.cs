@@ -42,6 +42,9 @@ namespace GALBERIX.Tests
         /// </summary>
         public Task DisposeAsync() => Task.CompletedTask;
 
+        /// <summary>The backend stand-in's state, for a balance a test sets.</summary>
+        public World World => (World)_server.Services.GetService(typeof(World));
+
         /// <summary>Starts the app as a user does; fresh: with nothing stored from an earlier run.</summary>
         public TextHost Start(bool fresh = true)
         {

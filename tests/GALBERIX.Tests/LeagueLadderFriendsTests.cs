@@ -77,6 +77,15 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
+        public void Ladder_opens_the_default_lineup_which_is_saved_there()
+        {
+            using var app = Open("Ladder Lineup", "Ladder");
+            AppFixture.Run(app, "tap contextMenuButton", "tap Lineup");
+            AppFixture.Shows(app, "#LineupFormationTotalStrength");
+            Assert.Contains("toast: LineupSaved", AppFixture.Run(app, "tap contextMenuButton", "tap Save"));
+        }
+
+        [Fact]
         public void Ladder_runs_a_match_at_speed_x3_and_restores_stamina_for_stars()
         {
             using var app = Open("Ladder Lynx", "Ladder");
@@ -91,8 +100,16 @@ namespace GALBERIX.Tests
             // Ninety match minutes at a third of a second each.
             Assert.True(app.WaitFor("#MessageText TextView \"Final whistle: ") || app.WaitFor("#MessageText TextView \"Final whistle: "), app.Screen() + Errors());
             Assert.Matches("TextView \"(Victory|Defeat|Draw)\"", app.Screen());
-            // Stamina back to full for 5 stars: the balance goes down by them.
-            int stars = int.Parse(Regex.Match(app.Screen(), "#starsLabel TextView \"([0-9]+)\"").Groups[1].Value);
+            // With 3 stars the restore is refused by the app; with the stars back it costs 5 of them.
+            var team = _app.World.Teams.First(t => t.Name == "Ladder Lynx");
+            int had = team.Stars;
+            team.Stars = 3;
+            Tap(app, "ButtonLadderRestore");
+            AppFixture.Shows(app, "NoGTStarsMessage");
+            AppFixture.Run(app, "tap Ok");
+            Assert.Contains("TeamFitness: 80.", app.Screen());
+            team.Stars = had;
+            int stars = had;
             Tap(app, "ButtonLadderRestore");
             AppFixture.Shows(app, "TeamFitness: 100.0");
             AppFixture.Shows(app, $"#starsLabel TextView \"{stars - 5}\"");

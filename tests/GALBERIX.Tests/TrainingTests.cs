@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using Android.Host;
+using Xunit;
+
+namespace GALBERIX.Tests
+{
+    /// <summary>The Training screen's four tabs through the text host, against the game backend stand-in.</summary>
+    [Collection("Backend")]
+    public class TrainingTests : IClassFixture<AppFixture>
+    {
+        readonly AppFixture _app;
+
+        public TrainingTests(AppFixture app) => _app = app;
+
+        /// <summary>A new club past the tour, on the Training screen's tab of that name.</summary>
+        TextHost Open(string club, string tab)
+        {
+            var app = _app.StartWithClub(club);
+            while (app.Screen().Contains("#ButtonDone GTButton"))
+                app.Do("tap ButtonDone");
+            app.Longest = TimeSpan.FromSeconds(6);
+            AppFixture.Run(app, "tap menuButton", "tap Training", "tap " + tab);
+            AppFixture.Shows(app, "#titleLabel TextView \"Training\"");
+            return app;
+        }
+
+        static int Count(TextHost app, string label) =>
+            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#" + label + " TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+
+        static void Sees(TextHost app, string command, string text)
+        {
+            app.Do(command);
+            AppFixture.Shows(app, text);
+        }
+
+        /// <summary>Answers a spend's question, when the app asks one.</summary>
+        static void Confirm(TextHost app)
+        {
+            if (app.Screen().Contains("Question\""))
+                app.Do("tap Yes");
+        }
+
+        [Fact]
+        public void Team_training_saves_a_changed_main_and_sub_skill_and_keeps_them()
+        {
+            using var app = Open("Drill Dolphins", "TeamTraining");
+            AppFixture.Shows(app, "#button_apply_training GTButton (disabled)");
+            Sees(app, "tap combobox_button@1", "TextCellView \"Skills#Shots\"");
+            Sees(app, "tap Skills#Shots", "#tvFieldTitle TextView \"Skills#Shots\"");
+            Sees(app, "tap ivHelpOptionField@2", "#headerTitle TextView \"Skills\"");
+            Sees(app, "tap Skills#Speed", "#ivHelpOptionField GTImageView <skill9>");
+            Sees(app, "tap button_apply_training", "#button_apply_training GTButton (disabled)");
+
+            AppFixture.Run(app, "tap menuButton", "tap Squad", "tap menuButton", "tap Training");
+            AppFixture.Shows(app, "#tvFieldTitle TextView \"Skills#Shots\"");
+            AppFixture.Shows(app, "#tvFieldTitle TextView \"Skills#Speed\"");
+            AppFixture.Shows(app, "#tvEfficiencyValue GTLabel \"120%\"");
+        }
+
+        [Fact]
+        public void Tactic_training_saves_the_tactic_chosen_in_the_popup_and_not_the_active_one_again()
+        {
+            using var app = Open("Tactic Tigers", "Tactics");
+            Sees(app, "tap tacticPicture", "#headerTitle TextView \"Tactics\"");
+            Sees(app, "tap Defensive", "#tvTacticName TextView \"Defensive\"");
+            app.Do("tap btApplyTactic");
+            AppFixture.Run(app, "tap menuButton", "tap Squad", "tap menuButton", "tap Training", "tap Tactics");
+            AppFixture.Shows(app, "#tvTacticName TextView \"Defensive\"");
+            AppFixture.Run(app, "tap tacticPicture", "tap Offensive");
+            AppFixture.Shows(app, "#btApplyTactic Button \"Apply\"\n");
+            AppFixture.Run(app, "tap tacticPicture", "tap Defensive");
+            AppFixture.Shows(app, "#btApplyTactic Button \"Apply\" (disabled)");
+        }
+
+        [Fact]
+        public void A_camp_is_booked_with_money_cancelled_and_a_booking_above_the_stars_is_refused()
+        {
+            using var app = Open("Camp Cobras", "TrainingCamp");
+            int money = Count(app, "moneyLabel");
+            Sees(app, "tap bt_book_camp_euro@1", "#bt_done Button \"Cancel\"");
+            Assert.Contains(money - Count(app, "moneyLabel"), new[] { 20000, 25000, 30000, 40000 });
+            Assert.DoesNotContain("#bt_book_camp_euro", app.Screen());
+            Sees(app, "tap bt_done", "#bt_book_camp_euro");
+
+            // Each booking with stars costs up to 20 of the 52; a cancelled camp gives none back.
+            for (int i = 0; i < 6 && !app.Screen().Contains("NoGTStarsMessage"); i++)
+            {
+                AppFixture.Run(app, "tap bt_book_camp_stars@3");
+                Confirm(app);
+                if (app.Screen().Contains("#bt_done Button"))
+                    app.Do("tap bt_done");
+            }
+            AppFixture.Shows(app, "NoGTStarsMessage");
+            int stars = Count(app, "starsLabel");
+            app.Do("tap Ok");
+            Assert.Equal(stars, Count(app, "starsLabel"));
+            Assert.DoesNotContain("#bt_done Button", app.Screen());
+        }
+
+        [Fact]
+        public void Individual_training_trains_players_up_to_three_renews_and_cancels()
+        {
+            using var app = Open("Solo Sharks", "IndividualTraining");
+            string first = Name(app);
+            Sees(app, "tap NextPlayerButton", "#CurrentPlayerNameLabel");
+            string second = Name(app);
+            Assert.NotEqual(first, second);
+            int money = Count(app, "moneyLabel");
+            AppFixture.Run(app, "tap TrainButton");
+            Confirm(app);
+            AppFixture.Shows(app, "#itemPlayer TextView \"" + second + "\"");
+            Assert.Equal(money - 20000, Count(app, "moneyLabel"));
+            Assert.NotEqual(second, Name(app));
+
+            AppFixture.Run(app, "tap Renew @ " + second);
+            Confirm(app);
+            AppFixture.Shows(app, "TextCellView \"+3.0\"");
+            Assert.Equal(money - 40000, Count(app, "moneyLabel"));
+
+            for (int i = 0; i < 2; i++)
+            {
+                AppFixture.Run(app, "tap TrainButton");
+                Confirm(app);
+            }
+            AppFixture.Shows(app, "#TrainButton GTButton (disabled)");
+            Assert.Equal(3, app.Screen().Split('\n').Count(x => x.Contains("#itemPlayer")));
+
+            AppFixture.Run(app, "tap contextMenuButton", "tap RenewAll");
+            Confirm(app);
+            AppFixture.Shows(app, "#moneyLabel TextView \"" + (money - 140000).ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "\"");
+
+            var rows = app.Screen().Split('\n').Where(x => x.Contains("#itemPlayer")).ToList();
+            int row = rows.FindIndex(x => x.Contains("\"" + second + "\"")) + 1;
+            Sees(app, "tap cellButton_button@" + 2 * row, "#TrainButton GTButton\n");
+            Assert.DoesNotContain("#itemPlayer TextView \"" + second + "\"", app.Screen());
+        }
+
+        static string Name(TextHost app) =>
+            System.Text.RegularExpressions.Regex.Match(app.Screen(), "#CurrentPlayerNameLabel TextView \"([^\"]+)\"").Groups[1].Value;
+    }
+}
