@@ -126,6 +126,7 @@ namespace Android.Views
         private static int _nextGeneratedId = 1;
 
         private readonly List<EventHandler> _click = new List<EventHandler>();
+        private EventHandler<LongClickEventArgs> _longClick;
         private bool _enabled = true;
         private ViewPropertyAnimator _animator;
         private IOnTouchListener _touchListener;
@@ -271,7 +272,16 @@ namespace Android.Views
             remove => _click.Remove(value);
         }
 
-        public event EventHandler<LongClickEventArgs> LongClick;
+        /// <summary>A handler makes the view take long clicks (LongClickable), as on Android.</summary>
+        public event EventHandler<LongClickEventArgs> LongClick
+        {
+            add
+            {
+                _longClick += value;
+                LongClickable = true;
+            }
+            remove => _longClick -= value;
+        }
 
         public event EventHandler<TouchEventArgs> Touch;
 
@@ -302,8 +312,8 @@ namespace Android.Views
         public bool PerformLongClick()
         {
             var args = new LongClickEventArgs(true);
-            LongClick?.Invoke(this, args);
-            return LongClick != null && args.Handled;
+            _longClick?.Invoke(this, args);
+            return _longClick != null && args.Handled;
         }
 
         /// <summary>The touch listener, then Touch, then OnTouchEvent, as Android dispatches a touch.</summary>
@@ -685,15 +695,15 @@ namespace Android.Views
             _children.Clear();
         }
 
-        /// <summary>Places each child at its margins, its own size or (match/wrap) the rest of this group's: a crude frame, not Android's measuring.</summary>
+        /// <summary>Places each child at its margins, its own size or (match/wrap, or 0dp: a weight's or the constraints' share) the rest of this group's: a crude frame, not Android's measuring.</summary>
         protected override void OnLayout(bool changed, int left, int top, int right, int bottom)
         {
             foreach (var child in _children.ToList())
             {
                 var m = child.LayoutParameters as MarginLayoutParams;
                 int l = m?.LeftMargin ?? 0, t = m?.TopMargin ?? 0;
-                int w = child.LayoutParameters?.Width >= 0 ? child.LayoutParameters.Width : Math.Max(0, right - left - l);
-                int h = child.LayoutParameters?.Height >= 0 ? child.LayoutParameters.Height : Math.Max(0, bottom - top - t);
+                int w = child.LayoutParameters?.Width > 0 ? child.LayoutParameters.Width : Math.Max(0, right - left - l);
+                int h = child.LayoutParameters?.Height > 0 ? child.LayoutParameters.Height : Math.Max(0, bottom - top - t);
                 child.Layout(l, t, l + w, t + h);
             }
         }

@@ -1,8 +1,8 @@
 // Stand-in for the AndroidX bindings the Droid app uses (Xamarin.AndroidX binding names):
 // RecyclerView (every item gets a view holder, made and bound in a layout pass on the UI thread),
 // ViewPager (pages within the offscreen limit are instantiated), ConstraintLayout and
-// ConstraintSet (constraints kept, nothing measured), NotificationCompat, ContextCompat,
-// ConfigurationCompat, TransitionManager (transitions end at once).
+// ConstraintSet (constraints kept, children placed by their biases alone, nothing measured),
+// NotificationCompat, ContextCompat, ConfigurationCompat, TransitionManager (transitions end at once).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -479,6 +479,22 @@ namespace AndroidX.ConstraintLayout.Widget
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+
+        /// <summary>ViewGroup's crude frame, then each child at its biases: margin + bias × (the room left beside it). No constraint is solved.</summary>
+        protected override void OnLayout(bool changed, int left, int top, int right, int bottom)
+        {
+            base.OnLayout(changed, left, top, right, bottom);
+            for (var i = 0; i < ChildCount; i++)
+            {
+                var child = GetChildAt(i);
+                if (child.LayoutParameters is LayoutParams p)
+                {
+                    int x = p.LeftMargin + (int)(p.HorizontalBias * (right - left - p.LeftMargin - p.RightMargin - child.Width));
+                    int y = p.TopMargin + (int)(p.VerticalBias * (bottom - top - p.TopMargin - p.BottomMargin - child.Height));
+                    child.Layout(x, y, x + child.Width, y + child.Height);
+                }
+            }
+        }
 
         public new class LayoutParams : MarginLayoutParams
         {

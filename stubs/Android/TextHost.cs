@@ -2,8 +2,9 @@
 // application, starts the activity marked MainLauncher, runs the UI loop on its own thread (with the
 // SynchronizationContext and Xamarin.Essentials dispatcher an app's code expects there), and shows the
 // screen as text. Commands, one a line: screen, tap <id-name|text|<picture>>[@N | @ <text near it>],
-// type <id-name> <text>, back, quit; and what the system does: alarms (the alarms set), fire <days> (the
-// clock moves on; due alarms go off), push <title> | <body> (a push message reaches the app's messaging service).
+// drag <from> <to> (each named as for tap), type <id-name> <text>, back, quit; and what the system does:
+// alarms (the alarms set), fire <days> (the clock moves on; due alarms go off), push <title> | <body> (a push
+// message reaches the app's messaging service).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +26,7 @@ namespace Android.Host
         private readonly ManualResetEventSlim _started = new ManualResetEventSlim();
         private int _toastsSeen;
         private int _supportSeen;
+        private ViewGroup _fingerOwner;
 
         /// <summary>How long the UI must stay quiet before a command is taken as done.</summary>
         public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(800);
@@ -142,6 +144,11 @@ namespace Android.Host
                         if (!OnUi(() => Tap(what)))
                             return "nothing to tap: " + what;
                         break;
+                    case "drag" when parts.Length > 2:
+                        string fromTo = line.Trim().Substring(5).Trim();
+                        if (!Drag(fromTo))
+                            return "nothing to drag: " + fromTo;
+                        break;
                     case "type" when parts.Length > 1:
                         string text = parts.Length > 2 ? parts[2] : "";
                         if (!OnUi(() => Type(parts[1], text)))
@@ -161,7 +168,7 @@ namespace Android.Host
                         OnUi(() => Push(message[0].Trim(), message.Length > 1 ? message[1].Trim() : null));
                         break;
                     default:
-                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
+                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], drag <from> <to> (each as for tap), type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
                 }
             }
             catch (Exception e)
@@ -269,6 +276,20 @@ namespace Android.Host
         /// </summary>
         public bool Tap(string what)
         {
+            var found = Targets(what, out bool byId);
+            if (found.Count == 0)
+                return false;
+            // An id names one view: the top one. The top one with a text or picture may take no tap (e.g. the same
+            // text in a neighbouring page's list): the next one below that does.
+            foreach (var view in byId ? found.Take(1) : found)
+                if (Click(view))
+                    return true;
+            return !Clickable(found[0]) && Touch(found[0]);
+        }
+
+        /// <summary>The visible views that "what" names as tap takes it, the top one first (none: empty); byId when it named an id.</summary>
+        private List<View> Targets(string what, out bool byId)
+        {
             string scope = null;
             int n = 0, at = what.IndexOf(" @ ", StringComparison.Ordinal);
             if (at > 0)
@@ -297,14 +318,11 @@ namespace Android.Host
                     found = found.Select(v => (View: v, Climb: Climb(v, scope))).Where(x => x.Climb >= 0).OrderBy(x => x.Climb).Select(x => x.View).ToList();
                 if (found.Count == 0)
                     continue;
-                // An id names one view: the top one. The top one with a text or picture may take no tap (e.g. the same
-                // text in a neighbouring page's list): the next one below that does.
-                foreach (var view in match == matches[0] ? found.Take(1) : found)
-                    if (Click(view))
-                        return true;
-                return !Clickable(found[0]) && Touch(found[0]);
+                byId = match == matches[0];
+                return found;
             }
-            return false;
+            byId = false;
+            return new List<View>();
         }
 
         /// <summary>How many parents up from the view the nearest one holding a view with that text is; -1 if none.</summary>
@@ -348,9 +366,7 @@ namespace Android.Host
         /// <summary>A finger down and up at the view's centre, laid out on the screen; the view or the nearest parent that takes the touch gets it.</summary>
         private bool Touch(View view)
         {
-            var metrics = Activity.Resources.DisplayMetrics;
-            for (int pass = 0; pass < 2; pass++)
-                Activity.Window.DecorView.Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
+            LayOut();
             int[] at = new int[2], own = new int[2];
             view.GetLocationOnScreen(at);
             long time = Environment.TickCount64;
@@ -364,6 +380,122 @@ namespace Android.Host
                 return true;
             }
             return false;
+        }
+
+        /// <summary>Lays the window's views out on the screen (the crude frame of the stand-in's layouts).</summary>
+        private void LayOut()
+        {
+            var metrics = Activity.Resources.DisplayMetrics;
+            for (int pass = 0; pass < 2; pass++)
+                Activity.Window.DecorView.Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
+        }
+
+        /// <summary>
+        /// A drag from one view to another, each named as for tap (the two split at the first space where both are found):
+        /// the finger comes down on the first and presses long (on it, a view in it or the nearest parent that takes long
+        /// clicks); if that brings nothing into sight, it lifts, taps as tap does and comes down again. Then it moves until
+        /// what came into sight (the dragged view) covers the second view, and goes up there.
+        /// </summary>
+        public bool Drag(string fromTo)
+        {
+            View from = null, to = null;
+            for (int i = fromTo.IndexOf(' '); i > 0 && to == null; i = fromTo.IndexOf(' ', i + 1))
+            {
+                string first = fromTo.Substring(0, i), second = fromTo.Substring(i + 1).Trim();
+                from = OnUi(() => Targets(first, out _).FirstOrDefault());
+                to = from == null ? null : OnUi(() => Targets(second, out _).FirstOrDefault());
+            }
+            if (to == null)
+                return false;
+            var (x, y) = OnUi(() => { LayOut(); return Centre(from); });
+            var dragged = OnUi(() => Press(from, x, y));
+            Settle();
+            OnUi(() =>
+            {
+                var (toX, toY) = Centre(to);
+                Finger(from, MotionEventActions.Move, toX, toY);
+                if (dragged != null)
+                {
+                    var (dragX, dragY) = Centre(dragged);
+                    (toX, toY) = (2 * toX - dragX, 2 * toY - dragY);
+                    Finger(from, MotionEventActions.Move, toX, toY);
+                }
+                Finger(from, MotionEventActions.Up, toX, toY);
+            });
+            return true;
+        }
+
+        /// <summary>The long press of a drag (else a tap); the first view that came into sight with it, or null.</summary>
+        private View Press(View view, float x, float y)
+        {
+            var seen = new List<View>();
+            Walk(Activity.Window.DecorView, v => true, seen);
+            var before = new HashSet<View>(seen);
+            View Shown()
+            {
+                var now = new List<View>();
+                Walk(Activity.Window.DecorView, v => !before.Contains(v), now);
+                return now.FirstOrDefault();
+            }
+            Finger(view, MotionEventActions.Down, x, y);
+            var takers = new List<View>();
+            Walk(view, v => v.LongClickable, takers);
+            for (var v = view.Parent as View; v != null && takers.Count == 0; v = v.Parent as View)
+                if (v.LongClickable)
+                    takers.Add(v);
+            takers.LastOrDefault()?.PerformLongClick();
+            var shown = Shown();
+            if (shown != null)
+                return shown;
+            Finger(view, MotionEventActions.Up, x, y);
+            if (!Click(view) && !Clickable(view))
+                Touch(view);
+            Finger(view, MotionEventActions.Down, x, y);
+            return Shown();
+        }
+
+        /// <summary>The view's centre on the screen.</summary>
+        private static (float, float) Centre(View view)
+        {
+            var at = new int[2];
+            view.GetLocationOnScreen(at);
+            return (at[0] + view.Width / 2f, at[1] + view.Height / 2f);
+        }
+
+        /// <summary>
+        /// A finger's event at (x, y) on the screen as the window passes it on: from the decor view down to the view under
+        /// the finger (named: the crude layout lets siblings overlap, so it can't be hit-tested), each group on the way may
+        /// take the gesture over (OnInterceptTouchEvent); the one that did gets the rest of it through OnTouchEvent. The view
+        /// itself gets none of it: its long press or tap is done as such.
+        /// </summary>
+        private void Finger(View under, MotionEventActions action, float x, float y)
+        {
+            long time = Environment.TickCount64;
+            MotionEvent At(View v)
+            {
+                var at = new int[2];
+                v.GetLocationOnScreen(at);
+                var e = MotionEvent.Obtain(time, time, action, x, y);
+                e.OffsetLocation(-at[0], -at[1]);
+                return e;
+            }
+            if (action == MotionEventActions.Down)
+                _fingerOwner = null;
+            if (_fingerOwner != null)
+                _fingerOwner.OnTouchEvent(At(_fingerOwner));
+            else
+            {
+                var path = new List<ViewGroup>();
+                for (var v = under; v != null; v = v.Parent as View)
+                    if (v is ViewGroup group)
+                        path.Insert(0, group);
+                _fingerOwner = path.FirstOrDefault(g => g.OnInterceptTouchEvent(At(g)));
+                // A group that takes the gesture over at its start gets that event too; one that takes it later, the events after.
+                if (action == MotionEventActions.Down)
+                    _fingerOwner?.OnTouchEvent(At(_fingerOwner));
+            }
+            if (action == MotionEventActions.Up)
+                _fingerOwner = null;
         }
 
         /// <summary>Types into the visible text field with that id name.</summary>

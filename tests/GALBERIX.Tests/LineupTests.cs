@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GALBERIX.Core;
 using Xunit;
 
@@ -46,24 +47,39 @@ namespace GALBERIX.Tests
         public void APlayerDroppedOnAnOccupiedPlaceSwapsWithThePlayerThere()
         {
             using var app = OpenLineups(_app, "Swap Sparrows");
-            app.Do("tap LineupItemContentLayout");
+            // While the tutorial runs, a player dropped on an occupied place goes back: it is skipped first.
+            AppFixture.Run(app, "tap Yes", "tap LineupItemContentLayout");
             AppFixture.Shows(app, "#LineupFormationTotalStrength");
-            var vm = ComponentFactory.Resolve<LineupFormationViewModel>();
-            var (field, bench) = app.OnUi(() => (vm.FormationPlayers.First(x => x.Key.PositionId == MatchPositions.Attack), vm.FormationPlayers.First(x => x.Key.PositionId == MatchPositions.Bench)));
-            decimal before = vm.TotalStrength;
-            app.OnUi(() =>
-            {
-                // The finger comes down on the screen (the view keeps where), then the row's player is picked up.
-                Find<GALBERIX.Droid.LineupFormationView>(app.Activity.Window.DecorView).DispatchTouchEvent(Android.Views.MotionEvent.Obtain(0, 0, Android.Views.MotionEventActions.Down, 100, 400));
-                vm.SelectPlayerCommand.Execute(bench.Value);
-                vm.PlaceToLineupCommand.Execute(field.Key);
-            });
-            Assert.Same(bench.Value, vm.FormationPlayers[field.Key]);
-            Assert.Same(field.Value, vm.FormationPlayers[bench.Key]);
-            Assert.Null(vm.SelectedPlayer);
-            Assert.NotEqual(before, vm.TotalStrength);
-            AppFixture.Shows(app, "#textView TextView \"" + bench.Value.Name.Split(' ')[1] + "\"");
+            string before = app.Screen();
+            string bench = Place(before, 12), striker = Place(before, 11);
+            // The bench player's row in the table: the same head, flag and name.
+            var shown = Regex.Match(bench, "<(.+)>\\|#country ImageView <(.+)>\\|#textView TextView \"(.+)\"");
+            string row = Regex.Match(before, $"#head ImageView <{shown.Groups[1].Value}>\\s+#country ImageView <{shown.Groups[2].Value}>\\s+#player_name TextView \"([^\"]* {shown.Groups[3].Value})\"").Groups[1].Value;
+
+            string after = app.Do($"drag {row} LineupFormationPosition_11");
+            Assert.Equal(bench, Place(after, 11));
+            Assert.Equal(striker, Place(after, 12));
+            Assert.NotEqual(Line(before, "#LineupFormationTotalStrength"), Line(after, "#LineupFormationTotalStrength"));
+
+            // A field player dropped on another field place: the two change places.
+            string left = Place(after, 2), right = Place(after, 3);
+            after = app.Do("drag LineupFormationPosition_2 LineupFormationPosition_3");
+            Assert.Equal(right, Place(after, 2));
+            Assert.Equal(left, Place(after, 3));
+            Assert.DoesNotContain("#DraggableView", after);
         }
+
+        /// <summary>What a place shows of its player: the lines under it but its strength (which depends on the place).</summary>
+        static string Place(string screen, int place)
+        {
+            var lines = screen.Split('\n');
+            int at = Array.FindIndex(lines, x => x.Trim() == $"#LineupFormationPosition_{place} DropView");
+            int depth = lines[at].Length - lines[at].TrimStart().Length;
+            return string.Join("|", lines.Skip(at + 1).TakeWhile(x => x.Length - x.TrimStart().Length > depth)
+                .Select(x => x.Trim()).Where(x => !x.StartsWith("#strengthView")));
+        }
+
+        static string Line(string screen, string start) => screen.Split('\n').First(x => x.Trim().StartsWith(start));
 
         /// <summary>The app shows the server's refusal; the user closes it.</summary>
         static void Refused(Android.Host.TextHost app, Func<System.Threading.Tasks.Task<ResponseObject>> call, string message)
@@ -72,17 +88,6 @@ namespace GALBERIX.Tests
             AppFixture.Shows(app, message);
             app.Do("tap infoDone");
             Assert.NotEqual(ResponseStatus.OK, answer.Result.Status);
-        }
-
-        static T Find<T>(Android.Views.View view) where T : Android.Views.View
-        {
-            if (view is T found)
-                return found;
-            if (view is Android.Views.ViewGroup group)
-                for (int i = 0; i < group.ChildCount; i++)
-                    if (Find<T>(group.GetChildAt(i)) is T child)
-                        return child;
-            return null;
         }
 
         [Fact]
