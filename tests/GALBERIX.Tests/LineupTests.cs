@@ -43,6 +43,35 @@ namespace GALBERIX.Tests
             AppFixture.Shows(app, "#LineupItemLineupStatus TextView \"LineupStatus_OK\"");
         }
 
+        /// <summary>Opens the Options popup's captain list; the captain shown.</summary>
+        static string OpenCaptainList(Android.Host.TextHost app)
+        {
+            string screen = AppFixture.Run(app, "tap contextMenuButton", "tap Options");
+            AppFixture.Shows(app, "#lineupOptionsCaptainSpinner");
+            screen = app.Screen();
+            string before = screen.Substring(0, screen.IndexOf("#lineupOptionsCaptainSpinner"));
+            int index = Regex.Matches(before, "#combobox_button ").Count + 1;
+            app.Do("tap combobox_button@" + index);
+            return Regex.Match(screen.Substring(before.Length), "#button_titleLabel TextView \"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void TheOptionsSetACaptainAndTheTacticIsChosenBothAreSaved()
+        {
+            using var app = OpenLineups(_app, "Captain Cranes");
+            AppFixture.Run(app, "tap LineupItemContentLayout", "tap Offensive", "tap Defensive");
+            AppFixture.Shows(app, "#button_titleLabel TextView \"Defensive\"");
+            string captain = OpenCaptainList(app);
+            var names = Regex.Matches(app.Screen().Substring(app.Screen().IndexOf("#lineupOptionsCaptainSpinner")), "TextCellView \"([^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
+            string chosen = names.First(x => x != captain);
+            AppFixture.Run(app, "tap " + chosen, "tap lineupOptionsDone");
+            Assert.Contains("toast: LineupSaved", AppFixture.Run(app, "tap contextMenuButton", "tap Save"));
+
+            AppFixture.Run(app, "back", "tap LineupItemContentLayout");
+            AppFixture.Shows(app, "#button_titleLabel TextView \"Defensive\"");
+            Assert.Equal(chosen, OpenCaptainList(app));
+        }
+
         [Fact]
         public void APlayerDroppedOnAnOccupiedPlaceSwapsWithThePlayerThere()
         {

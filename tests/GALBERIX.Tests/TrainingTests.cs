@@ -130,10 +130,15 @@ namespace GALBERIX.Tests
             Confirm(app);
             AppFixture.Shows(app, "#moneyLabel TextView \"" + (money - 140000).ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "\"");
 
-            var rows = app.Screen().Split('\n').Where(x => x.Contains("#itemPlayer")).ToList();
-            int row = rows.FindIndex(x => x.Contains("\"" + second + "\"")) + 1;
+            // The row of the player renewed twice (+4.5).
+            string screen = app.Screen();
+            int row = screen.Substring(0, screen.IndexOf("\"+4.5\"")).Split('\n').Count(x => x.Contains("#itemPlayer"));
             Sees(app, "tap cellButton_button@" + 2 * row, "#TrainButton GTButton\n");
-            Assert.DoesNotContain("#itemPlayer TextView \"" + second + "\"", app.Screen());
+            // The renewed player (+4.5) is gone; names may repeat in a squad. The list redraws on the next pass.
+            for (int i = 0; i < 100 && app.Screen().Contains("\"+4.5\""); i++)
+                System.Threading.Thread.Sleep(50);
+            Assert.DoesNotContain("TextCellView \"+4.5\"", app.Screen());
+            Assert.Equal(2, app.Screen().Split('\n').Count(x => x.Contains("#itemPlayer")));
         }
 
         static string Name(TextHost app) =>
