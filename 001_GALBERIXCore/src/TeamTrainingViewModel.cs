@@ -21,7 +21,6 @@ namespace GALBERIX.Core
         private int _subSkillIndex;
         private decimal _efficiencyValue;
         private TeamTrainingStatus _teamTrainingStatus;
-        private GeneralStatus _decreaseStatus;
         private bool _isSaveEnabled;
 
         #region Properties
@@ -49,7 +48,8 @@ namespace GALBERIX.Core
 
         public string EfficiencyText => $"Efficiency_{TeamTrainingStatus}".Translate();
 
-        public GeneralStatus DecreaseStatus { get => _decreaseStatus; set => Set(ref _decreaseStatus, value); }
+        public GeneralStatus DecreaseStatus => TeamTrainingStatus == TeamTrainingStatus.Warning ? GeneralStatus.Warning
+            : TeamTrainingStatus == TeamTrainingStatus.Boost ? GeneralStatus.Success : GeneralStatus.None;
 
         public bool IsSaveEnabled { get => _isSaveEnabled; set => Set(ref _isSaveEnabled, value); }
 
@@ -82,8 +82,6 @@ namespace GALBERIX.Core
             SubSkillIndex = data.SubSkill;
             EfficiencyValue = data.Efficiency;
             TeamTrainingStatus = data.TrainingStatus;
-            DecreaseStatus = data.TrainingStatus == TeamTrainingStatus.Warning ? GeneralStatus.Warning
-                : data.TrainingStatus == TeamTrainingStatus.Boost ? GeneralStatus.Success : GeneralStatus.None;
             StopTimer();
             TimeLeftText = null;
             SetEndDate(data.DecreaseDate.ParseToDate());
@@ -105,6 +103,7 @@ namespace GALBERIX.Core
                     break;
                 case nameof(TeamTrainingStatus):
                     OnPropertyChanged(nameof(EfficiencyText));
+                    OnPropertyChanged(nameof(DecreaseStatus));
                     break;
                 case nameof(IsForceSaveEnabled):
                     UpdateSaveEnabled();
