@@ -22,7 +22,7 @@ namespace GALBERIX.Tests
     /// <summary>The game backend stand-in on a free port, and the app pointed at it.</summary>
     public sealed class AppFixture : IAsyncLifetime
     {
-        WebApplication _server;
+        public WebApplication Server { get; private set; }
         readonly string _data = System.IO.Directory.CreateTempSubdirectory("galberix-app").FullName;
 
         public async Task InitializeAsync()
@@ -31,7 +31,7 @@ namespace GALBERIX.Tests
             socket.Start();
             int port = ((IPEndPoint)socket.LocalEndpoint).Port;
             socket.Stop();
-            _server = await GameServerHost.StartAsync(port);
+            Server = await GameServerHost.StartAsync(port);
             Environment.SetEnvironmentVariable(URLHelper.BackendUrlSetting, $"http://127.0.0.1:{port}/");
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_DATA_DIR", _data);
         }
@@ -42,8 +42,8 @@ namespace GALBERIX.Tests
         /// </summary>
         public Task DisposeAsync() => Task.CompletedTask;
 
-        /// <summary>The backend stand-in's state, for a balance a test sets.</summary>
-        public World World => (World)_server.Services.GetService(typeof(World));
+        /// <summary>The backend stand-in's state, to check what stuck or to set a balance.</summary>
+        public World World => (World)Server.Services.GetService(typeof(World));
 
         /// <summary>Starts the app as a user does; fresh: with nothing stored from an earlier run.</summary>
         public TextHost Start(bool fresh = true)
@@ -66,6 +66,25 @@ namespace GALBERIX.Tests
             return app;
         }
 
+        /// <summary>A new club past the tour, on the screen of that menu item; commands settle sooner (timers tick every second).</summary>
+        public TextHost StartOn(string club, string menu)
+        {
+            var app = StartWithClub(club);
+            // The tour shows once a process (the tutorial's state is static).
+            CloseDonePopups(app);
+            app.Longest = TimeSpan.FromSeconds(6);
+            Run(app, "tap menuButton", "tap " + menu);
+            Shows(app, "#titleLabel TextView \"" + menu + "\"");
+            return app;
+        }
+
+        /// <summary>Taps ButtonDone while a popup shows it: the tour's steps, or a reward whose button takes a tap a moment after its text shows.</summary>
+        public static void CloseDonePopups(TextHost app)
+        {
+            for (int i = 0; i < 20 && app.Screen().Contains("#ButtonDone GTButton"); i++)
+                app.Do("tap ButtonDone");
+        }
+
         /// <summary>Runs the commands one by one; the screen after the last.</summary>
         public static string Run(TextHost app, params string[] commands)
         {
@@ -79,6 +98,17 @@ namespace GALBERIX.Tests
         {
             Assert.True(app.WaitFor(text), "not on the screen: " + text + "\n" + app.Screen());
         }
+
+        /// <summary>Runs the command and waits for the text.</summary>
+        public static void Sees(TextHost app, string command, string text)
+        {
+            app.Do(command);
+            Shows(app, text);
+        }
+
+        /// <summary>The number a label of the resource bar shows (e.g. moneyLabel, starsLabel).</summary>
+        public static int Count(TextHost app, string label) =>
+            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#" + label + " TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
     }
 
     [Collection("Backend")]

@@ -1,74 +1,40 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
-using Android.App;
 using Android.Host;
 using GALBERIX.Core;
 using GALBERIX.Core.Json;
-using GALBERIX.Droid;
 using GALBERIX.GameServer;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.DependencyInjection;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace GALBERIX.Tests
 {
-    /// <summary>The backend stand-in and the app, with the server's state at hand (to check what stuck, or to act as another club).</summary>
-    public sealed class MarketFixture : IAsyncLifetime
+    [Collection("Backend")]
+    public class MarketScreenTests : IClassFixture<AppFixture>
     {
-        public WebApplication Server { get; private set; }
-        public World World => Server.Services.GetRequiredService<World>();
-        readonly string _data = System.IO.Directory.CreateTempSubdirectory("galberix-market").FullName;
+        readonly AppFixture _m;
 
-        public async Task InitializeAsync()
-        {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            int port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            Server = await GameServerHost.StartAsync(port);
-            Environment.SetEnvironmentVariable(URLHelper.BackendUrlSetting, $"http://127.0.0.1:{port}/");
-            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_DATA_DIR", _data);
-        }
-
-        // The server stays up until the process ends, as AppFixture's does (the apps' background work still calls it).
-        public Task DisposeAsync() => Task.CompletedTask;
+        public MarketScreenTests(AppFixture m) => _m = m;
 
         /// <summary>A new club on its Club screen, the tutorial skipped; its team on the server.</summary>
-        public (TextHost App, Team Team) StartWithClub(string club)
+        (TextHost App, Team Team) StartWithClub(string club)
         {
-            Environment.SetEnvironmentVariable(URLHelper.BackendUrlSetting, Server.Urls.First() + "/");
-            Preferences.Clear();
-            SecureStorage.RemoveAll();
-            AppHost.Reset();
-            var app = new TextHost(typeof(MainActivity));
-            AppFixture.Run(app, "tap QuickStartButton", "type quickStartTeamName " + club, "tap quickStartCountryLogo", "tap Germany", "tap startButton");
-            AppFixture.Shows(app, "#clubNameLabel TextView \"" + club + "\"");
+            var app = _m.StartWithClub(club);
             AppFixture.Run(app, "tap btnClose", "tap doneButton");
-            return (app, World.Teams.First(t => t.Name == club));
+            return (app, _m.World.Teams.First(t => t.Name == club));
         }
 
-        public static string Open(TextHost app, string menuItem) => AppFixture.Run(app, "tap menuButton", "tap " + menuItem);
-    }
-
-    [Collection("Backend")]
-    public class MarketScreenTests : IClassFixture<MarketFixture>
-    {
-        readonly MarketFixture _m;
-
-        public MarketScreenTests(MarketFixture m) => _m = m;
+        static string Open(TextHost app, string menuItem) => AppFixture.Run(app, "tap menuButton", "tap " + menuItem);
 
         [Fact]
         public void A_squad_player_is_upgraded_healed_sent_to_the_market_and_sold()
         {
-            var (app, team) = _m.StartWithClub("Upgrade Rovers");
+            var (app, team) = StartWithClub("Upgrade Rovers");
             using var _ = app;
             var first = team.Players.OrderBy(p => p.GetPositionOrder()).ThenByDescending(p => p.Strength).First();
-            MarketFixture.Open(app, "Player");
+            Open(app, "Player");
             AppFixture.Shows(app, "#player_name TextView \"" + first.Name + "\"");
 
             // Upgrade: 2.5 strength at 10 stars a point, asked first.
@@ -107,10 +73,10 @@ namespace GALBERIX.Tests
         [Fact]
         public void The_squad_menu_renames_renumbers_and_renews_contracts_and_opens_progress_and_statistics()
         {
-            var (app, team) = _m.StartWithClub("Menu Rovers");
+            var (app, team) = StartWithClub("Menu Rovers");
             using var _ = app;
             var first = team.Players.OrderBy(p => p.GetPositionOrder()).ThenByDescending(p => p.Strength).First();
-            MarketFixture.Open(app, "Player");
+            Open(app, "Player");
             AppFixture.Run(app, "tap contextMenuButton", "tap ChangeName", "type entryText Tom Keeper", "tap btnDone", "tap doneButton");
             AppFixture.Shows(app, "#player_name TextView \"Tom Keeper\"");
             Assert.Equal("Tom Keeper", first.Name);
@@ -140,11 +106,11 @@ namespace GALBERIX.Tests
         [Fact]
         public void An_empty_squad_links_to_scouting_and_the_market()
         {
-            var (app, team) = _m.StartWithClub("Empty Rovers");
+            var (app, team) = StartWithClub("Empty Rovers");
             using var _ = app;
             lock (_m.World.Sync)
                 team.Players.Clear();
-            MarketFixture.Open(app, "Player");
+            Open(app, "Player");
             AppFixture.Shows(app, "#SquadNoDataView");
             AppFixture.Run(app, "tap Scouting");
             AppFixture.Shows(app, "#titleLabel TextView \"Scouting\"");
@@ -155,11 +121,11 @@ namespace GALBERIX.Tests
         [Fact]
         public void A_scout_is_instructed_premium_sped_up_and_his_finds_recruited()
         {
-            var (app, team) = _m.StartWithClub("Scout Rovers");
+            var (app, team) = StartWithClub("Scout Rovers");
             using var _ = app;
             long money = team.Money;
             int players = team.Players.Count;
-            MarketFixture.Open(app, "Youth");
+            Open(app, "Youth");
             AppFixture.Shows(app, "#instructButton GTButton");
 
             // Instruct for money: the find's details open; recruit from there.
@@ -192,9 +158,9 @@ namespace GALBERIX.Tests
         [Fact]
         public void The_market_searches_with_its_filters_resets_and_keeps_favourites()
         {
-            var (app, team) = _m.StartWithClub("Search Rovers");
+            var (app, team) = StartWithClub("Search Rovers");
             using var _ = app;
-            MarketFixture.Open(app, "Transfermarket");
+            Open(app, "Transfermarket");
             AppFixture.Shows(app, "NoResultsDescription");
             AppFixture.Run(app, "tap NoDataView_button1", "type botPlayerAge 20 25", "tap combobox_button", "tap Striker", "tap transferSearchApplyButton");
             AppFixture.Shows(app, "#tv_name TextView \"SearchResult\"");
@@ -227,10 +193,10 @@ namespace GALBERIX.Tests
         [Fact]
         public async Task An_auction_takes_a_bid_shows_another_clubs_bid_and_refuses_one_above_the_money()
         {
-            var (app, team) = _m.StartWithClub("Bid Rovers");
+            var (app, team) = StartWithClub("Bid Rovers");
             using var _ = app;
             var lot = _m.World.Lots.Where(l => l.SellerId != team.Id && l.BidTeamId == Guid.Empty && l.Offer < team.Money / 2).OrderBy(l => l.Player.Name).First();
-            MarketFixture.Open(app, "Transfermarket");
+            Open(app, "Transfermarket");
             AppFixture.Run(app, "tap NoDataView_button1", "tap transferSearchApplyButton", "tap " + lot.Player.Name);
             AppFixture.Shows(app, "#seller TextView");
             long money = team.Money;

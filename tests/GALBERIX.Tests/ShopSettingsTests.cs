@@ -25,17 +25,9 @@ namespace GALBERIX.Tests
         }
 
         /// <summary>The stars the resource bar shows (the daily reward may come in before or after a step).</summary>
-        static int Stars(TextHost app) =>
-            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#starsLabel TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+        static int Stars(TextHost app) => AppFixture.Count(app, "starsLabel");
 
         /// <summary>Waits for the resource bar to show that many stars, or two more when the day's reward came in meanwhile.</summary>
-        /// <summary>The reward popup's text may show before its button takes a tap: tapped until it closes.</summary>
-        static void CloseReward(TextHost app)
-        {
-            for (int i = 0; i < 20 && app.Screen().Contains("#ButtonDone GTButton"); i++)
-                app.Do("tap ButtonDone");
-        }
-
         static void ShowsStars(TextHost app, int stars)
         {
             for (int i = 0; i < 100; i++)
@@ -74,7 +66,7 @@ namespace GALBERIX.Tests
                 int stars = Stars(app);
                 AppFixture.Run(app, "tap Connect");
                 AppFixture.Shows(app, "#TextRewardStars TextView \"20\"");
-                CloseReward(app);
+                AppFixture.CloseDonePopups(app);
                 ShowsStars(app, stars + 20);
 
                 // Only the e-mail offer is left; passwords that differ keep its Ok button off.
@@ -82,7 +74,7 @@ namespace GALBERIX.Tests
                 Assert.Contains("#UserDataPopup_ok GTButton (disabled)", app.Screen());
                 AppFixture.Run(app, "type UserDataPopup_repass abc123", "tap UserDataPopup_ok");
                 AppFixture.Shows(app, "#TextRewardStars TextView \"10\"");
-                CloseReward(app);
+                AppFixture.CloseDonePopups(app);
                 ShowsStars(app, stars + 30);
                 Assert.DoesNotContain("\"Connect\"", app.Screen());
             }

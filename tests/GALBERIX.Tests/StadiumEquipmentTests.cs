@@ -15,72 +15,52 @@ namespace GALBERIX.Tests
 
         public StadiumEquipmentTests(AppFixture app) => _app = app;
 
-        /// <summary>A new club past the tour, on the screen of that menu item; commands settle sooner (build timers tick every second).</summary>
-        TextHost Open(string club, string menu)
-        {
-            var app = _app.StartWithClub(club);
-            // The tour shows once a process (the tutorial's state is static).
-            while (app.Screen().Contains("#ButtonDone GTButton"))
-                app.Do("tap ButtonDone");
-            app.Longest = TimeSpan.FromSeconds(6);
-            AppFixture.Run(app, "tap menuButton", "tap " + menu);
-            AppFixture.Shows(app, "#titleLabel TextView \"" + menu + "\"");
-            return app;
-        }
+        TextHost Open(string club, string menu) => _app.StartOn(club, menu);
 
-        static int Stars(TextHost app) => Count(app, "starsLabel");
+        static int Stars(TextHost app) => AppFixture.Count(app, "starsLabel");
 
-        static int Money(TextHost app) => Count(app, "moneyLabel");
-
-        static int Count(TextHost app, string label) =>
-            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#" + label + " TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+        static int Money(TextHost app) => AppFixture.Count(app, "moneyLabel");
 
         static string Label(string label, int value) => "#" + label + " TextView \"" + value.ToString("N0", System.Globalization.CultureInfo.InvariantCulture) + "\"";
-
-        static void Sees(TextHost app, string command, string text)
-        {
-            app.Do(command);
-            AppFixture.Shows(app, text);
-        }
 
         [Fact]
         public void Buildings_are_built_with_money_or_stars_locked_while_one_builds_sped_up_and_warned_about_the_office()
         {
             using var app = Open("Stadium Rovers", "Stadium");
             int stars = Stars(app);
-            Sees(app, "tap building_fanshop01", "#headerTitle TextView \"Fan shop - Level 2\"");
-            Sees(app, "tap buildButton1", "#moneyLabel TextView \"70,000\"");
+            AppFixture.Sees(app, "tap building_fanshop01", "#headerTitle TextView \"Fan shop - Level 2\"");
+            AppFixture.Sees(app, "tap buildButton1", "#moneyLabel TextView \"70,000\"");
             AppFixture.Shows(app, "BuildingView <building_fanshop>");
 
-            Sees(app, "tap building_office01", "#lockedImage ImageView");
-            Sees(app, "tap lockedImage", "\"BuildingInProgressMessage\"");
+            AppFixture.Sees(app, "tap building_office01", "#lockedImage ImageView");
+            AppFixture.Sees(app, "tap lockedImage", "\"BuildingInProgressMessage\"");
             AppFixture.Run(app, "tap infoDone", "tap btnClose");
 
-            Sees(app, "tap building_fanshop", "#speedUpButton GTButton");
-            Sees(app, "tap speedUpButton", "\"BuildingSpeedupQuestion\"");
-            Sees(app, "tap doneButton", Label("starsLabel", stars - 6));
+            AppFixture.Sees(app, "tap building_fanshop", "#speedUpButton GTButton");
+            AppFixture.Sees(app, "tap speedUpButton", "\"BuildingSpeedupQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 6));
 
             // Level 4 needs the office at level 4: the popup warns and offers no build.
-            Sees(app, "tap building_fanshop01", "#infoButton ImageView");
+            AppFixture.Sees(app, "tap building_fanshop01", "#infoButton ImageView");
             Assert.DoesNotContain("#buildButton1", app.Screen());
-            Sees(app, "tap infoButton", "\"BuildingRequirementText\"");
+            AppFixture.Sees(app, "tap infoButton", "\"BuildingRequirementText\"");
             AppFixture.Run(app, "tap infoDone", "tap btnClose");
 
-            Sees(app, "tap building_museum00", "#buildButton2 GTButton");
-            Sees(app, "tap buildButton2", "\"BuildingUpgradeQuestion\"");
-            Sees(app, "tap doneButton", Label("starsLabel", stars - 16));
+            AppFixture.Sees(app, "tap building_museum00", "#buildButton2 GTButton");
+            AppFixture.Sees(app, "tap buildButton2", "\"BuildingUpgradeQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 16));
             AppFixture.Shows(app, "BuildingView <building_museum01>");
 
             // A build above the balance: the app's own message, and nothing is spent.
-            Sees(app, "tap building_hotel00", "#headerTitle TextView \"Hotel\"");
-            Sees(app, "tap buildButton1", "#infoText TextView \"NoMoneyMessage\"");
+            AppFixture.Sees(app, "tap building_hotel00", "#headerTitle TextView \"Hotel\"");
+            AppFixture.Sees(app, "tap buildButton1", "#infoText TextView \"NoMoneyMessage\"");
             AppFixture.Run(app, "tap infoDone", "tap btnClose");
             AppFixture.Shows(app, "#moneyLabel TextView \"70,000\"");
 
-            Sees(app, "tap building_stadion01", "#BlockSeats LinearLayout");
+            AppFixture.Sees(app, "tap building_stadion01", "#BlockSeats LinearLayout");
             AppFixture.Run(app, "tap ButtonPlus@2", "tap ButtonPlus@2", "tap ButtonPlus@1", "tap ButtonMinus@1");
             AppFixture.Shows(app, "#TextCurrent TextView \"3,002\"");
-            Sees(app, "tap ButtonBuild", "#moneyLabel TextView \"69,820\"");
+            AppFixture.Sees(app, "tap ButtonBuild", "#moneyLabel TextView \"69,820\"");
             AppFixture.Shows(app, "#buildingNameLabel TextView \"Stadium Rovers Arena\"");
         }
 
@@ -89,17 +69,17 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Grass Rovers", "Stadium");
             int stars = Stars(app), money = Money(app);
-            Sees(app, "tap contextMenuButton", "\"StadiumRenameTitle\"");
-            Sees(app, "tap StadiumRenameTitle", "#entryText TextField");
+            AppFixture.Sees(app, "tap contextMenuButton", "\"StadiumRenameTitle\"");
+            AppFixture.Sees(app, "tap StadiumRenameTitle", "#entryText TextField");
             Assert.Contains("#btnDone GTButton (disabled)", app.Screen());
             app.Do("type entryText Rovers Park");
-            Sees(app, "tap btnDone", "\"StadiumRenameQuestion\"");
-            Sees(app, "tap doneButton", Label("starsLabel", stars - 10));
+            AppFixture.Sees(app, "tap btnDone", "\"StadiumRenameQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 10));
 
             AppFixture.Run(app, "tap contextMenuButton", "tap StadiumRenewGrass");
             AppFixture.Shows(app, "#GradientProgressBar_largeTextview TextView \"80.0%\"");
-            Sees(app, "tap ButtonRenew", "\"StadiumRenewGrassQuestion\"");
-            Sees(app, "tap doneButton", Label("moneyLabel", money - 10000));
+            AppFixture.Sees(app, "tap ButtonRenew", "\"StadiumRenewGrassQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("moneyLabel", money - 10000));
             AppFixture.Shows(app, "\"100.0%\"");
             Assert.DoesNotContain("#ButtonRenew", app.Screen());
 
@@ -114,27 +94,27 @@ namespace GALBERIX.Tests
             using var app = Open("Shirt Rovers", "Equipment");
             int stars = Stars(app);
             AppFixture.Shows(app, "#EquipmentItemIcon GTImageView <trikot2>");
-            Sees(app, "tap EquipmentHomeButton@2", "#EquipmentAwayButton GTButton (disabled)");
+            AppFixture.Sees(app, "tap EquipmentHomeButton@2", "#EquipmentAwayButton GTButton (disabled)");
             var mine = app.Screen();
             // trikot2 is home now, trikot1 (home before) away.
             Assert.Matches("<trikot1>\\s+#EquipmentHomeButton GTButton\\s+#button_titleLabel TextView \"Home\"\\s+#EquipmentAwayButton GTButton \\(disabled\\)", mine);
             Assert.Matches("<trikot2>\\s+#EquipmentHomeButton GTButton \\(disabled\\)", mine);
 
-            Sees(app, "tap EquipmentItemButton@1", "\"BuyShirtsQuestion\"");
-            Sees(app, "tap doneButton", Label("starsLabel", stars - 20));
+            AppFixture.Sees(app, "tap EquipmentItemButton@1", "\"BuyShirtsQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 20));
             AppFixture.Shows(app, "<trikot3>\n      #EquipmentHomeButton");
 
             // trikot8 costs 50 stars, more than are left.
             Assert.True(stars - 20 < 50);
-            Sees(app, "tap EquipmentItemButton@5", "\"NoGTStarsMessage\"");
+            AppFixture.Sees(app, "tap EquipmentItemButton@5", "\"NoGTStarsMessage\"");
             app.Do("tap Ok");
             AppFixture.Shows(app, Label("starsLabel", stars - 20));
 
-            Sees(app, "tap MyEmblems", "#EquipmentItemIcon GTImageView <wappen02_normal>");
-            Sees(app, "tap EquipmentItemButton@7", "<wappen02_normal>\n      #EquipmentItemButton GTButton (disabled)");
-            Sees(app, "tap BuyEmblems", "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_starImageView");
-            Sees(app, "tap EquipmentItemButton@4", "\"BuyEmblemsQuestion\"");
-            Sees(app, "tap doneButton", Label("starsLabel", stars - 35));
+            AppFixture.Sees(app, "tap MyEmblems", "#EquipmentItemIcon GTImageView <wappen02_normal>");
+            AppFixture.Sees(app, "tap EquipmentItemButton@7", "<wappen02_normal>\n      #EquipmentItemButton GTButton (disabled)");
+            AppFixture.Sees(app, "tap BuyEmblems", "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_starImageView");
+            AppFixture.Sees(app, "tap EquipmentItemButton@4", "\"BuyEmblemsQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 35));
             AppFixture.Shows(app, "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_titleLabel TextView \"Activate\"");
         }
     }

@@ -16,22 +16,9 @@ namespace GALBERIX.Tests
         /// <summary>A new club past the tour, on the Training screen's tab of that name.</summary>
         TextHost Open(string club, string tab)
         {
-            var app = _app.StartWithClub(club);
-            while (app.Screen().Contains("#ButtonDone GTButton"))
-                app.Do("tap ButtonDone");
-            app.Longest = TimeSpan.FromSeconds(6);
-            AppFixture.Run(app, "tap menuButton", "tap Training", "tap " + tab);
-            AppFixture.Shows(app, "#titleLabel TextView \"Training\"");
+            var app = _app.StartOn(club, "Training");
+            app.Do("tap " + tab);
             return app;
-        }
-
-        static int Count(TextHost app, string label) =>
-            int.Parse(System.Text.RegularExpressions.Regex.Match(app.Screen(), "#" + label + " TextView \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
-
-        static void Sees(TextHost app, string command, string text)
-        {
-            app.Do(command);
-            AppFixture.Shows(app, text);
         }
 
         /// <summary>Answers a spend's question, when the app asks one.</summary>
@@ -46,11 +33,11 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Drill Dolphins", "TeamTraining");
             AppFixture.Shows(app, "#button_apply_training GTButton (disabled)");
-            Sees(app, "tap combobox_button@1", "TextCellView \"Skills#Shots\"");
-            Sees(app, "tap Skills#Shots", "#tvFieldTitle TextView \"Skills#Shots\"");
-            Sees(app, "tap ivHelpOptionField@2", "#headerTitle TextView \"Skills\"");
-            Sees(app, "tap Skills#Speed", "#ivHelpOptionField GTImageView <skill9>");
-            Sees(app, "tap button_apply_training", "#button_apply_training GTButton (disabled)");
+            AppFixture.Sees(app, "tap combobox_button@1", "TextCellView \"Skills#Shots\"");
+            AppFixture.Sees(app, "tap Skills#Shots", "#tvFieldTitle TextView \"Skills#Shots\"");
+            AppFixture.Sees(app, "tap ivHelpOptionField@2", "#headerTitle TextView \"Skills\"");
+            AppFixture.Sees(app, "tap Skills#Speed", "#ivHelpOptionField GTImageView <skill9>");
+            AppFixture.Sees(app, "tap button_apply_training", "#button_apply_training GTButton (disabled)");
 
             AppFixture.Run(app, "tap menuButton", "tap Squad", "tap menuButton", "tap Training");
             AppFixture.Shows(app, "#tvFieldTitle TextView \"Skills#Shots\"");
@@ -62,8 +49,8 @@ namespace GALBERIX.Tests
         public void Tactic_training_saves_the_tactic_chosen_in_the_popup_and_not_the_active_one_again()
         {
             using var app = Open("Tactic Tigers", "Tactics");
-            Sees(app, "tap tacticPicture", "#headerTitle TextView \"Tactics\"");
-            Sees(app, "tap Defensive", "#tvTacticName TextView \"Defensive\"");
+            AppFixture.Sees(app, "tap tacticPicture", "#headerTitle TextView \"Tactics\"");
+            AppFixture.Sees(app, "tap Defensive", "#tvTacticName TextView \"Defensive\"");
             app.Do("tap btApplyTactic");
             AppFixture.Run(app, "tap menuButton", "tap Squad", "tap menuButton", "tap Training", "tap Tactics");
             AppFixture.Shows(app, "#tvTacticName TextView \"Defensive\"");
@@ -77,11 +64,11 @@ namespace GALBERIX.Tests
         public void A_camp_is_booked_with_money_cancelled_and_a_booking_above_the_stars_is_refused()
         {
             using var app = Open("Camp Cobras", "TrainingCamp");
-            int money = Count(app, "moneyLabel");
-            Sees(app, "tap bt_book_camp_euro@1", "#bt_done Button \"Cancel\"");
-            Assert.Contains(money - Count(app, "moneyLabel"), new[] { 20000, 25000, 30000, 40000 });
+            int money = AppFixture.Count(app, "moneyLabel");
+            AppFixture.Sees(app, "tap bt_book_camp_euro@1", "#bt_done Button \"Cancel\"");
+            Assert.Contains(money - AppFixture.Count(app, "moneyLabel"), new[] { 20000, 25000, 30000, 40000 });
             Assert.DoesNotContain("#bt_book_camp_euro", app.Screen());
-            Sees(app, "tap bt_done", "#bt_book_camp_euro");
+            AppFixture.Sees(app, "tap bt_done", "#bt_book_camp_euro");
 
             // Each booking with stars costs up to 20 of the 52; a cancelled camp gives none back.
             for (int i = 0; i < 6 && !app.Screen().Contains("NoGTStarsMessage"); i++)
@@ -92,9 +79,9 @@ namespace GALBERIX.Tests
                     app.Do("tap bt_done");
             }
             AppFixture.Shows(app, "NoGTStarsMessage");
-            int stars = Count(app, "starsLabel");
+            int stars = AppFixture.Count(app, "starsLabel");
             app.Do("tap Ok");
-            Assert.Equal(stars, Count(app, "starsLabel"));
+            Assert.Equal(stars, AppFixture.Count(app, "starsLabel"));
             Assert.DoesNotContain("#bt_done Button", app.Screen());
         }
 
@@ -103,20 +90,20 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Solo Sharks", "IndividualTraining");
             string first = Name(app);
-            Sees(app, "tap NextPlayerButton", "#CurrentPlayerNameLabel");
+            AppFixture.Sees(app, "tap NextPlayerButton", "#CurrentPlayerNameLabel");
             string second = Name(app);
             Assert.NotEqual(first, second);
-            int money = Count(app, "moneyLabel");
+            int money = AppFixture.Count(app, "moneyLabel");
             AppFixture.Run(app, "tap TrainButton");
             Confirm(app);
             AppFixture.Shows(app, "#itemPlayer TextView \"" + second + "\"");
-            Assert.Equal(money - 20000, Count(app, "moneyLabel"));
+            Assert.Equal(money - 20000, AppFixture.Count(app, "moneyLabel"));
             Assert.NotEqual(second, Name(app));
 
             AppFixture.Run(app, "tap Renew @ " + second);
             Confirm(app);
             AppFixture.Shows(app, "TextCellView \"+3.0\"");
-            Assert.Equal(money - 40000, Count(app, "moneyLabel"));
+            Assert.Equal(money - 40000, AppFixture.Count(app, "moneyLabel"));
 
             for (int i = 0; i < 2; i++)
             {
@@ -133,7 +120,7 @@ namespace GALBERIX.Tests
             // The row of the player renewed twice (+4.5).
             string screen = app.Screen();
             int row = screen.Substring(0, screen.IndexOf("\"+4.5\"")).Split('\n').Count(x => x.Contains("#itemPlayer"));
-            Sees(app, "tap cellButton_button@" + 2 * row, "#TrainButton GTButton\n");
+            AppFixture.Sees(app, "tap cellButton_button@" + 2 * row, "#TrainButton GTButton\n");
             // The renewed player (+4.5) is gone; names may repeat in a squad. The list redraws on the next pass.
             for (int i = 0; i < 100 && app.Screen().Contains("\"+4.5\""); i++)
                 System.Threading.Thread.Sleep(50);
