@@ -1,6 +1,6 @@
 // Stand-in for the game's backend (not the real server): the squad (api/Squad), scouting
-// (api/Scouting), the transfer market (api/Transfermarket, hub "/auc"), training (api/Training)
-// and line-ups (api/Lineup). Prices are checked here against the team's balance.
+// (api/Scouting) and the transfer market (api/Transfermarket, hub "/auc"); training and line-ups
+// are in TrainingRoutes.cs. Prices are checked here against the team's balance.
 using GALBERIX.Core;
 using GALBERIX.Core.Json;
 using Microsoft.AspNetCore.Builder;

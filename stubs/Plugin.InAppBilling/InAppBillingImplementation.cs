@@ -1,5 +1,5 @@
 // Stand-in for Plugin.InAppBilling (not the package). There is no store here: it connects, lists
-// every asked-for product at the price set in Price/CurrencyCode, and answers each purchase with no
+// every asked-for product at the price set in MicrosPrice/CurrencyCode, and answers each purchase with no
 // purchase (null, the plugin's "not purchased"), never as Purchased, so nothing is bought and no
 // purchase can be consumed.
 using System.Collections.Generic;

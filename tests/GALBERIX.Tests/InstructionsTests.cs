@@ -37,10 +37,12 @@ namespace GALBERIX.Tests
         [InlineData("gross-qualify", "3% mistakes are allowed.")]
         [InlineData("marks-deduction", "You need at least 10 marks and the target net speed.")]
         [InlineData("word-accuracy", "You must type at least 90% of the passage.")]
-        public void RuleTextUsesTheScorersDefaults(string formula, string line)
+        [InlineData("word-accuracy", "You qualify on gross speed.")]
+        [InlineData("upsssc-keystroke", "The words cut are rounded up, so an extra half mistake costs 3.5 words.", "{roundPenaltyUp: true}")]
+        public void RuleTextUsesTheScorersDefaults(string formula, string line, string parameters = "{}")
         {
             var v = ScoringTests.Variant(formula);
-            Assert.Contains(line, Instructions.ExplainFormula(formula, new Params(new JObject()), v));
+            Assert.Contains(line, Instructions.ExplainFormula(formula, new Params(JObject.Parse(parameters)), v));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace GALBERIX.Core.Typing
 					lines.Add("Speed is counted in keystrokes: every 5 keystrokes make one word.");
 					lines.Add("The first " + N(gp("freeWrongWords", 5)) + " wrong words are free. Every wrong word after that costs " + N(gp("extraPenaltyMultiplier", 5) + (p.IsFalse("dropExtraWrongWords") ? 0 : 1)) + " words.");
 					lines.Add("A full mistake counts as 1 wrong word and a half mistake as 0.5.");
-					if (p.IsTrue("roundPenaltyUp")) lines.Add("The words cut are rounded up, so an extra half mistake costs " + N(Math.Ceiling(gp("extraPenaltyMultiplier", 5) / 2)) + " words.");
+					if (p.IsTrue("roundPenaltyUp")) lines.Add("The words cut are rounded up, so an extra half mistake costs " + N(Math.Ceiling(gp("extraPenaltyMultiplier", 5) / 2) + (p.IsFalse("dropExtraWrongWords") ? 0 : 0.5)) + " words.");
 					break;
 				case "word-accuracy":
 					if (p.Truthy("positional"))
@@ -55,7 +55,7 @@ namespace GALBERIX.Core.Typing
 							if (p.Truthy("extraTwice")) lines.Add("An extra word you add is also taken off your correct words, so it costs two words of net speed.");
 						}
 						lines.Add("Accuracy = correct words ÷ words in the passage × 100.");
-						lines.Add(p.Is("qualifyOn", "gross") ? "You qualify on gross speed." : "You qualify on net speed.");
+						lines.Add(p.Is("qualifyOn", "net") ? "You qualify on net speed." : "You qualify on gross speed.");
 					}
 					break;
 
