@@ -20,7 +20,8 @@ namespace GALBERIX.GameServer
                 var team = r.AuthMethod == (int)AuthMethod.LoginAndPassword
                     ? c.W.Teams.FirstOrDefault(t => !t.IsBot && t.AuthMethod == 0 && string.Equals(t.Login, r.Login, StringComparison.OrdinalIgnoreCase)
                         && !string.IsNullOrEmpty(r.Password) && string.Equals(t.Password, r.Password, StringComparison.OrdinalIgnoreCase))
-                    : c.W.Teams.FirstOrDefault(t => !t.IsBot && !string.IsNullOrEmpty(r.AuthId) && t.AuthId == r.AuthId && t.AuthMethod == r.AuthMethod);
+                    : c.W.Teams.FirstOrDefault(t => !t.IsBot && !string.IsNullOrEmpty(r.AuthId) && (t.AuthId == r.AuthId && t.AuthMethod == r.AuthMethod
+                        || r.AuthMethod == (int)AuthMethod.Facebook && t.FacebookId == r.AuthId));
                 if (team == null)
                     return new AuthResponse { Status = ResponseStatus.AuthenticationError, ErrorMessage = "Wrong login or password." };
                 // One session per user: a new login makes the older token stale.
@@ -179,7 +180,11 @@ namespace GALBERIX.GameServer
             #region Chat
 
             app.Post<RequestObject>("Chat/GetChatHistory", (c, r) =>
-                Api.Ok(new ChatData { UserId = c.Me.UserId, Messages = c.W.Chat.TakeLast(50).Select(m => Copy(m, c.Me)).ToArray() }));
+            {
+                // A message of another sender than the one before (the first of all) shows its sender's name and logo.
+                var messages = c.W.Chat.TakeLast(50).ToList();
+                return Api.Ok(new ChatData { UserId = c.Me.UserId, Messages = messages.Select((m, i) => Copy(m, c.Me, i == 0 || messages[i - 1].UserId != m.UserId)).ToArray() });
+            });
 
             app.Post<ChatInfo>("Chat/Post", (c, r) =>
             {
@@ -237,9 +242,9 @@ namespace GALBERIX.GameServer
             };
         }
 
-        private static ChatMessage Copy(ChatMessage m, Team me) => new ChatMessage
+        private static ChatMessage Copy(ChatMessage m, Team me, bool newUser = false) => new ChatMessage
         {
-            Id = m.Id, UserId = m.UserId, TeamId = m.TeamId, Logo = m.Logo, Date = m.Date, Name = m.Name, Message = m.Message, IsMine = me != null && m.UserId == me.UserId,
+            Id = m.Id, UserId = m.UserId, TeamId = m.TeamId, Logo = m.Logo, Date = m.Date, Name = m.Name, Message = m.Message, IsMine = me != null && m.UserId == me.UserId, IsNewUser = newUser,
         };
     }
 }

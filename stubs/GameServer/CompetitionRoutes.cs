@@ -36,7 +36,8 @@ namespace GALBERIX.GameServer
             {
                 Id = m.Id, Date = World.D(m.Date), HomeLogo = home?.Logo, AwayLogo = away?.Logo, HomeName = home?.Name, AwayName = away?.Name,
                 MyTeam = m.Home == me.Id ? 1 : m.Away == me.Id ? 2 : 0, HomeScore = m.HomeScore, AwayScore = m.AwayScore,
-                HomeCountry = home?.Country.Short, AwayCountry = away?.Country.Short, IsFriendly = m.Friendly,
+                HomeCountry = home?.Country.Short, AwayCountry = away?.Country.Short, HomeStrength = home?.Strength ?? 0, AwayStrength = away?.Strength ?? 0,
+                HomeTrikot = home?.HomeShirt, AwayTrikot = away?.AwayShirt, IsFriendly = m.Friendly,
                 OpponentTeamId = m.Home == me.Id ? m.Away : m.Away == me.Id ? m.Home : Guid.Empty, HasLineup = m.Home == me.Id || m.Away == me.Id,
             };
         }

@@ -64,6 +64,7 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap previousMatchButton");
             AppFixture.Shows(app, "#previousMatchButton Button \"Last match\" [selected]");
             Assert.Matches("#matchInfoLabelStatus TextView \"\\d+ : \\d+\"", app.Screen());
+            Assert.Matches("#strengthSHomeStars GTStrengthStarsView\\s+TextView \"★.*\\s+#strengthSAwayStars GTStrengthStarsView\\s+TextView \"★", app.Screen());
 
             AppFixture.Run(app, "tap nextMatchButton", "tap compareButton");
             AppFixture.Shows(app, "#menuForeign Button \"Comparison\" [selected]");
@@ -143,6 +144,8 @@ namespace GALBERIX.Tests
             using var app = StartSkipped("Chatty United");
             AppFixture.Run(app, "tap chatButton");
             AppFixture.Shows(app, "#textView TextView \"Great match yesterday, well played.\"");
+            // The first message shows its sender as a message of another sender does.
+            Assert.Contains("#nameTextView", app.Screen().Split("#chatMessageCellView")[1]);
             Assert.Contains("#sendButton ImageView (disabled)", app.Screen());
 
             AppFixture.Run(app, "type editTextMessage Hello, league!", "tap sendButton");

@@ -68,6 +68,7 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Live Larks", "Live");
             AppFixture.Shows(app, "#MessageText TextView \"Kick-off: ");
+            Assert.Matches("#LiveViewTeamTrikot2 GTImageView <trikot\\d>[\\s\\S]*#LiveViewTeamTrikot1 GTImageView <trikot\\d>", app.Screen());
             AppFixture.Shows(app, "#home_name TextView \"1 - ");
             string Clock() => Regex.Match(app.Screen(), "#LiveViewMinuteTextView TextView \"([^\"]+)\"").Groups[1].Value;
             var first = Clock();

@@ -56,7 +56,7 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
-        public void FreeStarsComeOnceForFacebookAndOnceForAnEmail()
+        public void FreeStarsComeOnceForFacebookAndOnceForAnEmailAndTheFacebookLoginFindsTheClub()
         {
             Environment.SetEnvironmentVariable("GALBERIX_FACEBOOK_USER", "fb-4711");
             try
@@ -77,6 +77,11 @@ namespace GALBERIX.Tests
                 AppFixture.CloseDonePopups(app);
                 ShowsStars(app, stars + 30);
                 Assert.DoesNotContain("\"Connect\"", app.Screen());
+
+                // Logged out with the Facebook button in Settings, the Facebook login finds a connected club, not the registration
+                // (the earlier apps of this process that opened Settings heard the same Facebook login, so their clubs are connected too).
+                AppFixture.Run(app, "tap menuButton", "tap Settings", "tap facebookButton");
+                AppFixture.Sees(app, "tap FacebookLoginButton", "#clubNameLabel TextView");
             }
             finally
             {
