@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Builds the solution and runs its tests. The app tests (the whole app under the text host against the
-# backend stand-in) run one class per process: the app keeps process-wide state (TutorialManager,
-# NotificationHelper, the UI loop), so a second app in one process does not start as a first one does.
+# backend stand-in) run one class per process: the app keeps process-wide state (the UI loop, the
+# analytics services each start adds), so a second app in one process does not start as a first one does.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build GALBERIX.sln

@@ -22,8 +22,10 @@ namespace GALBERIX.Core
         /// Lazy creation defers resolving the two services until Instance is first read, so
         /// ComponentFactory must have them registered by then.
         /// </summary>
-        private static readonly Lazy<NotificationHelper> _instance = new Lazy<NotificationHelper>(() => new NotificationHelper());
+        private static Lazy<NotificationHelper> _instance = new Lazy<NotificationHelper>(() => new NotificationHelper());
         public static NotificationHelper Instance => _instance.Value;
+        /// <summary>For a new start: the next Instance is made anew, with the services of the container set by then.</summary>
+        public static void Renew() => _instance = new Lazy<NotificationHelper>(() => new NotificationHelper());
         private NotificationHelper()
         {
             _preferencesService = ComponentFactory.Resolve<IPreferencesService>();

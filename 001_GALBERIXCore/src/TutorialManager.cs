@@ -18,8 +18,10 @@ namespace GALBERIX.Core
         private const string ContextMenuPrefix = "context_menu_button";
         private const string ContextMenuItemPrefix = "context_menu_";
 
-        private static readonly Lazy<TutorialManager> _instance = new Lazy<TutorialManager>(() => new TutorialManager());
+        private static Lazy<TutorialManager> _instance = new Lazy<TutorialManager>(() => new TutorialManager());
         public static TutorialManager Instance => _instance.Value;
+        /// <summary>For a new start: the next Instance is made anew, with the services of the container set by then.</summary>
+        public static void Renew() => _instance = new Lazy<TutorialManager>(() => new TutorialManager());
 
         private readonly ITutorialService _tutorialService;
         private readonly ITutorialController _tutorialController;

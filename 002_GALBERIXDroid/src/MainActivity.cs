@@ -2,7 +2,7 @@
  * The app's activity and its start: it builds the container (every Core service and view-model, the
  * platform services made with this activity as their Context), registers each screen with its view,
  * hosts the pages, popups, main menu, title, resource bar, context menu, help and loading overlay, and
- * opens Login or Club.
+ * opens Login or Club (logged in with the stored credentials). A logout starts it afresh.
  */
 using System;
 using System.Collections.Generic;
@@ -71,12 +71,19 @@ namespace GALBERIX.Droid
             _chatPanel = FindViewById<FrameLayout>(Resource.Id.chatPanel);
 
             ComponentFactory.SetContainer(CreateContainer());
+            TutorialManager.Renew();
+            NotificationHelper.Renew();
 
             _navigation = ComponentFactory.Resolve<INavigationService>();
             _navigation.SetNavigator(this);
             RegisterScreens(_navigation);
             ComponentFactory.Resolve<IShell>().SetCurrentShell(this);
-            ComponentFactory.Resolve<ICredentialService>().LoggedOut += (sender, e) => RunOnUiThread(() => _navigation.NavigateTo(ScreenIdentifier.Login));
+            ComponentFactory.Resolve<ICredentialService>().LoggedOut += (sender, e) => RunOnUiThread(() =>
+            {
+                // The next user meets a new start: a new container and screens, then Login.
+                StartActivity(new Intent(this, typeof(MainActivity)));
+                Finish();
+            });
 
             _shell = ComponentFactory.Resolve<ShellViewModel>();
             _shell.PropertyChanged += (sender, e) => UpdateShell();
@@ -97,6 +104,10 @@ namespace GALBERIX.Droid
         async Task Start()
         {
             var loggedIn = await ComponentFactory.Resolve<ICredentialService>().IsLoggedIn();
+            if (loggedIn)
+            {
+                await ComponentFactory.Resolve<IAuthService>().Login();
+            }
             _navigation.NavigateTo(loggedIn ? ScreenIdentifier.Club : ScreenIdentifier.Login);
         }
 
@@ -296,7 +307,9 @@ namespace GALBERIX.Droid
                 {
                     Text = id.ToString().Translate(),
                     Section = id.ToString(),
-                    Command = new Command<ScreenIdentifier>(screen => _navigation.NavigateTo(screen)),
+                    Command = id == MenuItemIdentifier.Support
+                        ? new Command(() => ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(HelpSection.Contents).FireAndForgetSafeAsync())
+                        : new Command<ScreenIdentifier>(screen => _navigation.NavigateTo(screen)),
                     CommandParameter = id.GetScreenIdentifier(),
                     IsSelected = id.GetScreenIdentifier() == _navigation.GetCurrentScreen(),
                     TutorialControlId = "Menu_" + id,

@@ -70,7 +70,7 @@ namespace GALBERIX.Tests
         public TextHost StartOn(string club, string menu)
         {
             var app = StartWithClub(club);
-            // The tour shows once a process (the tutorial's state is static).
+            // Each start shows the tour to a new club.
             CloseDonePopups(app);
             app.Longest = TimeSpan.FromSeconds(6);
             Run(app, "tap menuButton", "tap " + menu);
@@ -137,11 +137,11 @@ namespace GALBERIX.Tests
             }
             using (var app = _app.Start(fresh: false))
             {
-                // A new start has no session: the server says so, and the stored credentials log in again.
-                AppFixture.Shows(app, "Your session has ended; you are logged in again.");
-                while (app.Screen().Contains("#infoDone"))
-                    app.Do("tap infoDone");
+                // A new start logs in with the stored credentials before it opens the club: no "session ended" popup.
                 AppFixture.Shows(app, "#clubNameLabel TextView \"Anna Athletic\"");
+                AppFixture.Shows(app, "#moneyLabel TextView \"250,000\"");
+                Assert.Contains("#medipacksLabel TextView \"5\"", app.Screen());
+                Assert.DoesNotContain("#infoDone", app.Screen());
             }
 
             using (var app = _app.Start())

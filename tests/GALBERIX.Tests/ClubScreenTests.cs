@@ -1,6 +1,5 @@
 using System;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Android.Host;
@@ -18,27 +17,10 @@ namespace GALBERIX.Tests
 
         public ClubScreenTests(AppFixture app) => _app = app;
 
-        /// <summary>
-        /// Starts the app fresh and registers a club, like AppFixture.StartWithClub; TutorialManager is one per
-        /// process and keeps the services of the app that first used it, so it is made new here, as in a new process.
-        /// </summary>
-        TextHost StartWithClub(string club)
-        {
-            var app = _app.Start();
-            var manager = TutorialManager.Instance;
-            foreach (var (name, value) in new (string, object)[] { ("_tutorialService", ComponentFactory.Resolve<ITutorialService>()),
-                ("_tutorialController", ComponentFactory.Resolve<ITutorialController>()), ("_deviceService", ComponentFactory.Resolve<IDeviceService>()),
-                ("_currentStep", null), ("_suspendedStep", null), ("_restored", false), ("_inited", false) })
-                typeof(TutorialManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, value);
-            AppFixture.Run(app, "tap QuickStartButton", "type quickStartTeamName " + club, "tap quickStartCountryLogo", "tap Germany", "tap startButton");
-            AppFixture.Shows(app, "#clubNameLabel TextView \"" + club + "\"");
-            return app;
-        }
-
         /// <summary>A new club with the tutorial skipped (the close button, then "Yes").</summary>
         TextHost StartSkipped(string club)
         {
-            var app = StartWithClub(club);
+            var app = _app.StartWithClub(club);
             AppFixture.Shows(app, "#headerTitle TextView \"Welcome\"");
             AppFixture.Run(app, "tap btnClose");
             AppFixture.Shows(app, "SkipTutorialTitle");
@@ -161,7 +143,7 @@ namespace GALBERIX.Tests
         [Fact]
         public void TheTutorialGuidesToTheSponsorsAndEndsWithItsReward()
         {
-            using var app = StartWithClub("Tutorial Town");
+            using var app = _app.StartWithClub("Tutorial Town");
             // The daily reward came first: 50 + 2 stars.
             AppFixture.Shows(app, "#starsLabel TextView \"52\"");
             AppFixture.Shows(app, "#headerTitle TextView \"Welcome\"");
@@ -179,7 +161,7 @@ namespace GALBERIX.Tests
         [Fact]
         public void SkippingAsksFirstAndTheDailyRewardComesOnceADay()
         {
-            using (var app = StartWithClub("Skip Rovers"))
+            using (var app = _app.StartWithClub("Skip Rovers"))
             {
                 AppFixture.Shows(app, "#headerTitle TextView \"Welcome\"");
                 AppFixture.Run(app, "tap btnClose");
@@ -193,9 +175,6 @@ namespace GALBERIX.Tests
             using (var app = _app.Start(fresh: false))
             {
                 // Logged in again on the same day: no second reward, and the skipped tutorial stays away.
-                AppFixture.Shows(app, "Your session has ended; you are logged in again.");
-                while (app.Screen().Contains("#infoDone"))
-                    app.Do("tap infoDone");
                 AppFixture.Shows(app, "#clubNameLabel TextView \"Skip Rovers\"");
                 AppFixture.Shows(app, "#starsLabel TextView \"52\"");
                 Assert.DoesNotContain("#headerTitle", app.Screen());

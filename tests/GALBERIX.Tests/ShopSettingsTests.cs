@@ -135,8 +135,6 @@ namespace GALBERIX.Tests
             }
             using (var app = _app.Start(fresh: false))
             {
-                while (app.Screen().Contains("#infoDone"))
-                    app.Do("tap infoDone");
                 AppFixture.Shows(app, "#clubNameLabel TextView \"Switch Rovers\"");
                 AppFixture.Run(app, "tap menuButton", "tap Settings");
                 AppFixture.Shows(app, "#switchMusic GTSwitcher\n");
@@ -163,6 +161,10 @@ namespace GALBERIX.Tests
                 AppFixture.Shows(app, "Switch server to STAGE?");
                 AppFixture.Run(app, "tap cancelButton", "tap contextMenuButton", "tap Logout");
                 AppFixture.Shows(app, "#LoginButton Button");
+
+                // The next user meets a new start: the tour for the new club.
+                AppFixture.Run(app, "tap QuickStartButton", "type quickStartTeamName Next Rovers", "tap quickStartCountryLogo", "tap Germany", "tap startButton");
+                AppFixture.Shows(app, "#headerTitle TextView \"Welcome\"");
             }
             finally
             {
@@ -181,6 +183,9 @@ namespace GALBERIX.Tests
 
             screen = AppFixture.Run(app, "tap purchaseButton", "tap helpButton");
             Assert.Contains($"support: FAQ {(int)HelpSection.Shop_Overview} ", screen);
+
+            screen = AppFixture.Run(app, "tap menuButton", "tap Support");
+            Assert.Contains($"support: FAQ {(int)HelpSection.Contents} ", screen);
         }
 
         [Fact]
