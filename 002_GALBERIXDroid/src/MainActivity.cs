@@ -253,6 +253,12 @@ namespace GALBERIX.Droid
             (_currentPage as ITabbedView)?.SelectTab(tabIndex);
         }
 
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            FacebookCallbackManager.OnActivityResult(requestCode, (int)resultCode, data);
+        }
+
         public override void OnBackPressed()
         {
             if (_mainMenu.Visibility == ViewStates.Visible || _contextMenu.Visibility == ViewStates.Visible)

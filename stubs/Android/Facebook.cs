@@ -70,11 +70,19 @@ namespace Xamarin.Facebook
     public static class CallbackManagerFactory
     {
         public static ICallbackManager Create() => new CallbackManager();
+    }
 
-        private sealed class CallbackManager : Java.Lang.Object, ICallbackManager
+    /// <summary>The callbacks registered with one activity's manager; they hear the login result that activity is handed.</summary>
+    internal sealed class CallbackManager : Java.Lang.Object, ICallbackManager
+    {
+        internal readonly List<IFacebookCallback> Callbacks = new List<IFacebookCallback>();
+
+        public bool OnActivityResult(int requestCode, int resultCode, Intent data)
         {
-            /// <summary>Login results reach the callbacks directly here, so no activity result is the SDK's.</summary>
-            public bool OnActivityResult(int requestCode, int resultCode, Intent data) => false;
+            if (requestCode != Login.LoginManager.RequestCode)
+                return false;
+            Login.LoginManager.Instance.Finish(Callbacks);
+            return true;
         }
     }
 
@@ -223,39 +231,45 @@ namespace Xamarin.Facebook.Login
         public AccessToken AccessToken { get; }
     }
 
-    /// <summary>Signs in as the local user of GALBERIX_FACEBOOK_USER; the registered callbacks hear the result on the UI thread.</summary>
+    /// <summary>Signs in as the local user of GALBERIX_FACEBOOK_USER; the result is handed to the activity that logs in
+    /// (OnActivityResult), whose callback manager passes it to the callbacks registered with it.</summary>
     public class LoginManager : Java.Lang.Object
     {
         public const string UserVariable = "GALBERIX_FACEBOOK_USER";
         public const string EmailVariable = "GALBERIX_FACEBOOK_EMAIL";
 
-        private readonly List<IFacebookCallback> _callbacks = new List<IFacebookCallback>();
+        internal const int RequestCode = 64206;
+
+        private ICollection<string> _permissions;
 
         public static LoginManager Instance { get; } = new LoginManager();
 
         public void RegisterCallback(ICallbackManager callbackManager, IFacebookCallback callback)
         {
-            if (!_callbacks.Contains(callback))
+            var callbacks = ((CallbackManager)callbackManager).Callbacks;
+            if (!callbacks.Contains(callback))
             {
-                _callbacks.Add(callback);
+                callbacks.Add(callback);
             }
         }
 
         public void LogInWithReadPermissions(Activity activity, ICollection<string> permissions)
         {
-            var callbacks = _callbacks.ToList();
-            Looper.MainLooper.Post(() =>
+            _permissions = permissions;
+            Looper.MainLooper.Post(() => activity.DeliverActivityResult(RequestCode, Result.Ok, null));
+        }
+
+        internal void Finish(List<IFacebookCallback> callbacks)
+        {
+            var userId = Environment.GetEnvironmentVariable(UserVariable);
+            if (string.IsNullOrWhiteSpace(userId))
             {
-                var userId = Environment.GetEnvironmentVariable(UserVariable);
-                if (string.IsNullOrWhiteSpace(userId))
-                {
-                    callbacks.ForEach(c => c.OnError(new FacebookException($"No Facebook user is set ({UserVariable}).")));
-                    return;
-                }
-                var token = new AccessToken("local-" + userId.Trim(), userId.Trim(), permissions);
-                AccessToken.CurrentAccessToken = token;
-                callbacks.ForEach(c => c.OnSuccess(new LoginResult(token)));
-            });
+                callbacks.ToList().ForEach(c => c.OnError(new FacebookException($"No Facebook user is set ({UserVariable}).")));
+                return;
+            }
+            var token = new AccessToken("local-" + userId.Trim(), userId.Trim(), _permissions);
+            AccessToken.CurrentAccessToken = token;
+            callbacks.ToList().ForEach(c => c.OnSuccess(new LoginResult(token)));
         }
 
         public void LogOut()

@@ -194,7 +194,7 @@ namespace GALBERIX.GameServer
             var t = new Team
             {
                 Id = NewId(), UserId = NewId(), Name = name, Manager = PersonName(), IsBot = bot, Country = country,
-                Created = Now.AddDays(bot ? -Rng.Next(30, 900) : 0), Logo = Pick(Emblems).Image, HomeShirt = Shirts[0].Image, AwayShirt = Shirts[1].Image,
+                Created = Now.AddDays(bot ? -Rng.Next(30, 900) : 0), Logo = bot ? Pick(Emblems).Image : Emblems[0].Image, HomeShirt = Shirts[0].Image, AwayShirt = Shirts[1].Image,
                 StadiumName = name.Replace("FC ", "") + " Arena", Money = 250000, Stars = 50, Medipacks = 5, Fans = Rng.Next(800, 5000),
                 LadderDate = Now.AddMinutes(-100), TacticId = Tactics[0].ID,
             };

@@ -45,7 +45,8 @@ namespace GALBERIX.Tests
             AppFixture.Shows(app, "#nextMatchButton Button \"Next match\" [selected]");
             AppFixture.Run(app, "tap previousMatchButton");
             AppFixture.Shows(app, "#previousMatchButton Button \"Last match\" [selected]");
-            Assert.Matches("#matchInfoLabelStatus TextView \"\\d+ : \\d+\"", app.Screen());
+            // From 18:00 (kick-off) for 115 minutes the last match is still running.
+            Assert.Matches("#matchInfoLabelStatus TextView \"(\\d+ : \\d+|Live)\"", app.Screen());
             Assert.Matches("#strengthSHomeStars GTStrengthStarsView\\s+TextView \"★.*\\s+#strengthSAwayStars GTStrengthStarsView\\s+TextView \"★", app.Screen());
 
             AppFixture.Run(app, "tap nextMatchButton", "tap compareButton");

@@ -113,7 +113,7 @@ namespace GALBERIX.Tests
             AppFixture.Sees(app, "tap MyEmblems", "#EquipmentItemIcon GTImageView <wappen02_normal>");
             AppFixture.Sees(app, "tap EquipmentItemButton@7", "<wappen02_normal>\n      #EquipmentItemButton GTButton (disabled)");
             AppFixture.Sees(app, "tap BuyEmblems", "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_starImageView");
-            AppFixture.Sees(app, "tap EquipmentItemButton@4", "\"BuyEmblemsQuestion\"");
+            AppFixture.Sees(app, "tap EquipmentItemButton@3", "\"BuyEmblemsQuestion\"");
             AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 35));
             AppFixture.Shows(app, "<wappen03_normal>\n      #EquipmentItemButton GTButton\n        #button_titleLabel TextView \"Activate\"");
         }
