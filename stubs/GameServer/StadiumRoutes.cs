@@ -15,10 +15,14 @@ namespace GALBERIX.GameServer
             app.Post<IdRequest>("Stadium/GetStadium", (c, r) =>
             {
                 var t = ClubRoutes.Other(c, r.Id);
-                foreach (var b in t.Buildings)
-                    b.HasWarning = NeedsOffice(t, b);
                 var home = c.W.Matches.Where(m => m.Played && !m.Friendly && m.Home == t.Id).OrderBy(m => m.Date).ToList();
                 long Visitors(Match m) => Math.Min(t.Capacity, t.Fans * 3 - (m.Matchday * 37 % 500));
+                foreach (var b in t.Buildings)
+                {
+                    b.HasWarning = NeedsOffice(t, b);
+                    // A part of the stadium earns its share (by places) of the last home match's audience earnings.
+                    b.Earnings = home.Count == 0 || b.EffectName != "Places" ? 0 : Visitors(home[^1]) * 12 * b.CurrentValue / Math.Max(1, t.Capacity);
+                }
                 return Api.Ok(new StadiumResponse
                 {
                     Name = t.StadiumName, Buildings = t.Buildings, GrassQuality = t.Grass, RenewGrassCost = GrassCost(t), ChangeNameCost = RenameCost, SpeedupCost = SpeedupCostPerHour,
@@ -74,13 +78,19 @@ namespace GALBERIX.GameServer
                 if (orders.Any(o => o.Building.CurrentValue + o.Order.Count < 0 || o.Building.CurrentValue + o.Order.Count > o.Building.MaxValue))
                     throw new Refusal("That many places don't fit.", ResponseStatus.InvalidRequest);
                 long money = orders.Sum(o => Math.Max(0, o.Order.Count) * (long)o.Building.UpgradeCost);
-                long stars = (long)Math.Ceiling(orders.Sum(o => Math.Max(0, o.Order.Count) * o.Building.UpgradeCostPremium));
+                long stars = (long)orders.Sum(o => Math.Max(0, o.Order.Count) * o.Building.UpgradeCostPremium);
                 if (r.IsPremium)
                     c.PayStars(stars);
                 else
                     c.PayMoney(money, "Stadium", "New places");
+                // The parts are built one after another.
+                double after = 0;
                 foreach (var (order, b) in orders)
-                    Start(c, b, b.CurrentValue + order.Count, r.IsPremium ? 0 : (double)(Math.Abs(order.Count) * b.Duration) * 60);
+                {
+                    double seconds = r.IsPremium ? 0 : (double)(Math.Abs(order.Count) * b.Duration) * 60;
+                    Start(c, b, b.CurrentValue + order.Count, seconds, after);
+                    after += seconds;
+                }
                 return Api.Ok(new StadiumPlacesResponse());
             });
 
@@ -106,7 +116,7 @@ namespace GALBERIX.GameServer
         private static BuildingData Building(Call c, Guid id) =>
             c.Me.Buildings.FirstOrDefault(b => b.Id == id) ?? throw new Refusal("No such building.", ResponseStatus.InvalidRequest);
 
-        private static void Start(Call c, BuildingData b, int level, double seconds)
+        private static void Start(Call c, BuildingData b, int level, double seconds, double after = 0)
         {
             b.NewValue = level;
             if (seconds <= 0)
@@ -116,7 +126,7 @@ namespace GALBERIX.GameServer
             }
             b.IsUnderConstruction = true;
             b.TotalBuildSeconds = seconds;
-            b.BuildEnd = World.D(c.W.Now.AddSeconds(seconds));
+            b.BuildEnd = World.D(c.W.Now.AddSeconds(after + seconds));
         }
     }
 }

@@ -227,10 +227,10 @@ namespace GALBERIX.GameServer
             b.UpgradeCostPremium = places ? Math.Max(1, baseCost / 40m) : 10 + 5 * b.CurrentValue;
             b.Duration = places ? 0.05m : 60 * level;
             b.Capacity = places ? 1 : 0;
-            b.Profit = places ? baseCost / 10m * b.CurrentValue : 1500 * b.CurrentValue;
+            b.Profit = places ? baseCost / 10m : 1500 * b.CurrentValue;
             b.ProfitIncrease = places ? baseCost / 10m : 1500;
-            b.ProfitSign = "+";
-            b.DailyCost = places ? b.CurrentValue / 10m : 400 * b.CurrentValue;
+            b.ProfitSign = b.EffectName == "Income" ? "€" : "+";
+            b.DailyCost = places ? 0.1m : 400 * b.CurrentValue;
             b.DailyCostIncrease = places ? 0.1m : 400;
         }
 

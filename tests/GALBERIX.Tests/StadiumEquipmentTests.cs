@@ -29,6 +29,8 @@ namespace GALBERIX.Tests
             using var app = Open("Stadium Rovers", "Stadium");
             int stars = Stars(app);
             AppFixture.Sees(app, "tap building_fanshop01", "#headerTitle TextView \"Fan shop - Level 2\"");
+            AppFixture.Shows(app, "#earningsText TextView \"3,000€  \"");
+            Assert.DoesNotContain("#progressPercentageFullScreenLabel", app.Screen());
             AppFixture.Sees(app, "tap buildButton1", "#moneyLabel TextView \"70,000\"");
             AppFixture.Shows(app, "BuildingView <building_fanshop>");
 
@@ -60,6 +62,9 @@ namespace GALBERIX.Tests
             AppFixture.Sees(app, "tap building_stadion01", "#BlockSeats LinearLayout");
             AppFixture.Run(app, "tap ButtonPlus@2", "tap ButtonPlus@2", "tap ButtonPlus@1", "tap ButtonMinus@1");
             AppFixture.Shows(app, "#TextCurrent TextView \"3,002\"");
+            // 4, 9 and 150 € a place; 0.1 € upkeep a place.
+            AppFixture.Shows(app, "#TextProfit TextView \"62,018€\"");
+            Assert.Contains("#TextCost TextView \"1,102€\"", app.Screen());
             AppFixture.Sees(app, "tap ButtonBuild", "#moneyLabel TextView \"69,820\"");
             AppFixture.Shows(app, "#buildingNameLabel TextView \"Stadium Rovers Arena\"");
         }
@@ -86,6 +91,7 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap btnClose", "tap contextMenuButton", "tap Statistics");
             AppFixture.Shows(app, "#statisticsCaption TextView \"Rovers Park\"");
             AppFixture.Shows(app, "#statisticsCaption TextView \"Seats\"");
+            Assert.DoesNotContain("\"€ 0\"", app.Screen());
         }
 
         [Fact]
@@ -158,6 +164,16 @@ namespace GALBERIX.Tests
             Assert.Equal(ResponseStatus.OK, (await stadium.RenewGrass()).Status);
             Assert.NotEqual(ResponseStatus.OK, (await stadium.RenewGrass()).Status);
             Assert.NotEqual(ResponseStatus.OK, (await stadium.BuildPlaces(new() { new StadiumPlacesOrder { Id = Guids.Building_StadiumVips, Count = 100000 } }, false)).Status);
+
+            // A seat costs 2.25 stars; the popup shows (and the server takes) 2.
+            int stars = (await Get<INewTeamService>().GetMyResources()).GTStars;
+            Assert.Equal(ResponseStatus.OK, (await stadium.BuildPlaces(new() { new StadiumPlacesOrder { Id = Guids.Building_StadiumSeats, Count = 1 } }, true)).Status);
+            Assert.Equal(stars - 2, (await Get<INewTeamService>().GetMyResources()).GTStars);
+            // Places in three parts are built one after another: the last ends when all their build times have passed.
+            var parts = new[] { Guids.Building_StadiumStands, Guids.Building_StadiumSeats, Guids.Building_StadiumVips };
+            Assert.Equal(ResponseStatus.OK, (await stadium.BuildPlaces(parts.Select(id => new StadiumPlacesOrder { Id = id, Count = 1 }).ToList(), false)).Status);
+            var building = (await stadium.GetStadium()).Buildings.Where(b => b.IsUnderConstruction).ToList();
+            Assert.InRange((building.Max(b => b.BuildEndValue) - DateTime.UtcNow).TotalSeconds, building.Sum(b => b.TotalBuildSeconds) - 2, 10);
         }
 
         [Fact]
