@@ -78,10 +78,9 @@ namespace GALBERIX.Tests
                 ShowsStars(app, stars + 30);
                 Assert.DoesNotContain("\"Connect\"", app.Screen());
 
-                // Logged out with the Facebook button in Settings, the Facebook login finds a connected club, not the registration
-                // (the earlier apps of this process that opened Settings heard the same Facebook login, so their clubs are connected too).
+                // Logged out with the Facebook button in Settings, the Facebook login finds the connected club, not the registration.
                 AppFixture.Run(app, "tap menuButton", "tap Settings", "tap facebookButton");
-                AppFixture.Sees(app, "tap FacebookLoginButton", "#clubNameLabel TextView");
+                AppFixture.Sees(app, "tap FacebookLoginButton", "#clubNameLabel TextView \"Connected City\"");
             }
             finally
             {
