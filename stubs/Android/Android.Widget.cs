@@ -346,6 +346,22 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
 
+        /// <summary>The children one after another along the orientation, each at its margins, its own size or (match/wrap, 0dp) the rest of this group's: ViewGroup's crude frame in a row, no weights.</summary>
+        protected override void OnLayout(bool changed, int left, int top, int right, int bottom)
+        {
+            var at = 0;
+            for (var i = 0; i < ChildCount; i++)
+            {
+                var child = GetChildAt(i);
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int l = (m?.LeftMargin ?? 0) + (Orientation == Orientation.Horizontal ? at : 0), t = (m?.TopMargin ?? 0) + (Orientation == Orientation.Vertical ? at : 0);
+                int w = child.LayoutParameters?.Width > 0 ? child.LayoutParameters.Width : Math.Max(0, right - left - l);
+                int h = child.LayoutParameters?.Height > 0 ? child.LayoutParameters.Height : Math.Max(0, bottom - top - t);
+                child.Layout(l, t, l + w, t + h);
+                at = Orientation == Orientation.Horizontal ? l + w + (m?.RightMargin ?? 0) : t + h + (m?.BottomMargin ?? 0);
+            }
+        }
+
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() =>

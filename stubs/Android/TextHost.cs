@@ -26,6 +26,7 @@ namespace Android.Host
         private readonly ManualResetEventSlim _started = new ManualResetEventSlim();
         private int _toastsSeen;
         private int _supportSeen;
+        private int _browserSeen;
         private ViewGroup _fingerOwner;
 
         /// <summary>How long the UI must stay quiet before a command is taken as done.</summary>
@@ -133,6 +134,7 @@ namespace Android.Host
                 return "";
             _toastsSeen = Toast.Shown.Count;
             _supportSeen = HelpshiftApi.HelpshiftSupport.Shown.Count;
+            _browserSeen = Xamarin.Essentials.Browser.Shown.Count;
             try
             {
                 switch (parts[0])
@@ -142,7 +144,7 @@ namespace Android.Host
                     case "tap" when parts.Length > 1:
                         string what = line.Trim().Substring(4).Trim();
                         if (!OnUi(() => Tap(what)))
-                            return "nothing to tap: " + what;
+                            return "nothing to tap: " + what + Environment.NewLine;
                         break;
                     case "drag" when parts.Length > 2:
                         string fromTo = line.Trim().Substring(5).Trim();
@@ -193,6 +195,8 @@ namespace Android.Host
                 sb.Append("support: ").Append(faq == null ? "FAQs" : "FAQ " + faq)
                     .Append(config?.CustomMetadata == null ? "" : " {" + string.Join(", ", config.CustomMetadata.Metadata.Select(m => m.Key + ": " + m.Value)) + "} tags " + string.Join(",", config.CustomMetadata.Tags))
                     .AppendLine();
+            foreach (var uri in Xamarin.Essentials.Browser.Shown.Skip(_browserSeen))
+                sb.Append("browser: ").AppendLine(uri);
             return sb.ToString();
         }
 

@@ -1,8 +1,9 @@
 // Stand-in for Xamarin.Essentials.Browser (not the package): there is no browser here, so the
-// address is only written to the trace.
+// address is only recorded (the host prints it).
 using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -25,11 +26,28 @@ namespace Xamarin.Essentials
         public Color? PreferredControlColor { get; set; }
     }
 
+    /// <summary>Records the addresses opened in <see cref="Shown"/> (the host prints them).</summary>
     public static class Browser
     {
+        private static readonly List<string> Opened = new List<string>();
+
+        public static IReadOnlyList<string> Shown
+        {
+            get
+            {
+                lock (Opened)
+                {
+                    return Opened.ToList();
+                }
+            }
+        }
+
         public static Task<bool> OpenAsync(string uri, BrowserLaunchOptions options)
         {
-            Trace.WriteLine("Browser.OpenAsync " + uri);
+            lock (Opened)
+            {
+                Opened.Add(uri);
+            }
             return Task.FromResult(true);
         }
     }

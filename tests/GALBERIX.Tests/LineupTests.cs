@@ -80,14 +80,14 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap Yes", "tap LineupItemContentLayout");
             AppFixture.Shows(app, "#LineupFormationTotalStrength");
             string before = app.Screen();
-            string bench = Place(before, 12), striker = Place(before, 11);
-            // The bench player's row in the table: the same head, flag and name.
-            var shown = Regex.Match(bench, "<(.+)>\\|#country ImageView <(.+)>\\|#textView TextView \"(.+)\"");
+            string bench = Place(before, 16), striker = Place(before, 11);
+            // The striker's row in the table: the same head, flag and name.
+            var shown = Regex.Match(striker, "<(.+)>\\|#country ImageView <(.+)>\\|#textView TextView \"(.+)\"");
             string row = Regex.Match(before, $"#head ImageView <{shown.Groups[1].Value}>\\s+#country ImageView <{shown.Groups[2].Value}>\\s+#player_name TextView \"([^\"]* {shown.Groups[3].Value})\"").Groups[1].Value;
 
-            string after = app.Do($"drag {row} LineupFormationPosition_11");
+            string after = app.Do($"drag {row} LineupFormationPosition_16");
+            Assert.Equal(striker, Place(after, 16));
             Assert.Equal(bench, Place(after, 11));
-            Assert.Equal(striker, Place(after, 12));
             Assert.NotEqual(Line(before, "#LineupFormationTotalStrength"), Line(after, "#LineupFormationTotalStrength"));
 
             // A field player dropped on another field place: the two change places.

@@ -126,6 +126,7 @@ namespace GALBERIX.Tests
             {
                 AppFixture.Run(app, "tap menuButton", "tap Settings");
                 AppFixture.Shows(app, " (1) - 1.0.0\"");
+                Assert.Contains("browser: ", app.Do("tap More apps"));
                 Assert.DoesNotContain("#contextMenuButton", app.Screen());
                 AppFixture.Run(app, "tap switchMusic", "tap Notifications", "tap toggleMatchResult");
                 AppFixture.Shows(app, "toast: ChangesSaved");

@@ -51,6 +51,8 @@ namespace GALBERIX.Tests
             using var app = Open("Tactic Tigers", "Tactics");
             AppFixture.Sees(app, "tap tacticPicture", "#headerTitle TextView \"Tactics\"");
             AppFixture.Sees(app, "tap Defensive", "#tvTacticName TextView \"Defensive\"");
+            AppFixture.Shows(app, "#tacticPicture GTImageView <tactic1>");
+            AppFixture.Shows(app, "#tvLevelTactic TextView \"Long balls\"");
             app.Do("tap btApplyTactic");
             AppFixture.Run(app, "tap menuButton", "tap Squad", "tap menuButton", "tap Training", "tap Tactics");
             AppFixture.Shows(app, "#tvTacticName TextView \"Defensive\"");
