@@ -149,12 +149,12 @@ namespace Android.Host
                     case "drag" when parts.Length > 2:
                         string fromTo = line.Trim().Substring(5).Trim();
                         if (!Drag(fromTo))
-                            return "nothing to drag: " + fromTo;
+                            return "nothing to drag: " + fromTo + Environment.NewLine;
                         break;
                     case "type" when parts.Length > 1:
                         string text = parts.Length > 2 ? parts[2] : "";
                         if (!OnUi(() => Type(parts[1], text)))
-                            return "no text field: " + parts[1];
+                            return "no text field: " + parts[1] + Environment.NewLine;
                         break;
                     case "back":
                         OnUi(() => AppHost.Back());
@@ -170,12 +170,12 @@ namespace Android.Host
                         OnUi(() => Push(message[0].Trim(), message.Length > 1 ? message[1].Trim() : null));
                         break;
                     default:
-                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], drag <from> <to> (each as for tap), type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit";
+                        return "commands: screen, tap <id-name|text|<picture>>[@N | @ <text near it>], drag <from> <to> (each as for tap), type <id-name> <text>, back, alarms, fire <days>, push <title> | <body>, quit" + Environment.NewLine;
                 }
             }
             catch (Exception e)
             {
-                return "error: " + (e.InnerException ?? e).Message;
+                return "error: " + (e.InnerException ?? e).Message + Environment.NewLine;
             }
             Settle();
             return OnUi(() => Screen());
