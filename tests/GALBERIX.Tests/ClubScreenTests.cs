@@ -52,6 +52,8 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap nextMatchButton", "tap compareButton");
             AppFixture.Shows(app, "#menuForeign Button \"Comparison\" [selected]");
             AppFixture.Shows(app, "#compareMyClubForeignName TextView \"Club Info FC\"");
+            // Opponent first, as the rows give the opponent's value first.
+            Assert.Matches("#compareForeignClubName TextView \"[^\"]+\"\\s+#compareMyClubForeignName TextView \"Club Info FC\"", app.Screen());
             AppFixture.Run(app, "tap btnClose");
 
             // An empty name can't be sent; each rename costs 20 of the 52 stars, the third is refused by the app.
