@@ -17,17 +17,18 @@ namespace GALBERIX.GameServer
                 var t = ClubRoutes.Other(c, r.Id);
                 var home = c.W.Matches.Where(m => m.Played && !m.Friendly && m.Home == t.Id).OrderBy(m => m.Date).ToList();
                 long Visitors(Match m) => Math.Min(t.Capacity, t.Fans * 3 - (m.Matchday * 37 % 500));
+                long lastEarnings = home.Count == 0 ? 0 : Visitors(home[^1]) * 12;
                 foreach (var b in t.Buildings)
                 {
                     b.HasWarning = NeedsOffice(t, b);
                     // A part of the stadium earns its share (by places) of the last home match's audience earnings.
-                    b.Earnings = home.Count == 0 || b.EffectName != "Places" ? 0 : Visitors(home[^1]) * 12 * b.CurrentValue / Math.Max(1, t.Capacity);
+                    b.Earnings = b.EffectName != "Places" ? 0 : lastEarnings * b.CurrentValue / Math.Max(1, t.Capacity);
                 }
                 return Api.Ok(new StadiumResponse
                 {
                     Name = t.StadiumName, Buildings = t.Buildings, GrassQuality = t.Grass, RenewGrassCost = GrassCost(t), ChangeNameCost = RenameCost, SpeedupCost = SpeedupCostPerHour,
                     VisitorsLastMatch = home.Count == 0 ? 0 : (int)Visitors(home[^1]), VisitorsTotal = (int)home.Sum(Visitors), VisitorsAverage = home.Count == 0 ? 0 : (int)home.Average(Visitors),
-                    EarningsLastMatch = home.Count == 0 ? 0 : Visitors(home[^1]) * 12, EarningsTotal = home.Sum(Visitors) * 12, EarningsAverage = home.Count == 0 ? 0 : (long)home.Average(Visitors) * 12,
+                    EarningsLastMatch = lastEarnings, EarningsTotal = home.Sum(Visitors) * 12, EarningsAverage = home.Count == 0 ? 0 : (long)home.Average(Visitors) * 12,
                 });
             });
 
