@@ -123,6 +123,9 @@ namespace GALBERIX.Core
         {
             Title = "Transfermarket".Translate();
             IsBusy = true;
+            // A screen change zeroes the balance until its refresh answers; the budget search waits for it.
+            if (_hasSearched && IsBudgetLimited)
+                await ResourceService.UpdateAsync();
             var response = _hasSearched ? await _transfermarketService.Search(GetSearchInfo()) : await _transfermarketService.GetFavorites();
             IsBusy = false;
             UpdateLists(response);
