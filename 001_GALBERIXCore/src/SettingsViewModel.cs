@@ -347,7 +347,7 @@ namespace GALBERIX.Core
                 FacebookUserId = null;
                 SecureStorage.RemoveAll();
                 ComponentFactory.Resolve<INotificationManager>().CancelNotification();
-                NavigationService.NavigateTo(ScreenIdentifier.Login);
+                _credentialService.Logout();
                 IsBusy = false;
             }
         }
