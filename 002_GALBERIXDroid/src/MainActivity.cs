@@ -106,7 +106,7 @@ namespace GALBERIX.Droid
             var loggedIn = await ComponentFactory.Resolve<ICredentialService>().IsLoggedIn();
             if (loggedIn)
             {
-                await ComponentFactory.Resolve<IAuthService>().Login();
+                loggedIn = (await ComponentFactory.Resolve<IAuthService>().Login()).Status == ResponseStatus.OK;
             }
             _navigation.NavigateTo(loggedIn ? ScreenIdentifier.Club : ScreenIdentifier.Login);
         }
@@ -314,7 +314,7 @@ namespace GALBERIX.Droid
                     Text = id.ToString().Translate(),
                     Section = id.ToString(),
                     Command = id == MenuItemIdentifier.Support
-                        ? new Command(() => ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(HelpSection.Contents).FireAndForgetSafeAsync())
+                        ? new Command(() => { CloseMenus(); ComponentFactory.Resolve<IHelpshiftService>().ShowHelp(HelpSection.Contents).FireAndForgetSafeAsync(); })
                         : new Command<ScreenIdentifier>(screen => _navigation.NavigateTo(screen)),
                     CommandParameter = id.GetScreenIdentifier(),
                     IsSelected = id.GetScreenIdentifier() == _navigation.GetCurrentScreen(),
