@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -151,6 +152,16 @@ namespace GALBERIX.Tests
                 Assert.DoesNotContain("#clubNameLabel", app.Screen());
                 AppFixture.Run(app, "tap infoDone", "type LoginPanelPasswordField secret12", "tap LoginButton");
                 AppFixture.Shows(app, "#clubNameLabel TextView \"Anna Athletic\"");
+            }
+
+            // The password was changed on another device: the stored login is refused once, and Login opens.
+            _app.World.Teams.First(t => t.Name == "Anna Athletic").Password = "changed1";
+            using (var app = _app.Start(fresh: false))
+            {
+                AppFixture.Shows(app, "#infoText TextView \"Wrong login or password.\"");
+                AppFixture.Run(app, "tap infoDone");
+                AppFixture.Shows(app, "#LoginButton Button");
+                Assert.DoesNotContain("#clubNameLabel", app.Screen());
             }
         }
     }

@@ -92,7 +92,9 @@ namespace GALBERIX.Tests
             // Every contract ending within 30 days, paid with money.
             var ending = team.Players.Where(p => p.EndDate.ParseToDate() < DateTime.UtcNow.AddDays(30)).ToList();
             Assert.NotEmpty(ending);
-            AppFixture.Run(app, "tap contextMenuButton", "tap RenewAllContracts", "tap contractButton1");
+            AppFixture.Run(app, "tap contextMenuButton", "tap RenewAllContracts");
+            Assert.DoesNotContain("#contractOkButton", app.Screen());
+            AppFixture.Run(app, "tap contractButton1");
             Assert.All(ending, p => Assert.True(p.EndDate.ParseToDate() > DateTime.UtcNow.AddDays(300)));
             AppFixture.Run(app, "tap contextMenuButton", "tap RenewAllContracts");
             AppFixture.Shows(app, "No contract ends within the next 30 days.");
@@ -188,6 +190,16 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap " + lot.Player.Name, "tap removeFavoriteButton");
             AppFixture.Shows(app, "#favoriteButton");
             Assert.DoesNotContain(lot.Id, team.Favorites);
+
+            // Within the budget (a balance between the strikers' bids); back from another screen, the search takes the refreshed balance again.
+            var bids = _m.World.Lots.Where(l => l.Player.Position >= 5 && l.SellerId != team.Id).Select(l => l.NextBid).OrderBy(b => b).ToList();
+            team.Money = (long)bids[bids.Count / 2];
+            AppFixture.Run(app, "back", "tap QuickSearch", "tap botPlayerBudgetSwitch", "tap transferSearchApplyButton");
+            int found = System.Text.RegularExpressions.Regex.Matches(app.Screen(), "#itemPlayer ").Count;
+            Open(app, "Player");
+            Open(app, "Transfermarket");
+            AppFixture.Shows(app, "#titleLabel TextView \"Transfermarket\"");
+            Assert.Equal(found, System.Text.RegularExpressions.Regex.Matches(app.Screen(), "#itemPlayer ").Count);
         }
 
         [Fact]

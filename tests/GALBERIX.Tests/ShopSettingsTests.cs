@@ -78,8 +78,11 @@ namespace GALBERIX.Tests
                 ShowsStars(app, stars + 30);
                 Assert.DoesNotContain("\"Connect\"", app.Screen());
 
-                // Logged out with the Facebook button in Settings, the Facebook login finds the connected club, not the registration.
+                // Logged out with the Facebook button in Settings, the app starts afresh, as a logout does;
+                // the Facebook login finds the connected club, not the registration.
+                var activity = app.Activity;
                 AppFixture.Run(app, "tap menuButton", "tap Settings", "tap facebookButton");
+                Assert.NotSame(activity, app.Activity);
                 AppFixture.Sees(app, "tap FacebookLoginButton", "#clubNameLabel TextView \"Connected City\"");
             }
             finally
@@ -191,6 +194,7 @@ namespace GALBERIX.Tests
 
             screen = AppFixture.Run(app, "tap menuButton", "tap Support");
             Assert.Contains($"support: FAQ {(int)HelpSection.Contents} ", screen);
+            Assert.DoesNotContain("#mainMenu ", screen);
         }
 
         [Fact]
