@@ -76,8 +76,8 @@ namespace GALBERIX.GameServer
             new ProductData { Identifier = "medipacks_15", Section = 2, Image = "shop_medipack_2", Action = "Buy", Cost = 25, Medipacks = 15 },
         };
 
-        /// <summary>Stadium buildings: id, name, max level, base cost; the three stadium parts are counted in places.</summary>
-        public static readonly (Guid Id, string Name, string Effect, int Max, int Start, int Cost)[] Buildings =
+        /// <summary>Stadium buildings: id, name, effect, max level, start level, base cost; the three stadium parts are counted in places; the parking buildings are made from their Guids' names.</summary>
+        public static readonly (Guid Id, string Name, string Effect, int Max, int Start, int Cost)[] Buildings = new[]
         {
             (Guids.Building_StadiumStands, "Stands", "Places", 20000, 8000, 40),
             (Guids.Building_StadiumSeats, "Seats", "Places", 15000, 3000, 90),
@@ -91,7 +91,9 @@ namespace GALBERIX.GameServer
             (Guids.Building_YouthCenter, "Youth centre", "Talents", 20, 0, 90000),
             (Guids.Building_PublicView, "Public viewing", "Fans", 20, 0, 55000),
             (Guids.Building_TrainingCenter, "Training centre", "Training", 20, 1, 100000),
-        };
+        }.Concat(from p in new (string Kind, string Name, int Count, int Cost)[] { ("Garage", "Parking garage", 7, 50000), ("Space", "Car park", 20, 20000), ("Vip", "VIP car park", 6, 10000) }
+                 from i in Enumerable.Range(1, p.Count)
+                 select ((Guid)typeof(Guids).GetField($"Building_Parking{p.Kind}{i}").GetValue(null), $"{p.Name} {i}", "Parking", 10, 0, p.Cost)).ToArray();
 
         /// <summary>Tutorial steps in order: topic, menu, tab, control to highlight (a step with a control has no popup: tapping the control ends it), text.</summary>
         public static readonly (string Topic, MenuItemIdentifier Menu, int Tab, string Control, string Title, string Message, int Stars)[] Tutorial =

@@ -208,7 +208,8 @@ namespace GALBERIX.GameServer
             }
             foreach (var (id, bname, effect, max, start, cost) in Tables.Buildings)
             {
-                var b = new BuildingData { Id = id, Name = bname, Description = $"{bname} of {t.StadiumName}", EffectName = effect, MaxValue = max, CurrentValue = bot ? Math.Min(max, start + Rng.Next(0, 3) * (effect == "Places" ? max / 10 : 1)) : start };
+                // Bots have built no parking (their levels draw nothing from the seeded generator).
+                var b = new BuildingData { Id = id, Name = bname, Description = $"{bname} of {t.StadiumName}", EffectName = effect, MaxValue = max, CurrentValue = bot && effect != "Parking" ? Math.Min(max, start + Rng.Next(0, 3) * (effect == "Places" ? max / 10 : 1)) : start };
                 Price(b, cost);
                 t.Buildings.Add(b);
             }
@@ -227,9 +228,11 @@ namespace GALBERIX.GameServer
             b.UpgradeCostPremium = places ? Math.Max(1, baseCost / 40m) : 10 + 5 * b.CurrentValue;
             b.Duration = places ? 0.05m : 60 * level;
             b.Capacity = places ? 1 : 0;
-            b.Profit = places ? baseCost / 10m : 1500 * b.CurrentValue;
-            b.ProfitIncrease = places ? baseCost / 10m : 1500;
-            b.ProfitSign = b.EffectName == "Income" ? "€" : "+";
+            // A parking building gives a space a level for each 100 € of its base cost.
+            int step = b.EffectName == "Parking" ? baseCost / 100 : 1500;
+            b.Profit = places ? baseCost / 10m : step * b.CurrentValue;
+            b.ProfitIncrease = places ? baseCost / 10m : step;
+            b.ProfitSign = b.EffectName == "Income" ? "€" : b.EffectName == "Parking" ? " spaces" : "";
             b.DailyCost = places ? 0.1m : 400 * b.CurrentValue;
             b.DailyCostIncrease = places ? 0.1m : 400;
         }

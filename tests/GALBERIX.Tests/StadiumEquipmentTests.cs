@@ -49,9 +49,16 @@ namespace GALBERIX.Tests
             AppFixture.Run(app, "tap infoDone", "tap btnClose");
 
             AppFixture.Sees(app, "tap building_museum00", "#buildButton2 GTButton");
+            AppFixture.Shows(app, "#buildingLevelUpText TextView \"+1,500  \"");
             AppFixture.Sees(app, "tap buildButton2", "\"BuildingUpgradeQuestion\"");
             AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 16));
             AppFixture.Shows(app, "BuildingView <building_museum01>");
+
+            // A parking building counts its spaces.
+            AppFixture.Sees(app, "tap building_parking_lot00@1", "#buildingLevelUpText TextView \"+200 spaces  \"");
+            AppFixture.Sees(app, "tap buildButton2", "\"BuildingUpgradeQuestion\"");
+            AppFixture.Sees(app, "tap doneButton", Label("starsLabel", stars - 26));
+            AppFixture.Shows(app, "BuildingView <building_parking_lot01>");
 
             // A build above the balance: the app's own message, and nothing is spent.
             AppFixture.Sees(app, "tap building_hotel00", "#headerTitle TextView \"Hotel\"");
