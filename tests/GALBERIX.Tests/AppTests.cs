@@ -162,6 +162,7 @@ namespace GALBERIX.Tests
                 AppFixture.Run(app, "tap infoDone");
                 AppFixture.Shows(app, "#LoginButton Button");
                 Assert.DoesNotContain("#clubNameLabel", app.Screen());
+                Assert.DoesNotContain("#infoText", app.Screen());
             }
         }
     }
