@@ -345,8 +345,6 @@ namespace GALBERIX.Core
                 IsBusy = true;
                 _facebookService?.Logout();
                 FacebookUserId = null;
-                SecureStorage.RemoveAll();
-                ComponentFactory.Resolve<INotificationManager>().CancelNotification();
                 _credentialService.Logout();
                 IsBusy = false;
             }
