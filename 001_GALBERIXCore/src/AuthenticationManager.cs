@@ -53,6 +53,8 @@ namespace GALBERIX.Core
             _authService.Token = string.Empty;
             TeamId = Guid.Empty;
             UserId = Guid.Empty;
+            ManagerName = null;
+            IsAdmin = false;
         }
 
         /// <summary>
