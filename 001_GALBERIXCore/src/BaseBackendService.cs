@@ -44,7 +44,7 @@ namespace GALBERIX.Core
         {
             request.Locale = _deviceService.GetLocale();
             request.Platform = _platformCode;
-            request.UtcOffset = TimeZoneInfo.Local.BaseUtcOffset.ToString();
+            request.UtcOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).ToString();
             request.Culture = CultureInfo.CurrentUICulture.Name;
         }
 

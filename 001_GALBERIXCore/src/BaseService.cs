@@ -70,7 +70,7 @@ namespace GALBERIX.Core
                 await CheckAuthentication(serviceObject);
                 serviceObject.Culture = CultureInfo.CurrentUICulture.Name;
                 serviceObject.Locale = _deviceService.GetLocale();
-                serviceObject.UtcOffset = TimeZoneInfo.Local.BaseUtcOffset.ToString();
+                serviceObject.UtcOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).ToString();
 
                 // Sign the request.
                 _crypterService.Sign(serviceObject);
