@@ -104,13 +104,19 @@ namespace GALBERIX.Core
         public virtual  async Task Init()
         {
             IsBusy = true;
-            await Update();
-            // With the base Update the children have already been updated here, and a child's Init
-            // that keeps the base behaviour runs its own Update again, so children are updated
-            // twice on a first load.
-            await InitChildViewModels();
-            // Not in a finally, so IsBusy stays true if Update or a child throws.
-            IsBusy = false;
+            try
+            {
+                await Update();
+                // With the base Update the children have already been updated here, and a child's Init
+                // that keeps the base behaviour runs its own Update again, so children are updated
+                // twice on a first load.
+                await InitChildViewModels();
+            }
+            finally
+            {
+                // In a finally, so IsBusy is reset even if Update or a child throws.
+                IsBusy = false;
+            }
         }
 
         public virtual async Task Update()
