@@ -47,7 +47,12 @@ namespace GALBERIX.Core
             // double property is stored as 5.0.
             if (newValue != null && newValue.GetType().IsValueType && Property.PropertyType != newValue.GetType())
             {
-                Property.SetValue(View, newValue is IConvertible ? Convert.ChangeType(newValue, Property.PropertyType) : newValue);
+                var targetType = Nullable.GetUnderlyingType(Property.PropertyType) ?? Property.PropertyType;
+                Property.SetValue(View, newValue is IConvertible
+                    ? targetType.IsEnum
+                        ? Enum.ToObject(targetType, Convert.ChangeType(newValue, Enum.GetUnderlyingType(targetType)))
+                        : Convert.ChangeType(newValue, targetType)
+                    : newValue);
                 return;
             }
             try
