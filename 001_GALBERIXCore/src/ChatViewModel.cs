@@ -95,10 +95,10 @@ namespace GALBERIX.Core
             _hub.Closed += OnHubClosed;
             _hub.On<Guid, string>("Typing", OnTyping);
             _hub.On<Guid, ChatMessage>("Post", OnPost);
-            await Connect();
             // Created but not started; OnTyping starts it on the first typing signal.
             _timer = new System.Timers.Timer(1000);
             _timer.Elapsed += OnTimerTick;
+            await Connect();
         }
         
         private async Task UpdateInternal()
@@ -125,7 +125,10 @@ namespace GALBERIX.Core
             
             Messages = history;
             CheckNewMessage(Messages.LastOrDefault());
-            _users.Clear();
+            lock (_users)
+            {
+                _users.Clear();
+            }
             UpdateTyping();
             IsBusy = false;
             OnPropertyChanged(nameof(Messages));
@@ -174,14 +177,23 @@ namespace GALBERIX.Core
             if (chat == null || string.IsNullOrWhiteSpace(chat.Message) || string.IsNullOrWhiteSpace(chat.Name))
                 return;
 
+            if (!MainThread.IsMainThread)
+            {
+                MainThread.BeginInvokeOnMainThread(() => OnPost(userId, chat));
+                return;
+            }
+
             if (Messages == null)
                 return;
 
-            if (_users.ContainsKey(userId))
+            lock (_users)
             {
-                // Pushes the start beyond the timeout so the sender drops off the typing line as
-                // soon as the message arrives.
-                _users[userId].Started = DateTime.Now.AddSeconds(-(TypingTimeout + 1));
+                if (_users.ContainsKey(userId))
+                {
+                    // Pushes the start beyond the timeout so the sender drops off the typing line as
+                    // soon as the message arrives.
+                    _users[userId].Started = DateTime.Now.AddSeconds(-(TypingTimeout + 1));
+                }
             }
             UpdateTyping();
             var lastMessage = Messages.LastOrDefault() ?? new ChatMessage();
@@ -210,19 +222,22 @@ namespace GALBERIX.Core
             if (string.IsNullOrWhiteSpace(userName) || userId == _myUserId)
                 return;
 
-            if (!_users.ContainsKey(userId))
+            lock (_users)
             {
-                _users.Add(userId, new UserTyping
+                if (!_users.ContainsKey(userId))
                 {
-                    Name = userName
-                });
-            }
+                    _users.Add(userId, new UserTyping
+                    {
+                        Name = userName
+                    });
+                }
 
-            if (!_timer.Enabled)
-            {
-                _timer.Start();
+                if (!_timer.Enabled)
+                {
+                    _timer.Start();
+                }
+                _users[userId].Started = DateTime.Now;
             }
-            _users[userId].Started = DateTime.Now;
             UpdateTyping();
         }
 
@@ -236,9 +251,13 @@ namespace GALBERIX.Core
 
             // E.g. A started 2 s ago and B 7 s ago gives "A typing..."; entries are never removed,
             // only filtered out by age.
-            var userNames = _users.Values
-                .Where(x => (DateTime.Now - x.Started).TotalSeconds < TypingTimeout)
-                .Select(x => x.Name).ToArray();
+            string[] userNames;
+            lock (_users)
+            {
+                userNames = _users.Values
+                    .Where(x => (DateTime.Now - x.Started).TotalSeconds < TypingTimeout)
+                    .Select(x => x.Name).ToArray();
+            }
             if (userNames.Length == 0)
             {
                 UserTyping = string.Empty;

@@ -58,6 +58,7 @@ namespace Android.Host
                 else
                     Looper.MainLooper.Post(action);
             };
+            Xamarin.Essentials.MainThread.IsDispatcherThread = () => Looper.MainLooper.IsCurrentThread;
             OnUi(() =>
             {
                 AppHost.StartApplication();
@@ -569,6 +570,7 @@ namespace Android.Host
             _stop.Cancel();
             _ui.Join(TimeSpan.FromSeconds(5));
             Xamarin.Essentials.MainThread.Dispatcher = null;
+            Xamarin.Essentials.MainThread.IsDispatcherThread = null;
         }
 
         /// <summary>Awaits resume on the UI loop, as on Android's main thread.</summary>

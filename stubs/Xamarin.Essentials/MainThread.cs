@@ -9,6 +9,11 @@ namespace Xamarin.Essentials
         /// <summary>Posts an action to the host's UI thread; null when there is no host.</summary>
         public static Action<Action> Dispatcher { get; set; }
 
+        /// <summary>Tells whether the caller runs on the host's UI thread; null when there is no host.</summary>
+        public static Func<bool> IsDispatcherThread { get; set; }
+
+        public static bool IsMainThread => IsDispatcherThread?.Invoke() ?? true;
+
         public static void BeginInvokeOnMainThread(Action action)
         {
             var dispatcher = Dispatcher;
