@@ -266,21 +266,26 @@ namespace GALBERIX.Core
             }
 
             _refreshTimer.Stop();
-            RefreshAll().FireAndForgetSafeAsync();
+            MainThread.BeginInvokeOnMainThread(() => RefreshAll().FireAndForgetSafeAsync());
         }
 
         public override async Task Init()
         {
             IsBusy = true;
-            await InitChildViewModels();
-            await RefreshMails();
-            await RefreshAccomplishments();
+            try
+            {
+                await InitChildViewModels();
+                await RefreshMails();
+                await RefreshAccomplishments();
 
-            _chatViewModel = ComponentFactory.Resolve<ChatViewModel>();
-            await _chatViewModel.Init();
-            await Update();
-
-            IsBusy = false;
+                _chatViewModel = ComponentFactory.Resolve<ChatViewModel>();
+                await _chatViewModel.Init();
+                await Update();
+            }
+            finally
+            {
+                IsBusy = false;
+            }
             ShowNextMatch();
             TutorialManager.Instance.Init();
         }
@@ -440,6 +445,7 @@ namespace GALBERIX.Core
         {
             if (TutorialManager.Instance.InProgress)
             {
+                _refreshTimer.Start();
                 return;
             }
 
@@ -450,9 +456,15 @@ namespace GALBERIX.Core
         private async Task RefreshMails()
         {
             _refreshTimer.Stop();
-            _mailsData = (await _teamService.GetMyMail()).Mails;
-            UpdateMailsList();
-            _refreshTimer.Start();
+            try
+            {
+                _mailsData = (await _teamService.GetMyMail()).Mails;
+                UpdateMailsList();
+            }
+            finally
+            {
+                _refreshTimer.Start();
+            }
         }
 
         private async Task RefreshDailyReward()
@@ -738,13 +750,18 @@ namespace GALBERIX.Core
 
         private async Task ShowComparePopup()
         {
+            if (NextMatch == null)
+            {
+                return;
+            }
+
             var compare = new ComparePopupViewModel(false) { TeamId = NextMatch.OpponentTeamId };
             await PopupService.ShowPopupAsync(compare);
         }
 
         private void ShowLineup()
         {
-            if (NextMatch.Id == Guid.Empty)
+            if (NextMatch == null || NextMatch.Id == Guid.Empty)
             {
                 return;
             }
