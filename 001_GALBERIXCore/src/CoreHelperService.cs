@@ -1346,10 +1346,13 @@ namespace GALBERIX.Core
 			return player.BonusSkills.Select(x =>
 			{
 				var skill = GetSkillFromSkillID(x, player);
-				skill.IsBonus = true;
+				if (skill != null)
+				{
+					skill.IsBonus = true;
+				}
 
 				return skill;
-			}).ToList();
+			}).Where(x => x != null).ToList();
 		}
 
 		private Skill GetSkillFromSkillID(Guid skillID, JsonExtendedPlayer player)
