@@ -74,7 +74,7 @@ namespace GALBERIX.Core
 
                 if (tempCountryByLanguageCode == null)
                 {
-                    tempCountryByLanguageCode = Countries.FirstOrDefault(x => x.Short == "de") ?? Countries.First();
+                    tempCountryByLanguageCode = Countries.FirstOrDefault(x => x.Short.ToLower() == "de") ?? Countries.First();
                 }
 
                 SelectedCountry = tempCountryByLanguageCode;
