@@ -393,7 +393,8 @@ namespace GALBERIX.Core
       FriendsResponse result = null;
       result = await _friendsService.Decline(teamId);
       UpdateFriends(result?.Friends);
-      UpdateSearchFriend(teamId);
+      if (_foundFriends?.FirstOrDefault(x => x.TeamId == teamId)?.MyLike == true)
+        UpdateSearchFriend(teamId);
       IsBusy = false;
     }
 

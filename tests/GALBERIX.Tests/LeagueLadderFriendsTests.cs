@@ -162,6 +162,22 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
+        public void Friends_a_declined_request_stays_unliked_in_the_search()
+        {
+            using var app = Open("Declining Doves", "Friends");
+            AppFixture.Shows(app, "TextView \"FriendshipRequests: 1\"");
+            string asking = Regex.Match(app.Screen(), "\"FriendshipRequests[^\\n]*\\n(?:\\s+\\w+ <[^>\\n]*>\\n)*\\s+TextCellView \"([^\"]+)\"").Groups[1].Value;
+            AppFixture.Run(app, "tap SearchFriends", "type FriendsViewFindFriendInput " + asking, "tap FriendsViewSerchButton");
+            Until(app, screen => screen.Contains("<button_add>\n"));
+            AppFixture.Run(app, "tap FriendsList");
+            Tap(app, "button_decline_selector @ " + asking);
+            Until(app, screen => !screen.Contains("FriendshipRequests"));
+            AppFixture.Run(app, "tap SearchFriends");
+            Assert.Contains("<button_add>\n", app.Screen());
+            Assert.DoesNotContain("<button_decline>\n", app.Screen());
+        }
+
+        [Fact]
         public void Friends_menu_opens_the_flag_collection_and_invites_through_the_share_service()
         {
             using var app = Open("Flag Falcons", "Friends");
