@@ -79,7 +79,8 @@ public static partial class AppUpdate
                 DateTimeStyles.AssumeUniversal, out var buildUtc)) return null;
         // A missing, non-numeric or fractional size becomes 0, which the next check rejects, as it
         // does anything above MaxInstallerBytes.
-        var size = e.TryGetProperty("size", out var sz) && sz.TryGetInt64(out var s) ? s : 0L;
+        var size = e.TryGetProperty("size", out var sz) && sz.ValueKind == JsonValueKind.Number
+            && sz.TryGetInt64(out var s) ? s : 0L;
         if (size <= 0 || size > MaxInstallerBytes) return null;
 
         string? fr = null, en = null;
