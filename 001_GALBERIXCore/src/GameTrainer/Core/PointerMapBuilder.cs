@@ -64,7 +64,7 @@ internal static class PointerMapBuilder
         // For example, a maxMapEntries of 10 billion is clamped to 2,147,483,645.
         var effectiveCap = Math.Min(maxMapEntries, int.MaxValue - 2L); // the sort arrays are int-indexed
         var collected = 0L;
-        var parts = regions.AsParallel().WithCancellation(ct)
+        var parts = regions.AsParallel().AsOrdered().WithCancellation(ct)
             .Select(range =>
             {
                 // Each region gets its own lists, so the buffers need no locking. Only the
