@@ -710,6 +710,7 @@ public sealed class ScanSession
     {
         ValType.Single or ValType.Double when c.Previous is > 0 and <= 1.05 => 1.0,
         _ when c.Previous is > 1.05 and <= 200 => 100,
+        ValType.Byte or ValType.SignedByte => 100,
         _ when c.Previous is > 200 and <= 2000 => 999,
         _ => 9999,
     };
