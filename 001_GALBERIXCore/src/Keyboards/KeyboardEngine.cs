@@ -7,7 +7,7 @@ namespace GALBERIX.Core.Keyboards {
     public static readonly KeyboardEngine NativeEngine = new KeyboardEngine(EngineKind.Native);
     public static readonly KeyboardEngine InscriptEngine = new KeyboardEngine(EngineKind.Map);
     public static readonly KeyboardEngine Remington = new KeyboardEngine(EngineKind.Buffer);
-    public string Render(string raw) => KrutiDev.ToUnicode(raw);
+    public string Render(string raw) => Kind == EngineKind.Buffer ? KrutiDev.ToUnicode(raw) : raw;
     public string Map(string code, bool shift, bool altGr) => (altGr ? Layouts.InscriptAltGr : Layouts.Inscript).TryGetValue(code ?? "", out var k) ? k[shift ? 1 : 0] : null;
     public static KeyboardEngine For(string keyboardId, bool osInscript = false) {
       if (keyboardId == "mangal-inscript" && !osInscript) return InscriptEngine;
