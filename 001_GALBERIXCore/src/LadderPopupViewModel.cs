@@ -298,6 +298,10 @@ namespace GALBERIX.Core
             if (response == null || response.Status != ResponseStatus.OK || response.MatchReport == null || response.MatchReport.Events == null)
             {
                 Refresh();
+                if (LadderStamina < 100)
+                {
+                    _timer.Start();
+                }
                 IsPossibleToClose = true;
                 return;
             }
