@@ -96,7 +96,8 @@ namespace GALBERIX.Core
             }
 
             Match = response.Match;
-            Title = Match.HomeName + " vs " + Match.AwayName;
+            if (Match != null)
+                Title = Match.HomeName + " vs " + Match.AwayName;
 
             try
             {
@@ -256,7 +257,7 @@ namespace GALBERIX.Core
             for (var index = len; index < MatchReport.MatchEvents.Count; index++)
             {
                 var item = MatchReport.MatchEvents[index];
-                if (item.Minute - 1 > time || item.Second > timeSpan.Seconds) break;
+                if (item.Minute - 1 > time || (item.Minute - 1 == time && item.Second > timeSpan.Seconds)) break;
 
                 MatchEvents.Insert(0, item);
             }
