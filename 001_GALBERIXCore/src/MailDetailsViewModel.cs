@@ -209,7 +209,7 @@ body {
             string result;
             if (!mailMessage.Contains("<html>"))
             {
-                mailMessage = string.Format(mailMessage, "<br />");
+                mailMessage = mailMessage.Replace("{0}", "<br />");
                 mailMessage = mailMessage.Replace(Environment.NewLine, "<br />");
                 result = string.Format(PlainTextTemplate, _emailStyle, html, mailMessage);
             }

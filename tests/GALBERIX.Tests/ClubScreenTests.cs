@@ -91,14 +91,15 @@ namespace GALBERIX.Tests
         [Fact]
         public void InboxOpensMailsStepsThroughThemAndDeletes()
         {
-            using var app = StartSkipped("Inbox Rovers");
+            // Braces in the club's name (and so in its mails) are plain text.
+            using var app = StartSkipped("Inbox {Rovers}");
             AppFixture.Run(app, "tap Inbox");
             AppFixture.Shows(app, "TextCellView \"The squad\"");
             AppFixture.Run(app, "tap The squad");
             AppFixture.Shows(app, "#mailHtml WebView [From: Assistant manager");
             Assert.Contains("Some contracts end soon", app.Screen());
             AppFixture.Run(app, "tap nextMailButton");
-            AppFixture.Shows(app, "is ready for the season");
+            AppFixture.Shows(app, "Inbox {Rovers} Arena is ready for the season");
             AppFixture.Run(app, "tap previousMailButton");
             AppFixture.Shows(app, "Some contracts end soon");
 
