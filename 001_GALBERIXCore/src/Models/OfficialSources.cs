@@ -73,7 +73,8 @@ namespace GALBERIX.Core.Models
             ["SSC"] = Ssc,
         };
 
-        private static readonly string[] OwnDomains = { "allahabadhighcourt.in", "aiimsexams.ac.in" };
+        private static readonly string[] OwnDomains = new[] { "allahabadhighcourt.in", "aiimsexams.ac.in" }
+            .Concat(BodySites.Values.Select(s => HostOf(s.Url))).Distinct().ToArray();
 
         private static readonly string[] Dead = { "https://bombayhighcourt.nic.in/", "https://www.rrbchennai.gov.in/downloads/" };
 
