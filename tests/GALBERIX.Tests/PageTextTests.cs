@@ -51,6 +51,19 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
+        public void OnlyTheFirstPageGivesTheTitle()
+        {
+            Cleaned c = PageText.CleanPages(new[]
+            {
+                Page(L("Typing Test", 150, 100), L("The first line of the passage is long enough.", 300, 500), L("and it goes on", 320, 480)),
+                Page(L("Part two", 150, 100), L("The second page of the passage is long enough.", 300, 500), L("and it ends", 320, 480)),
+            });
+
+            Assert.Equal("Typing Test", c.Title);
+            Assert.Contains("Part two", c.Text.Split('\n'));
+        }
+
+        [Fact]
         public void PageNumbersAndSitesAreDroppedOnlyAtThePageEdges()
         {
             Cleaned c = PageText.CleanPages(new[]

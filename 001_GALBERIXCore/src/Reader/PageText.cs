@@ -183,7 +183,7 @@ namespace GALBERIX.Core.Reader
                 var wide = Math.Max(0, lines.Count == 0 ? 0 : lines.Max(l => l.X1 - l.X0));
                 var title0 = lines.FindIndex(l =>
                     l.X1 - l.X0 > wide * 0.85 && l.Text.Length > 30);
-                if (title0 > 0 && title0 <= 4 && lines.Count - title0 >= 2 &&
+                if (ReferenceEquals(p, pages[0]) && title0 > 0 && title0 <= 4 && lines.Count - title0 >= 2 &&
                     lines.Take(title0).All(l => l.X1 - l.X0 < wide * 0.75 && !Ends.IsMatch(l.Text)))
                 {
                     foreach (var l in lines.Take(title0))
