@@ -306,6 +306,7 @@ namespace GALBERIX.Core
             IsPlayerContractEndEnabled = _preferencesService.IsPlayerContractEndEnabled;
             IsSingleTrainingExpiredEnabled = _preferencesService.IsSingleTrainingExpiredEnabled;
             IsBuildingCompleteEnabled = _preferencesService.IsBuildingCompleteEnabled;
+            IsAuctionEndSoonEnabled = _preferencesService.IsAuctionEndSoonEnabled;
             IsReturnInviteEnabled = _preferencesService.IsReturnInviteEnabled;
 
             var response = await _userService.GetPreferences();
@@ -323,9 +324,12 @@ namespace GALBERIX.Core
                 }
             }
 
-            _userData = response.UserData;
+            if (response.UserData != null)
+            {
+                _userData = response.UserData;
 
-            ManagerName = response.UserData.Name;
+                ManagerName = response.UserData.Name;
+            }
             FacebookUserId = _facebookService.UserId;
 
             var appVersion = ComponentFactory.Resolve<IDeviceService>();

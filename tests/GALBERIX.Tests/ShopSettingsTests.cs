@@ -148,6 +148,7 @@ namespace GALBERIX.Tests
                 AppFixture.Shows(app, "#switchMusic GTSwitcher\n");
                 Assert.Contains("#toggleMatchResult GTSwitcher\n", app.Screen());
                 Assert.Contains("#toggleIncompleteLineup GTSwitcher [selected]", app.Screen());
+                Assert.Contains("#toggleAuctionLastDay GTSwitcher [selected]", app.Screen());
             }
         }
 
