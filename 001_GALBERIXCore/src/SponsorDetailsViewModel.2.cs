@@ -98,11 +98,21 @@ namespace GALBERIX.Core
         private async Task Accept()
         {
             IsBusy = true;
-            // A cost of 0 and a null manager name make Update keep the current NegotiateCost and
-            // ManagerName, since the accept response carries neither.
-            Update((await _sponsorService.Accept(_offerId)).Sponsor, 0, null);
-            IsBusy = false;
-            ComponentFactory.Resolve<ISoundManager>().PlaySound(Sounds.Signature);
+            try
+            {
+                // A cost of 0 and a null manager name make Update keep the current NegotiateCost and
+                // ManagerName, since the accept response carries neither.
+                Update((await _sponsorService.Accept(_offerId)).Sponsor, 0, null);
+                ComponentFactory.Resolve<ISoundManager>().PlaySound(Sounds.Signature);
+            }
+            catch (Exception ex)
+            {
+                AppAnalytics.Instance.TrackError(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private async Task Negotiate()
