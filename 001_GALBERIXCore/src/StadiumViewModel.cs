@@ -82,6 +82,11 @@ using System.Collections.Generic;
 
 		private async Task ChangeName()
 		{
+			if (_stadium == null)
+			{
+				return;
+			}
+
 			var entry = new EntryPopupViewModel
 			{
 				Title = "StadiumRenameTitle".Translate(),
