@@ -133,9 +133,20 @@ namespace GALBERIX.Core
             IsBusy = true;
             IsSaveEnabled = false;
             IsSavingInProgress = true;
-            UpdateData(await _trainingService.SaveTacticTraining(SelectedTactic));
-            IsSavingInProgress = false;
-            IsBusy = false;
+            try
+            {
+                UpdateData(await _trainingService.SaveTacticTraining(SelectedTactic));
+            }
+            catch
+            {
+                IsSaveEnabled = true;
+                throw;
+            }
+            finally
+            {
+                IsSavingInProgress = false;
+                IsBusy = false;
+            }
         }
 
     }
