@@ -35,7 +35,7 @@ namespace GALBERIX.Core
         public async Task<JsonUser> SaveUser(JsonUser user)
         {
             JsonUser newUser = await ExecuteApiAsync(user, _api.SaveUser);
-            if (newUser != null && string.IsNullOrEmpty(user.ErrorMessage))
+            if (newUser != null && string.IsNullOrEmpty(newUser.ErrorMessage))
             {
                 _coreHelperService.JsonUser = newUser;
                 _coreHelperService.JsonTeam.User = newUser;
@@ -119,7 +119,7 @@ namespace GALBERIX.Core
         public async Task<JsonPressRelease> CreatePressRelease(JsonPressRelease pressRelease)
         {
             var newpressRelease = await ExecuteApiAsync(pressRelease, _api.CreatePressRelease);
-            if (newpressRelease != null && string.IsNullOrEmpty(pressRelease.ErrorMessage))
+            if (newpressRelease != null && string.IsNullOrEmpty(newpressRelease.ErrorMessage))
             {
                 await GetTeam(new JsonTeam(), true);
             }
