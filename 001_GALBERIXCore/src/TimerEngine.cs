@@ -32,6 +32,12 @@ namespace GALBERIX.Core
         {
             if (date <= DateTime.UtcNow)
             {
+                if (_timer != null && _timer.Enabled)
+                {
+                    _endDate = date;
+                    _totalSeconds = totalSeconds;
+                    Refresh();
+                }
                 return;
             }
 
