@@ -114,7 +114,7 @@ namespace GALBERIX.Core.Typing
 			return lines;
 		}
 
-		private static bool HalfIsOne(Params p) { return p.Has("halfWeight") && !p.Is("halfWeight", "1") && p.Num("halfWeight", 0) == 1.0; }
+		private static bool HalfIsOne(Params p) { return p.Has("halfWeight") && (p.Is("halfWeight", "1") || p.Num("halfWeight", 0) == 1.0); }
 
 		// The rule list shown on the practice and test screens. ui is what
 		// this exam really does.
