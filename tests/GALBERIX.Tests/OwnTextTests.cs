@@ -48,6 +48,13 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
+        public void TabStopsOfAWordParagraphAreNoText()
+        {
+            Assert.Equal("one\ntwo", OwnFile.DocxXmlText(
+                "<w:p><w:r><w:t>one</w:t></w:r></w:p><w:p><w:pPr><w:tabs><w:tab w:val=\"left\" w:pos=\"720\"/></w:tabs></w:pPr><w:r><w:t>two</w:t></w:r></w:p>"));
+        }
+
+        [Fact]
         public void PlainTextLosesItsByteOrderMark()
         {
             byte[] bytes = new byte[] { 0xEF, 0xBB, 0xBF }.Concat(Encoding.UTF8.GetBytes("नमस्ते world\n")).ToArray();

@@ -98,7 +98,7 @@ namespace GALBERIX.Core.Typing
 
 		private static string Js(string s) { return GALBERIX.Core.Text.Js.Trim(s); }
 
-		private static readonly Regex Parts = new Regex(@"<w:t(?:\s[^>]*)?>([^<]*)</w:t>|<w:(?:tab|br|cr)(?:\s[^>]*)?/>|</w:p>");
+		private static readonly Regex Parts = new Regex(@"<w:t(?:\s[^>]*)?>([^<]*)</w:t>|<w:tab\s*/>|<w:(?:br|cr)(?:\s[^>]*)?/>|</w:p>");
 		private static readonly Regex Entity = new Regex(@"&(?:#x([0-9a-f]{1,6})|#(\d{1,7})|(\w+));", RegexOptions.IgnoreCase);
 
 		// The words in a document's XML, with its tabs and breaks as the
