@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -178,7 +179,7 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
 
                 var teamColor = team.GetTeamColor();
 
-                var rowBackground = i <= 2 ? TableRowBackground.Secondary : TableRowBackground.Default;
+                var rowBackground = pos <= 3 ? TableRowBackground.Secondary : TableRowBackground.Default;
 
                 tableRows.Add(
                     new TableRow(
@@ -210,7 +211,7 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
         private void UpdateRewardsTable(LadderResponse ladderResponse)
         {
             var tableRows = new List<ITableRow>();
-            var teams = ladderResponse.Teams;
+            var teams = ladderResponse.Teams?.Where(t => TutorialManager.Instance.InProgress || t.TeamId != Guids.LadderTeamId).ToList();
 
             var max = Math.Min(15, teams?.Count ?? 0);
 
