@@ -83,7 +83,7 @@ namespace GALBERIX.Droid
             Bind(bidView, Resource.Id.auctionInfo, nameof(TextView.Visibility), nameof(AuctionViewModel.IsAuctionFinished),
                     x => x.ToInverseVisibility(false));
             Bind(bidView, Resource.Id.auctionFinishInfo, nameof(TextView.Visibility), nameof(AuctionViewModel.IsAuctionFinished),
-                    x => x.ToInverseVisibility());
+                    x => x.ToVisibility());
         }
 
         private void AddDetailsTab()

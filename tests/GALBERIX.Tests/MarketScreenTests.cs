@@ -214,6 +214,9 @@ namespace GALBERIX.Tests
             long money = team.Money;
             AppFixture.Run(app, "tap bid", "tap doneButton");
             AppFixture.Shows(app, "#bidTeamName TextView \"Bid Rovers\"");
+            // The auction still runs: its info shows, the finished one doesn't.
+            Assert.Contains("#auctionInfo TextView", app.Screen());
+            Assert.DoesNotContain("#auctionFinishInfo", app.Screen());
             Assert.Equal(team.Id, lot.BidTeamId);
             Assert.Equal(money - (long)lot.Offer, team.Money);
             AppFixture.Shows(app, "#bid GTButton (disabled)");
