@@ -82,7 +82,28 @@ namespace GALBERIX.Droid
         }
         private void OnTick(object sender, ElapsedEventArgs e)
         {
-            _deviceService.InvokeOnMainThread(Refresh);
+            _deviceService.InvokeOnMainThread(() =>
+            {
+                if (IsAttachedToWindow)
+                {
+                    Refresh();
+                }
+            });
+        }
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (DateTime.UtcNow < EndDate)
+            {
+                Refresh();
+            }
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            _timer.Stop();
+            base.OnDetachedFromWindow();
         }
 
         private void Refresh()

@@ -135,6 +135,7 @@ namespace Android.App
             }
             activity.PerformStop();
             activity.PerformDestroy();
+            activity.Window.Detach();
         }
 
         internal static void StartActivity(Context context, Intent intent)

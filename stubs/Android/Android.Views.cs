@@ -228,6 +228,9 @@ namespace Android.Views
         public IViewParent Parent { get; internal set; }
         public bool IsFocused { get; private set; }
 
+        /// <summary>In an activity's window: set as the view joins an attached group, cleared as it leaves.</summary>
+        public bool IsAttachedToWindow { get; private set; }
+
         public int Width => _laidOut ? Right - Left : Math.Max(0, LayoutParameters?.Width ?? 0);
         public int Height => _laidOut ? Bottom - Top : Math.Max(0, LayoutParameters?.Height ?? 0);
 
@@ -435,6 +438,36 @@ namespace Android.Views
             Bottom = b;
             _laidOut = true;
             OnLayout(changed, l, t, r, b);
+        }
+
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
+        protected virtual void OnDetachedFromWindow()
+        {
+        }
+
+        /// <summary>Attaches or detaches this view and its subtree, calling their hooks, as a window does.</summary>
+        internal void DispatchAttached(bool attached)
+        {
+            if (IsAttachedToWindow == attached)
+            {
+                return;
+            }
+            IsAttachedToWindow = attached;
+            if (attached)
+            {
+                OnAttachedToWindow();
+            }
+            else
+            {
+                OnDetachedFromWindow();
+            }
+            for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
+            {
+                group.GetChildAt(i).DispatchAttached(attached);
+            }
         }
 
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom)
@@ -674,6 +707,10 @@ namespace Android.Views
             {
                 _children.Insert(index, child);
             }
+            if (IsAttachedToWindow)
+            {
+                child.DispatchAttached(true);
+            }
         }
 
         public virtual void RemoveView(View view)
@@ -681,6 +718,7 @@ namespace Android.Views
             if (_children.Remove(view))
             {
                 view.Parent = null;
+                view.DispatchAttached(false);
             }
         }
 
@@ -691,6 +729,7 @@ namespace Android.Views
             foreach (var child in _children)
             {
                 child.Parent = null;
+                child.DispatchAttached(false);
             }
             _children.Clear();
         }
@@ -1074,10 +1113,24 @@ namespace Android.Views
 
         public View DecorView => Decor;
 
-        private Android.Widget.FrameLayout Decor => _decor ?? (_decor = new Android.Widget.FrameLayout(_context)
+        private Android.Widget.FrameLayout Decor
         {
-            LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent),
-        });
+            get
+            {
+                if (_decor == null)
+                {
+                    _decor = new Android.Widget.FrameLayout(_context)
+                    {
+                        LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent),
+                    };
+                    _decor.DispatchAttached(true);
+                }
+                return _decor;
+            }
+        }
+
+        /// <summary>Takes the views out of the window, as when its activity is destroyed.</summary>
+        internal void Detach() => _decor?.DispatchAttached(false);
 
         public void SetContentView(int layoutResId)
         {
