@@ -128,6 +128,10 @@ namespace GALBERIX.Droid
 
 		public void Bind(GTRangeSlider slider, string minValuePropertyName, string maxValuePropertyName)
 		{
+			// Assign ViewModel properties -> RangeSlider
+			_binding.Add (slider, "SelectedMinValue", minValuePropertyName);
+			_binding.Add (slider, "SelectedMaxValue", maxValuePropertyName);
+
 			slider.SelectedMinValueChanged += (sender, e) => {
 				_binding.UpdateViewModel (minValuePropertyName, e.Value);
 			};
