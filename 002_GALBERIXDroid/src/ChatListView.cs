@@ -49,8 +49,11 @@ namespace GALBERIX.Droid
         {
             base.Update();
             
-            GetAdapter()?.NotifyItemInserted(DataSource.Count);
-            SmoothScrollToPosition(DataSource.Count);
+            if (DataSource.Count > 0)
+            {
+                GetAdapter()?.NotifyItemInserted(DataSource.Count - 1);
+                SmoothScrollToPosition(DataSource.Count - 1);
+            }
         }
     }
 }
