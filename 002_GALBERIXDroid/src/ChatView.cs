@@ -31,6 +31,8 @@ namespace GALBERIX.Droid
 
             var inputManager = Android.Views.InputMethods.InputMethodManager.FromContext(Context);
 
+            editText.FocusChange += (sender, e) => { _keyboardOpened = e.HasFocus; };
+
             btnSend.Click += (sender, e) => { ViewModel.Post(); };
             btnSend.Click += (sender, args) =>
             {

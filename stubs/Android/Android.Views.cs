@@ -566,8 +566,11 @@ namespace Android.Views
             OnFocusChanged(false, FocusSearchDirection.Forward, null);
         }
 
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect previouslyFocusedRect)
         {
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(true, gainFocus));
         }
 
         internal static bool TagMatches(object viewTag, object tag)
@@ -626,6 +629,18 @@ namespace Android.Views
             }
 
             public bool Handled { get; set; }
+        }
+
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool handled, bool hasFocus)
+            {
+                Handled = handled;
+                HasFocus = hasFocus;
+            }
+
+            public bool Handled { get; set; }
+            public bool HasFocus { get; }
         }
 
         public class TouchEventArgs : EventArgs
