@@ -178,8 +178,8 @@ namespace GALBERIX.Droid
             if (ViewModel.IsNextMatchSelected)
             {
                 UpdateMatchInfo(ViewModel.NextMatch);
-                _lineupButton.Visibility = ViewStates.Visible;
-                _compareButton.Visibility = ViewStates.Visible;
+                _lineupButton.Visibility = ViewModel.NextMatch != null ? ViewStates.Visible : ViewStates.Invisible;
+                _compareButton.Visibility = ViewModel.NextMatch != null ? ViewStates.Visible : ViewStates.Invisible;
                 _lastMatchHomeStrength.Visibility = ViewStates.Invisible;
                 _lastMatchAwayStrength.Visibility = ViewStates.Invisible;
             }
