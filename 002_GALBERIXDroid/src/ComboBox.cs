@@ -45,7 +45,7 @@ namespace GALBERIX.Droid
                 _text = value;
                 // This is the placeholder title; OnItemSelected falls back to it when no item is
                 // selected.
-                _button.Title = _text;
+                _button.Title = SelectedItem?.Text ?? _text;
             }
         }
 
@@ -55,6 +55,7 @@ namespace GALBERIX.Droid
             set
             {
                 _selectedItem = value;
+                _selectedValue = value?.Value;
                 OnItemSelected();
             }
         }
@@ -67,7 +68,7 @@ namespace GALBERIX.Droid
                 _selectedValue = value;
                 // Picks the first item whose Value matches, or null when none matches or Items is
                 // null, and that null clears the selection through SelectedItem.
-                SelectedItem = Items?.FirstOrDefault(x => x.Value == _selectedValue);
+                SelectedItem = Items?.FirstOrDefault(x => object.Equals(x.Value, _selectedValue));
             }
         }
 
@@ -105,9 +106,10 @@ namespace GALBERIX.Droid
                     // For example setting 2 stores 2 and selects Items[2]; OnItemSelected then
                     // sets SelectedIndex to IndexOf, which is 2 again, so the nested call returns
                     // at once.
-                    SelectedItem = Items[_selectedIndex];
+                    if (SelectedItem != Items[_selectedIndex])
+                        SelectedItem = Items[_selectedIndex];
                 }
-                else
+                else if (SelectedItem != null || _selectedIndex != -1)
                 {
                     SelectedItem = null;
                 }
