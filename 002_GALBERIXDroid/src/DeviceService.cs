@@ -59,7 +59,12 @@ namespace GALBERIX.Droid
 
         public void PerformAfterDelay(Action action, long delay)
         {
-            new Java.Util.Timer().Schedule(new DelayedTask(() => InvokeOnMainThread(action)), delay);
+            var timer = new Java.Util.Timer();
+            timer.Schedule(new DelayedTask(() =>
+            {
+                timer.Cancel();
+                InvokeOnMainThread(action);
+            }), delay);
         }
 
         public void SetIconBadgeNumber(int number)
