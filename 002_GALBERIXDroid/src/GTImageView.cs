@@ -119,7 +119,11 @@ namespace GALBERIX.Droid
             if (attrs != null)
             {
                 var typedArray = Context.ObtainStyledAttributes(attrs, Resource.Styleable.GTImageView);
-                AutoHideNoImage = typedArray.GetBoolean(Resource.Styleable.GTImageView_autoHideNoImage, false);
+                _autoHideNoImage = typedArray.GetBoolean(Resource.Styleable.GTImageView_autoHideNoImage, false);
+                if (_autoHideNoImage)
+                {
+                    Visibility = (Drawable != null).ToVisibility();
+                }
                 typedArray.Recycle();
             }
         }
