@@ -86,6 +86,8 @@ namespace GALBERIX.Droid
                 shadow.FadeOut(() =>
                 {
                     Visibility = ViewStates.Gone;
+                    _player?.Release();
+                    _player = null;
                 });
             });
         }
