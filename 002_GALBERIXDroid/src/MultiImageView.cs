@@ -15,7 +15,12 @@ namespace GALBERIX.Droid
         public string ImageName
         {
             get => _imageName;
-            set => _imageName = value;
+            set
+            {
+                _imageName = value;
+                RemoveAllViews();
+                Update();
+            }
         }
 
         public int Repeats
