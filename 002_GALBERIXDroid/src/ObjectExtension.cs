@@ -24,7 +24,7 @@ namespace GALBERIX.Droid
 
         public static int GetFlagId(this object country, Android.Content.Context context)
         {
-            return string.IsNullOrEmpty(country.ToString()) ? 0 : country.GetFlag().GetImageId(context);
+            return country != null && string.IsNullOrEmpty(country.ToString()) ? 0 : country.GetFlag().GetImageId(context);
         }
         public static string GetFlag(this object country)
         {
