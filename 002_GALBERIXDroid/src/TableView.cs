@@ -326,10 +326,11 @@ namespace GALBERIX.Droid
             // already be set, or Update throws.
             set
             {
+                var items = value != null ? new List<ITableRow>(value) : null;
                 _rows.Clear();
-                if (value != null)
+                if (items != null)
                 {
-                    _rows.AddRange(value);
+                    _rows.AddRange(items);
                 }
 
                 // Update must run before the message check so the header and adapter exist when
