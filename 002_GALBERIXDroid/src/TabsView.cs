@@ -48,8 +48,12 @@ namespace GALBERIX.Droid
 
         private void OnTabClicked(int page)
         {
+            var isCurrentPage = page == _tabScrollView.CurrentItem;
             _tabScrollView.SetCurrentItem(page, true);
-            _navigationService.ReportTabChanged(page);
+            if (isCurrentPage)
+            {
+                _navigationService.ReportTabChanged(page);
+            }
         }
         #endregion
 
