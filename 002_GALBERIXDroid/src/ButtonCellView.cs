@@ -42,7 +42,7 @@ namespace GALBERIX.Droid
         protected ButtonCellView(System.IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
-            Initialize();
+            _button = FindViewById<GTButton>(Resource.Id.cellButton_button);
         }
 
         private void Initialize()

@@ -32,7 +32,8 @@ namespace GALBERIX.Droid
 
         protected ImageTextCellView(System.IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _image = (GTImageView)GetChildAt(0);
+            _text = (TextView)GetChildAt(1);
         }
 
         void Initialize()

@@ -677,7 +677,8 @@ namespace GALBERIX.Droid
 
         protected NameBidView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _nameView = FindViewById<TextView>(Resource.Id.name);
+            _bidClubView = FindViewById<TextView>(Resource.Id.bid_club);
         }
 
         void Initialize()
@@ -880,7 +881,15 @@ namespace GALBERIX.Droid
 
         protected PlayerInfoCellView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _playerName = FindViewById<TextView>(Resource.Id.player_name);
+            _playerStars = FindViewById<GTStrengthStarsView>(Resource.Id.player_strength);
+            _playerYellowCards = FindViewById<MultiImageView>(Resource.Id.yellow_cards);
+            _playerRedCard = FindViewById<ImageView>(Resource.Id.player_red_card);
+            _playerInjured = FindViewById<ImageView>(Resource.Id.player_injured);
+            _playerForSell = FindViewById<ImageView>(Resource.Id.player_for_sell);
+            _shirt = FindViewById<ImageView>(Resource.Id.player_image);
+            _number = FindViewById<TextView>(Resource.Id.player_number);
+            _strengthText = FindViewById<TextView>(Resource.Id.strength_number);
         }
 
         void Initialize()
@@ -1031,7 +1040,8 @@ namespace GALBERIX.Droid
 
         protected PlayerRoundAvatar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _country = FindViewById<ImageView>(Resource.Id.country);
+            _head = FindViewById<ImageView>(Resource.Id.head);
         }
 
         void Initialize()
@@ -1147,7 +1157,9 @@ namespace GALBERIX.Droid
 
         protected StrengthView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _strengthText = FindViewById<TextView>(Resource.Id.strength);
+            _stars = FindViewById<GTStrengthStarsView>(Resource.Id.stars);
+            _range = FindViewById<TextView>(Resource.Id.range);
         }
 
         void Initialize()

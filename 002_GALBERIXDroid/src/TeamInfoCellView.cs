@@ -39,7 +39,8 @@ namespace GALBERIX.Droid
         protected TeamInfoCellView(IntPtr javaReference, JniHandleOwnership transfer) :
             base(javaReference, transfer)
         {
-            Initialize();
+            _teamName = FindViewById<TextView>(Resource.Id.teamName);
+            _teamStars = FindViewById<GTStrengthStarsView>(Resource.Id.teamStars);
         }
 
         private void Initialize()

@@ -33,7 +33,8 @@ namespace GALBERIX.Droid
 
         protected TitleSubtitleCellView(System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            Initialize();
+            _title = FindViewById<TextView>(Resource.Id.TitleSubtitleView_title);
+            _subtitle = FindViewById<TextView>(Resource.Id.TitleSubtitleView_subtitle);
         }
 
         private void Initialize()
