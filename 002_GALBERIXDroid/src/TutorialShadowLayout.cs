@@ -42,6 +42,7 @@ namespace GALBERIX.Droid
         {
             _holeRect = rect;
             ForceLayout();
+            RequestLayout();
         }
 
         public void Show()
