@@ -38,6 +38,7 @@ namespace GALBERIX.Droid
         {
             if (view.Alpha <= 0)
             {
+                callback?.Invoke();
                 return;
             }
             view.Animate().SetDuration(length).Alpha(0).WithEndAction(new Runnable(callback));
@@ -47,6 +48,7 @@ namespace GALBERIX.Droid
         {
             if (view.Alpha >= 1)
             {
+                callback?.Invoke();
                 return;
             }
             view.Animate().SetDuration(length).Alpha(1).WithEndAction(new Runnable(callback));
