@@ -102,6 +102,23 @@ namespace GALBERIX.Tests
         }
 
         [Fact]
+        public void A_tap_on_the_right_or_bottom_edge_of_a_building_is_outside_it()
+        {
+            using var app = Open("Edge Rovers", "Stadium");
+            var inside = app.OnUi(() =>
+            {
+                var views = new System.Collections.Generic.List<Android.Views.View> { app.Activity.Window.DecorView };
+                for (int i = 0; i < views.Count; i++)
+                    for (int c = 0; views[i] is Android.Views.ViewGroup g && c < g.ChildCount; c++)
+                        views.Add(g.GetChildAt(c));
+                var b = views.OfType<GALBERIX.Droid.Views.BuildingView>().First();
+                b.Layout(10, 20, 110, 80);
+                return b.IsTouchInside(b.GetX() + b.Width, b.GetY() + b.Height / 2) || b.IsTouchInside(b.GetX() + b.Width / 2, b.GetY() + b.Height);
+            });
+            Assert.False(inside);
+        }
+
+        [Fact]
         public void Shirts_are_worn_home_or_away_emblems_activated_and_both_bought_for_stars()
         {
             using var app = Open("Shirt Rovers", "Equipment");

@@ -71,7 +71,7 @@ namespace GALBERIX.Droid.Views
             if (img == null)
                 return false;
 
-            if (touchX < GetX() || touchX >GetX() + Width || touchY < GetY() || touchY > GetY() + Height)
+            if (touchX < GetX() || touchX >= GetX() + Width || touchY < GetY() || touchY >= GetY() + Height)
                 return false;
 
             var x = (int)((touchX - GetX()) * img.Width / Width);
