@@ -228,6 +228,9 @@ namespace Android.Views
         public IViewParent Parent { get; internal set; }
         public bool IsFocused { get; private set; }
 
+        /// <summary>In an activity's window: set as the view joins an attached group, cleared as it leaves.</summary>
+        public bool IsAttachedToWindow { get; private set; }
+
         public int Width => _laidOut ? Right - Left : Math.Max(0, LayoutParameters?.Width ?? 0);
         public int Height => _laidOut ? Bottom - Top : Math.Max(0, LayoutParameters?.Height ?? 0);
 
@@ -437,6 +440,36 @@ namespace Android.Views
             OnLayout(changed, l, t, r, b);
         }
 
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
+        protected virtual void OnDetachedFromWindow()
+        {
+        }
+
+        /// <summary>Attaches or detaches this view and its subtree, calling their hooks, as a window does.</summary>
+        internal void DispatchAttached(bool attached)
+        {
+            if (IsAttachedToWindow == attached)
+            {
+                return;
+            }
+            IsAttachedToWindow = attached;
+            if (attached)
+            {
+                OnAttachedToWindow();
+            }
+            else
+            {
+                OnDetachedFromWindow();
+            }
+            for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
+            {
+                group.GetChildAt(i).DispatchAttached(attached);
+            }
+        }
+
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom)
         {
         }
@@ -533,8 +566,11 @@ namespace Android.Views
             OnFocusChanged(false, FocusSearchDirection.Forward, null);
         }
 
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect previouslyFocusedRect)
         {
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(true, gainFocus));
         }
 
         internal static bool TagMatches(object viewTag, object tag)
@@ -593,6 +629,18 @@ namespace Android.Views
             }
 
             public bool Handled { get; set; }
+        }
+
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool handled, bool hasFocus)
+            {
+                Handled = handled;
+                HasFocus = hasFocus;
+            }
+
+            public bool Handled { get; set; }
+            public bool HasFocus { get; }
         }
 
         public class TouchEventArgs : EventArgs
@@ -674,6 +722,10 @@ namespace Android.Views
             {
                 _children.Insert(index, child);
             }
+            if (IsAttachedToWindow)
+            {
+                child.DispatchAttached(true);
+            }
         }
 
         public virtual void RemoveView(View view)
@@ -681,6 +733,7 @@ namespace Android.Views
             if (_children.Remove(view))
             {
                 view.Parent = null;
+                view.DispatchAttached(false);
             }
         }
 
@@ -691,6 +744,7 @@ namespace Android.Views
             foreach (var child in _children)
             {
                 child.Parent = null;
+                child.DispatchAttached(false);
             }
             _children.Clear();
         }
@@ -1074,10 +1128,24 @@ namespace Android.Views
 
         public View DecorView => Decor;
 
-        private Android.Widget.FrameLayout Decor => _decor ?? (_decor = new Android.Widget.FrameLayout(_context)
+        private Android.Widget.FrameLayout Decor
         {
-            LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent),
-        });
+            get
+            {
+                if (_decor == null)
+                {
+                    _decor = new Android.Widget.FrameLayout(_context)
+                    {
+                        LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent),
+                    };
+                    _decor.DispatchAttached(true);
+                }
+                return _decor;
+            }
+        }
+
+        /// <summary>Takes the views out of the window, as when its activity is destroyed.</summary>
+        internal void Detach() => _decor?.DispatchAttached(false);
 
         public void SetContentView(int layoutResId)
         {
