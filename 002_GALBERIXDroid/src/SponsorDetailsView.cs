@@ -52,10 +52,10 @@ namespace GALBERIX.Droid
             Bind(offerLayout3.PreviousOffer, "Value", "PreviousValue3", null, false);
             Bind(offerLayout3.PreviousOffer, "Visibility", "PreviousValueVisible", x => x.ToVisibility(true), false);
 
-            var dsoLayout = FindViewById<View>(Resource.Id.premiumOfferLayout);
+            var premiumOfferLayout = FindViewById<View>(Resource.Id.premiumOfferLayout);
             
-            var bonusTitle = dsoLayout.FindViewById<TextView>(Resource.Id.premiumTitle);
-            var bonusValue = dsoLayout.FindViewById<TextView>(Resource.Id.premiumValue);
+            var bonusTitle = premiumOfferLayout.FindViewById<TextView>(Resource.Id.premiumTitle);
+            var bonusValue = premiumOfferLayout.FindViewById<TextView>(Resource.Id.premiumValue);
             Bind(bonusTitle, "Text", "PremiumTitle", null, false);
             Bind(bonusValue, "Text", "PremiumValue", x => ((int) x).ToString("N0"), false);
         }
