@@ -27,12 +27,12 @@ namespace GALBERIX.Droid
             var negotiateButton = FindViewById<GTButton>(Resource.Id.negotiateButton);
             Bind(negotiateButton, "Value", "NegotiateCost", null, false);
             Bind(negotiateButton, "Visibility", "Accepted", x => x.ToInverseVisibility(false), false);
-            Bind(negotiateButton, ((SponsorDetailsViewModel) ViewModel).NegotiateCommand);
+            Bind(negotiateButton, ViewModel.NegotiateCommand);
 
             var acceptButton = FindViewById<GTButton>(Resource.Id.acceptButton);
-            acceptButton.Tag = ((SponsorDetailsViewModel) ViewModel).IsMainSponsor ? "accept_main_sponsor" : "accept_secondary_sponsor";
+            acceptButton.Tag = ViewModel.IsMainSponsor ? "accept_main_sponsor" : "accept_secondary_sponsor";
             Bind(acceptButton, "Visibility", "Accepted", x => x.ToInverseVisibility(false), false);
-            Bind(acceptButton, ((SponsorDetailsViewModel)ViewModel).AcceptCommand);
+            Bind(acceptButton, ViewModel.AcceptCommand);
 
             var offerLayout1 = GetSponsorOfferViews(Resource.Id.offerLayout1);
             Bind(offerLayout1.Title, "Text", "OfferTitle1", null, false);
