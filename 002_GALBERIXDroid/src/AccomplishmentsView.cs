@@ -71,7 +71,7 @@ namespace GALBERIX.Droid
         {
             var shelfView = new ImageView(Context)
             {
-                LayoutParameters = new LinearLayout.LayoutParams(VGC.MatchParent, bottom == 0 ? (int)(_width) : (int)bottom)
+                LayoutParameters = new LinearLayout.LayoutParams(VGC.MatchParent, bottom == 0 ? _width : bottom)
             };
             shelfView.SetImageResource(bottom == 0 ? Resource.Drawable.shelf : Resource.Drawable.shelf_bottom);
             shelfView.SetScaleType(ImageView.ScaleType.CenterCrop);
@@ -122,12 +122,12 @@ namespace GALBERIX.Droid
 
                 var itemView = LayoutInflater.From(Context).Inflate(Resource.Layout.accomplishments_item, rowView, false);
 
-                itemView.LayoutParameters = new LinearLayout.LayoutParams(0, (int)shelfHeight, 1);
+                itemView.LayoutParameters = new LinearLayout.LayoutParams(0, shelfHeight, 1);
 
                 itemView.SetPadding(0, vPadding, 0, vPaddingWithShelf);
 
                 var prizeImageView = itemView.FindViewById<ImageView>(Resource.Id.prizeImageView);
-                prizeImageView.LayoutParameters = new FrameLayout.LayoutParams((int)prizeWidth, (int)imgHeight) { Gravity = GravityFlags.Bottom | GravityFlags.CenterHorizontal };
+                prizeImageView.LayoutParameters = new FrameLayout.LayoutParams(prizeWidth, imgHeight) { Gravity = GravityFlags.Bottom | GravityFlags.CenterHorizontal };
                 prizeImageView.SetImageResource(accomplishmentData.Image.GetAccomplishmentId(Context));
 
                 var prizeNameView = itemView.FindViewById<TextView>(Resource.Id.prizeNameTextView);
@@ -140,12 +140,12 @@ namespace GALBERIX.Droid
 
             if (curShelf == _shelvesCount)
             {
-                AddShelf((int)(heightButtomShelf));
+                AddShelf(heightButtomShelf);
             }
 
             if (_stackShelves.ChildCount == 1 && curShelf == 1)
             {
-                height += (int)shelfHeight;
+                height += shelfHeight;
             }
 
             _stackShelves.LayoutParameters = new FrameLayout.LayoutParams(VGC.MatchParent, height);
