@@ -93,7 +93,7 @@ namespace GALBERIX.Droid
             _stackShelves.RemoveAllViews();
             _stackItems.RemoveAllViews();
 
-            var curShelf = 3;
+            var curShelf = _shelvesCount;
             var curPrizeInShelfIndex = _prizesOnShelf;
 
             LinearLayout rowView = null;
