@@ -155,7 +155,7 @@ namespace GALBERIX.Droid
 
         private void ShowInApp(NotificationData notification)
         {
-            ((IShellView)ComponentFactory.Resolve<IShell>()).ShowNotification(notification);
+            ComponentFactory.Resolve<IShell>().ShowNotification(notification);
         }
 
         private void ShowInBackground(NotificationData data)

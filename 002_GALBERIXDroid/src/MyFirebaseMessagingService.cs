@@ -18,7 +18,7 @@ namespace GALBERIX.Droid
             var icon = string.Empty;
             if (remoteMessage.Data != null && remoteMessage.Data.Count > 0)
                 remoteMessage.Data.TryGetValue("icon", out icon);
-            ((IShellView)ComponentFactory.Resolve<IShell>()).ShowNotification(new NotificationData(string.Empty, notification.Title, notification.Body, icon));
+            ComponentFactory.Resolve<IShell>().ShowNotification(new NotificationData(string.Empty, notification.Title, notification.Body, icon));
         }
     }
 }
