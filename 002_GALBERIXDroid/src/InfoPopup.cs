@@ -37,7 +37,7 @@ namespace GALBERIX.Droid
             SetSmallPopupContent(GALBERIX.Droid.Resource.Layout.InfoPopup);
 
             var doneButton = PopupContent.FindViewById<GTButton>(Resource.Id.infoDone);
-            ((View)doneButton).Click += OnDoneButtonClicked;
+            doneButton.Click += OnDoneButtonClicked;
 
             Bind(doneButton, "Title", "ConfirmButtonTitle");
             Bind(Resource.Id.infoText, "Text", "Message");
