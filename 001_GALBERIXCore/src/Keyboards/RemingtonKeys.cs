@@ -148,7 +148,7 @@ namespace GALBERIX.Core.Keyboards
                     if (i >= ch.Count || !Cons(ch[i])) final = true;
                 }
             }
-            var matras = ((IEnumerable<string>)ch.Skip(i)).ToList();
+            var matras = ch.Skip(i).ToList();
             bool reph = false;
             if (letters.Count >= 2 && letters[0].C == "र" && !letters[0].Nu)
             {
