@@ -148,7 +148,7 @@ namespace GALBERIX.Core.Typing
 			RuleSource src = (source != null && source.Variant.Language == lang) ? source : null;
 			bool stop = src != null ? c.StopAtLimit : c.Limit > 0;
 
-			JObject ui = src != null ? (JObject)((JObject)(src.Variant.Ui ?? new JObject())).DeepClone() : new JObject();
+			JObject ui = src != null ? (JObject)(src.Variant.Ui ?? new JObject()).DeepClone() : new JObject();
 			string srcLook = src != null ? ResolvedUi.For(src.Variant).Look : null;
 			string skin = c.Look == "tcs" ? "tcs" : (src != null && srcLook == "standard") ? src.Variant.Skin : "standard";
 
