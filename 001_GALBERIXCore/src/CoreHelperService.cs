@@ -1775,7 +1775,7 @@ namespace GALBERIX.Core
 
 						if (spv != null)
 						{
-							ret = ret + (decimal)spv.CurrentValue;
+							ret = ret + spv.CurrentValue;
 						}
 					}
 				}
