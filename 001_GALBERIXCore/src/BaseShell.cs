@@ -11,9 +11,7 @@ namespace GALBERIX.Core
 
         private bool CheckCurrentShell()
         {
-            var result = this._shellView != null;
-
-            return result;
+            return this._shellView != null;
         }
 
         public void ShowNotification(BadgeControllerType type, string message, string extra)
