@@ -13,10 +13,7 @@ namespace GALBERIX.Droid
 
         public static Color ToColor(this int colorResourceId, Context context)
         {
-            var colorValue = ContextCompat.GetColor(context, colorResourceId);
-            var colorNet = new Color(colorValue);
-
-            return colorNet;
+            return new Color(ContextCompat.GetColor(context, colorResourceId));
         }
 
         public static int ToSizeDP(this int dimensionResourceId, Context context) => (int)context.Resources.GetDimension(dimensionResourceId);
