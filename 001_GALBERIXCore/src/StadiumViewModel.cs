@@ -130,9 +130,7 @@ using System.Collections.Generic;
 
 			StopTimer();
 
-			var stadium = await _stadiumService.GetStadium();
-
-			_stadium = stadium;
+			_stadium = await _stadiumService.GetStadium();
 
 			UpdateStadium();
 		}
