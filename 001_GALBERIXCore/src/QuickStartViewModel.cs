@@ -152,13 +152,11 @@ namespace GALBERIX.Core
                 return null;
             }
 
-            var loginDetails = new AuthRequest
+            return new AuthRequest
             {
                 AuthMethod = request.AuthMethod,
                 AuthId = FaceboookId
             };
-
-            return loginDetails;
         }
 
         private async Task<AuthRequest> RegistrerViaLoginAndPassword()
@@ -181,13 +179,12 @@ namespace GALBERIX.Core
                 return null;
             }
 
-            var loginDetails = new AuthRequest
+            return new AuthRequest
             {
                 AuthMethod = request.AuthMethod,
                 Login = registerResponse.Login,
                 Password = registerResponse.Password
             };
-            return loginDetails;
         }
 
         private async Task<AuthRequest> RegisterAsGuest()
@@ -206,9 +203,8 @@ namespace GALBERIX.Core
                 return null;
             }
 
-            var loginDetails = new AuthRequest {AuthMethod = request.AuthMethod, Login = registerResponse.Login,
+            return new AuthRequest {AuthMethod = request.AuthMethod, Login = registerResponse.Login,
                 Password = registerResponse.Password};
-            return loginDetails;
         }
 
         private async Task<RegisterResponse> RegisterBy(RegisterRequest request)
