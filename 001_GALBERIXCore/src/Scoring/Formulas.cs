@@ -302,7 +302,7 @@ public static class Formulas
         var ok = netWpm >= c.V.TargetWpm;
         var gross = c.Words5 / c.Minutes;
         var accuracy = Pct(c.A.Correct, c.A.Compared);
-        var fr = new FormulaResult
+        return new FormulaResult
         {
             GrossWpm = gross,
             NetWpm = netWpm,
@@ -327,7 +327,6 @@ public static class Formulas
                 c.T("Net speed = " + F2(netCorrect) + " ÷ " + F2(c.Minutes) + " min = " + F2(netWpm) + " wpm", "नेट स्पीड = " + F2(netCorrect) + " ÷ " + F2(c.Minutes) + " मिनट = " + F2(netWpm) + " wpm"),
             },
         };
-        return fr;
     }
 
     // ---------- Word-level scorer (word-accuracy) ----------
@@ -407,7 +406,7 @@ public static class Formulas
         var officialOK = marks >= minMarks && (checkMin || speed >= c.V.TargetWpm);
         // Per-word shown as a number when set, otherwise as the ratio (e.g. "25 ÷ 63").
         var perLabel = perPresent ? N(perExplicit) : $"{N(totalMarks)} ÷ {c.ExamWords}";
-        var fr = new FormulaResult
+        return new FormulaResult
         {
             GrossWpm = words / c.Minutes,
             NetWpm = speed,
@@ -431,7 +430,6 @@ public static class Formulas
                 c.T("Net speed = (" + N(words) + " − " + F2(wrongWords) + ") ÷ " + F2(c.Minutes) + " min = " + F2(speed) + " wpm", "नेट स्पीड = (" + N(words) + " − " + F2(wrongWords) + ") ÷ " + F2(c.Minutes) + " मिनट = " + F2(speed) + " wpm"),
             },
         };
-        return fr;
     }
 
     // ---------- Permissible-mistakes penalty scorer (permissible-penalty) ----------
