@@ -55,7 +55,7 @@ namespace GALBERIX.Droid
 			{
 				return null;
 			}
-			var chart = new LineChart()
+			return new LineChart()
 			{
 				Entries = entries.Select(x => GetChartEntry(x, color)),
 				LineMode = LineMode.Straight,
@@ -68,7 +68,6 @@ namespace GALBERIX.Droid
 				LabelOrientation = Orientation.Vertical,
 				ValueLabelOrientation = Orientation.Vertical
 			};
-			return chart;
 		}
 
 		ChartEntry GetChartEntry(ChartData chartData, SKColor color)
