@@ -24,7 +24,7 @@ namespace GALBERIX.Droid
 
         private void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.layout_instructions, this, true);
+            LayoutInflater.From(Context).Inflate(Resource.Layout.layout_instructions, this, true);
         }
 
         public void OnTabDisappearing()
