@@ -581,7 +581,7 @@ namespace GALBERIX.Core
                 return "KickOff".Translate();
             }
 
-            if (startDate.AddMinutes(115) > now)
+            if (startDate.AddMinutes(Settings.MatchFullTimeMinutes) > now)
             {
                 return "Live".Translate();
             }
