@@ -214,7 +214,7 @@ namespace GALBERIX.Core
             {
                 Title = SelectedPlayer.Name;
                 if (SelectedPlayer.IsUpgraded)
-                    UpgradeDescription = SelectedPlayer.Age < 34 ? "PlayerAlreadyUpgraded".Translate() : "PlayerAlreadyUpgradedOld".Translate();
+                    UpgradeDescription = SelectedPlayer.Age < Settings.OldPlayerAge ? "PlayerAlreadyUpgraded".Translate() : "PlayerAlreadyUpgradedOld".Translate();
                 else if (SelectedPlayer.IsForSale)
                     UpgradeDescription = "PlayerOnTransferMarket".Translate();
                 else
