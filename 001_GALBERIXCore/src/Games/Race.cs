@@ -222,7 +222,7 @@ namespace GALBERIX.Core.Games
         }
 
         /// <summary>A full four-car grid: `cars` first, the bots fill up the rest.</summary>
-        public static List<Racer> FullGrid(List<Racer> cars, List<Row> rows, double? near, int seed) => cars.Concat(MakeBots(rows, 4 - cars.Count, near, seed)).ToList();
+        public static List<Racer> FullGrid(List<Racer> cars, List<Row> rows, double? near, int seed) => cars.Concat(MakeBots(rows, RaceCars - cars.Count, near, seed)).ToList();
 
         /// <summary>The finish order by finishing time - you at youMs, live players
         /// at when they finished, bots at their last trace point; whoever has not
