@@ -27,12 +27,12 @@ namespace GALBERIX.Droid
             var negotiateButton = FindViewById<GTButton>(Resource.Id.negotiateButton);
             Bind(negotiateButton, "Value", "NegotiateCost", null, false);
             Bind(negotiateButton, "Visibility", "Accepted", x => x.ToInverseVisibility(false), false);
-            Bind(negotiateButton, ((SponsorDetailsViewModel) ViewModel).NegotiateCommand);
+            Bind(negotiateButton, ViewModel.NegotiateCommand);
 
             var acceptButton = FindViewById<GTButton>(Resource.Id.acceptButton);
-            acceptButton.Tag = ((SponsorDetailsViewModel) ViewModel).IsMainSponsor ? "accept_main_sponsor" : "accept_secondary_sponsor";
+            acceptButton.Tag = ViewModel.IsMainSponsor ? "accept_main_sponsor" : "accept_secondary_sponsor";
             Bind(acceptButton, "Visibility", "Accepted", x => x.ToInverseVisibility(false), false);
-            Bind(acceptButton, ((SponsorDetailsViewModel)ViewModel).AcceptCommand);
+            Bind(acceptButton, ViewModel.AcceptCommand);
 
             var offerLayout1 = GetSponsorOfferViews(Resource.Id.offerLayout1);
             Bind(offerLayout1.Title, "Text", "OfferTitle1", null, false);
@@ -52,10 +52,10 @@ namespace GALBERIX.Droid
             Bind(offerLayout3.PreviousOffer, "Value", "PreviousValue3", null, false);
             Bind(offerLayout3.PreviousOffer, "Visibility", "PreviousValueVisible", x => x.ToVisibility(true), false);
 
-            var dsoLayout = FindViewById<View>(Resource.Id.premiumOfferLayout);
+            var premiumOfferLayout = FindViewById<View>(Resource.Id.premiumOfferLayout);
             
-            var bonusTitle = dsoLayout.FindViewById<TextView>(Resource.Id.premiumTitle);
-            var bonusValue = dsoLayout.FindViewById<TextView>(Resource.Id.premiumValue);
+            var bonusTitle = premiumOfferLayout.FindViewById<TextView>(Resource.Id.premiumTitle);
+            var bonusValue = premiumOfferLayout.FindViewById<TextView>(Resource.Id.premiumValue);
             Bind(bonusTitle, "Text", "PremiumTitle", null, false);
             Bind(bonusValue, "Text", "PremiumValue", x => ((int) x).ToString("N0"), false);
         }
