@@ -42,12 +42,12 @@ namespace GALBERIX.Droid
         protected ButtonCellView(System.IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
-            _button = FindViewById<GTButton>(Resource.Id.cellButton_button);
+            Initialize();
         }
 
         private void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.CellButton, this, true);
+            var view = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.CellButton, this, true);
             _button = view.FindViewById<GTButton>(Resource.Id.cellButton_button);
         }
 

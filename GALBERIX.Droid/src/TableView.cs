@@ -677,13 +677,12 @@ namespace GALBERIX.Droid
 
         protected NameBidView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            _nameView = FindViewById<TextView>(Resource.Id.name);
-            _bidClubView = FindViewById<TextView>(Resource.Id.bid_club);
+            Initialize();
         }
 
         void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.namebid_view, this, true);
+            var view = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.namebid_view, this, true);
             _nameView = view.FindViewById<TextView>(Resource.Id.name);
             _bidClubView = view.FindViewById<TextView>(Resource.Id.bid_club);
         }
@@ -881,20 +880,12 @@ namespace GALBERIX.Droid
 
         protected PlayerInfoCellView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            _playerName = FindViewById<TextView>(Resource.Id.player_name);
-            _playerStars = FindViewById<GTStrengthStarsView>(Resource.Id.player_strength);
-            _playerYellowCards = FindViewById<MultiImageView>(Resource.Id.yellow_cards);
-            _playerRedCard = FindViewById<ImageView>(Resource.Id.player_red_card);
-            _playerInjured = FindViewById<ImageView>(Resource.Id.player_injured);
-            _playerForSell = FindViewById<ImageView>(Resource.Id.player_for_sell);
-            _shirt = FindViewById<ImageView>(Resource.Id.player_image);
-            _number = FindViewById<TextView>(Resource.Id.player_number);
-            _strengthText = FindViewById<TextView>(Resource.Id.strength_number);
+            Initialize();
         }
 
         void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.player_info_cell_view, this, true);
+            var view = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.player_info_cell_view, this, true);
             _playerName = view.FindViewById<TextView>(Resource.Id.player_name);
             _playerStars = view.FindViewById<GTStrengthStarsView>(Resource.Id.player_strength);
             _playerYellowCards = view.FindViewById<MultiImageView>(Resource.Id.yellow_cards);
@@ -1040,13 +1031,12 @@ namespace GALBERIX.Droid
 
         protected PlayerRoundAvatar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            _country = FindViewById<ImageView>(Resource.Id.country);
-            _head = FindViewById<ImageView>(Resource.Id.head);
+            Initialize();
         }
 
         void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.player_round_avatar, this, true);
+            var view = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.player_round_avatar, this, true);
             _country = view.FindViewById<ImageView>(Resource.Id.country);
             _head = view.FindViewById<ImageView>(Resource.Id.head);
         }
@@ -1157,14 +1147,12 @@ namespace GALBERIX.Droid
 
         protected StrengthView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            _strengthText = FindViewById<TextView>(Resource.Id.strength);
-            _stars = FindViewById<GTStrengthStarsView>(Resource.Id.stars);
-            _range = FindViewById<TextView>(Resource.Id.range);
+            Initialize();
         }
 
         void Initialize()
         {
-            var view = LayoutInflater.From(Context).Inflate(Resource.Layout.strength_view, this, true);
+            var view = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.strength_view, this, true);
             _strengthText = view.FindViewById<TextView>(Resource.Id.strength);
             _stars = view.FindViewById<GTStrengthStarsView>(Resource.Id.stars);
             _range = view.FindViewById<TextView>(Resource.Id.range);

@@ -39,13 +39,12 @@ namespace GALBERIX.Droid
         protected TeamInfoCellView(IntPtr javaReference, JniHandleOwnership transfer) :
             base(javaReference, transfer)
         {
-            _teamName = FindViewById<TextView>(Resource.Id.teamName);
-            _teamStars = FindViewById<GTStrengthStarsView>(Resource.Id.teamStars);
+            Initialize();
         }
 
         private void Initialize()
         {
-            var root = LayoutInflater.From(Context).Inflate(Resource.Layout.teamInfoCellView, this, true);
+            var root = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.teamInfoCellView, this, true);
 
             _teamName = root.FindViewById<TextView>(Resource.Id.teamName);
             _teamStars = root.FindViewById<GTStrengthStarsView>(Resource.Id.teamStars);

@@ -33,13 +33,12 @@ namespace GALBERIX.Droid
 
         protected TitleSubtitleCellView(System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            _title = FindViewById<TextView>(Resource.Id.TitleSubtitleView_title);
-            _subtitle = FindViewById<TextView>(Resource.Id.TitleSubtitleView_subtitle);
+            Initialize();
         }
 
         private void Initialize()
         {
-            var v = LayoutInflater.From(Context).Inflate(Resource.Layout.TitleSubtitleView, this, true);
+            var v = ChildCount > 0 ? this : LayoutInflater.From(Context).Inflate(Resource.Layout.TitleSubtitleView, this, true);
 
             _title = v.FindViewById<TextView>(Resource.Id.TitleSubtitleView_title);
             _subtitle = v.FindViewById<TextView>(Resource.Id.TitleSubtitleView_subtitle);
