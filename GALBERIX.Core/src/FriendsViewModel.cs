@@ -393,8 +393,7 @@ namespace GALBERIX.Core
       FriendsResponse result = null;
       result = await _friendsService.Decline(teamId);
       UpdateFriends(result?.Friends);
-      if (_foundFriends?.FirstOrDefault(x => x.TeamId == teamId)?.MyLike == true)
-        UpdateSearchFriend(teamId);
+      UpdateSearchFriend(teamId, false);
       IsBusy = false;
     }
 
@@ -404,7 +403,7 @@ namespace GALBERIX.Core
       FriendsResponse result = null;
       result = await _friendsService.Accept(teamId);
       UpdateFriends(result?.Friends);
-      UpdateSearchFriend(teamId);
+      UpdateSearchFriend(teamId, true);
       IsBusy = false;
     }
 
@@ -440,13 +439,13 @@ namespace GALBERIX.Core
       await ReplyChallenge(challengeId, false);
     }
 
-    private void UpdateSearchFriend(Guid teamId)
+    private void UpdateSearchFriend(Guid teamId, bool myLike)
     {
       IsBusy = true;
       if (_foundFriends == null) return;
       var resultFriend = _foundFriends.FirstOrDefault(x => x.TeamId == teamId);
       if (resultFriend == null) return;
-      resultFriend.MyLike = !resultFriend.MyLike;
+      resultFriend.MyLike = myLike;
       UpdateSearchList(_foundFriends.ToList());
       IsBusy = false;
     }
