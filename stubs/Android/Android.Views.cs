@@ -464,9 +464,12 @@ namespace Android.Views
             {
                 OnDetachedFromWindow();
             }
-            for (var i = 0; this is ViewGroup group && i < group.ChildCount; i++)
+            if (this is ViewGroup group)
             {
-                group.GetChildAt(i).DispatchAttached(attached);
+                for (var i = 0; i < group.ChildCount; i++)
+                {
+                    group.GetChildAt(i).DispatchAttached(attached);
+                }
             }
         }
 
