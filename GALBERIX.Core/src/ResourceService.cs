@@ -45,12 +45,12 @@ namespace GALBERIX.Core
             if (IsSuspended)
                 return;
 
-            // The balances are zeroed, and the request repeats as long as all three read zero. A
+            // The balances are zeroed and read once: all three may truly be zero. A
             // null response returns with them still zero and without a delegate call.
             Money = 0;
             GTStars = 0;
             Medipacks = 0;
-            while (Money == 0 && GTStars == 0 && Medipacks == 0)
+            if (Money == 0 && GTStars == 0 && Medipacks == 0)
             {
                 var currentTeamResources = await _teamService.GetMyResources();
                 if (currentTeamResources == null)
@@ -65,14 +65,13 @@ namespace GALBERIX.Core
         }
 
         /// <summary>
-        /// For money, the title, question and character are not passed on; with one argument,
-        /// overload resolution picks SpentMoney(int), which asks no question.
+        /// Money or stars, asking the question first when there is one.
         /// </summary>
         public async Task<bool> Spent(int value, bool isPremium, string title = null, string question = null, Character character = Character.Coach)
         {
             return isPremium
                 ? await SpentGTStars(value, title, question, character)
-                : await SpentMoney(value);
+                : await SpentMoney(value, title, question, character);
         }
 
         /// <summary>
