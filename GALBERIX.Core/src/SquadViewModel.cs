@@ -299,8 +299,8 @@ namespace GALBERIX.Core
                                     .ThenByDescending(x => x.Strength)
                                     .ToList();
 
-                UpdatePlayers(SelectedPlayer == null);
                 UpdateSellStuff(response);
+                UpdatePlayers(SelectedPlayer == null);
             }
 
             IsBusy = false;

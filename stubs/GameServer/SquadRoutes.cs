@@ -19,7 +19,8 @@ namespace GALBERIX.GameServer
             app.Post<RequestObject>("Squad/GetPlayers", (c, r) => Api.Ok(new SquadResponse
             {
                 Players = c.Me.Players.OrderBy(p => p.GetPositionOrder()).ThenByDescending(p => p.Strength).ToList(),
-                PlayersOnTransfermarket = c.W.Lots.Where(l => l.SellerId == c.Me.Id).Select(l => Lot(c.W, l)).ToList(),
+                // The squad finds its players' lots by the player's ID.
+                PlayersOnTransfermarket = c.W.Lots.Where(l => l.SellerId == c.Me.Id).Select(l => { var row = Lot(c.W, l); row.ID = l.Player.ID; return row; }).ToList(),
                 HomeShirt = c.Me.HomeShirt, CostRename = CostRename, CostOrigin = CostOrigin, CostShirt = CostShirt, CostUpgrade = CostUpgrade, TransfermarketMinHours = MinHours,
             }));
 

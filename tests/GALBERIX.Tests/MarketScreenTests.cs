@@ -68,6 +68,18 @@ namespace GALBERIX.Tests
             AppFixture.Shows(app, "#moneyLabel TextView \"" + (money + (long)sold.SellPrice).ToString("N0") + "\"");
             Assert.DoesNotContain(sold, team.Players);
             Assert.DoesNotContain("\"" + sold.Name + "\"", app.Screen());
+
+            // Put on the market elsewhere: the squad, loaded anew on him, shows his auction.
+            var listed = team.Players.First(p => !p.IsForSale && team.Players.Count(q => q.Name == p.Name) == 1);
+            AppFixture.Run(app, "tap " + listed.Name);
+            lock (_m.World.Sync)
+            {
+                listed.IsForSale = true;
+                _m.World.AddLot(team.Id, listed, listed.TransfermarketMinOffer, DateTime.UtcNow.AddHours(24));
+            }
+            Open(app, "Team");
+            Open(app, "Player");
+            AppFixture.Sees(app, "tap Sell", "#SquadViewSnakeTeamName TextView \"NoBidsText\"");
         }
 
         [Fact]
