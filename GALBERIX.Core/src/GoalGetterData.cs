@@ -15,6 +15,8 @@ namespace GALBERIX.Core
         [DataMember(EmitDefaultValue = false)]
         public string TeamName { get; set; }
         [DataMember(EmitDefaultValue = false)]
+        public string TeamLogo { get; set; }
+        [DataMember(EmitDefaultValue = false)]
         public bool IsMine { get; set; }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace GALBERIX.GameServer
                     Players = players.Select(x => new GoalGetterData
                     {
                         ID = x.Player.ID, Name = x.Player.Name, Country = x.Player.Country, Head = x.Player.Head, Strength = x.Player.Strength, Talent = x.Player.Talent,
-                        Age = x.Player.Age, Position = x.Player.Position, Goals = c.W.PlayerGoals[x.Player.ID], TeamName = x.Team.Name, IsMine = x.Team == c.Me,
+                        Age = x.Player.Age, Position = x.Player.Position, Goals = c.W.PlayerGoals[x.Player.ID], TeamName = x.Team.Name, TeamLogo = x.Team.Logo, IsMine = x.Team == c.Me,
                     }).ToList(),
                 });
             });

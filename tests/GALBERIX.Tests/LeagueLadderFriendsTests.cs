@@ -51,6 +51,9 @@ namespace GALBERIX.Tests
             AppFixture.Shows(app, "TextView \"FormationAbbreviation\"");
             Tap(app, "GoalGetter");
             AppFixture.Shows(app, "TextView \"GoalsAbbreviation\"");
+            // A scorer's club shows with its logo.
+            var scorer = Regex.Match(app.Screen(), "#range TextView \"[^\"]*\"\\n\\s+ImageCellView <(\\w+)_normal>\\n\\s+TextCellView \"([^\"]+)\"");
+            Assert.Equal(_app.World.Teams.First(t => t.Name == scorer.Groups[2].Value).Logo, scorer.Groups[1].Value);
             // The home table from the context menu; then a rival of the table in the Compare popup.
             AppFixture.Run(app, "tap League", "tap contextMenuButton", "tap HomeTable");
             AppFixture.Shows(app, " - HomeTable\"");

@@ -245,7 +245,7 @@ namespace GALBERIX.Core.ViewModels.ScreenViewModels
                         new AvatarCell(player.Country, player.Head),
                         new TextCell(player.Name, TableCellAlignment.Left, playerColor),
                         new StrengthCell(player.Strength, true),
-                        new DeclineButtonCell(),
+                        new ImageCell(player.TeamLogo + "_normal"),
                         new TextCell(player.TeamName, TableCellAlignment.Center, playerColor),
                         new TextCell($"{player.Goals}", TableCellAlignment.Center, playerColor))
                     );
