@@ -15,6 +15,8 @@ namespace GALBERIX.Core
         /// </summary>
         protected T _api;
 
+        private const int MaxTries = 3;
+
         private readonly IPopupService _popupService;
         protected readonly IDeviceService _deviceService;
         protected readonly ICoreHelperService _coreHelperService;
@@ -64,6 +66,7 @@ namespace GALBERIX.Core
 
             var result = default(TResult);
             var needToRequest = true;
+            var tries = 0;
             while (needToRequest)
             {
                 // For now let's try to log in all the requests.
@@ -95,6 +98,8 @@ namespace GALBERIX.Core
 
                     // Error
                     _authService.Reset();
+                    // After the last try the caller gets null.
+                    needToRequest = ++tries < MaxTries;
                 }
             }
             return result;
