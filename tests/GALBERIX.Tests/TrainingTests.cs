@@ -67,7 +67,8 @@ namespace GALBERIX.Tests
         {
             using var app = Open("Camp Cobras", "TrainingCamp");
             int money = AppFixture.Count(app, "moneyLabel");
-            AppFixture.Sees(app, "tap bt_book_camp_euro@1", "#bt_done Button \"Cancel\"");
+            AppFixture.Sees(app, "tap bt_book_camp_euro@1", "BookCampQuestion");
+            AppFixture.Sees(app, "tap Yes", "#bt_done Button \"Cancel\"");
             Assert.Contains(money - AppFixture.Count(app, "moneyLabel"), new[] { 20000, 25000, 30000, 40000 });
             Assert.DoesNotContain("#bt_book_camp_euro", app.Screen());
             AppFixture.Sees(app, "tap bt_done", "#bt_book_camp_euro");
@@ -85,6 +86,12 @@ namespace GALBERIX.Tests
             app.Do("tap Ok");
             Assert.Equal(stars, AppFixture.Count(app, "starsLabel"));
             Assert.DoesNotContain("#bt_done Button", app.Screen());
+
+            // A club with no money, stars or medipacks at all is refused too.
+            var team = _app.World.Teams.First(t => t.Name == "Camp Cobras");
+            lock (_app.World.Sync)
+                team.Money = team.Stars = team.Medipacks = 0;
+            AppFixture.Sees(app, "tap bt_book_camp_euro@1", "NoMoneyMessage");
         }
 
         [Fact]
