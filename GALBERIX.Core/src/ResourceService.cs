@@ -50,16 +50,13 @@ namespace GALBERIX.Core
             Money = 0;
             GTStars = 0;
             Medipacks = 0;
-            if (Money == 0 && GTStars == 0 && Medipacks == 0)
-            {
-                var currentTeamResources = await _teamService.GetMyResources();
-                if (currentTeamResources == null)
-                    return;
+            var currentTeamResources = await _teamService.GetMyResources();
+            if (currentTeamResources == null)
+                return;
 
-                Money = (long)currentTeamResources.Money;
-                GTStars = (long)currentTeamResources.GTStars;
-                Medipacks = (long)currentTeamResources.Medipacks;
-            }
+            Money = (long)currentTeamResources.Money;
+            GTStars = (long)currentTeamResources.GTStars;
+            Medipacks = (long)currentTeamResources.Medipacks;
 
             _resourceUpdatedDelegate?.Updated();
         }
